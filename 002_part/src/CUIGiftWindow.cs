@@ -48,7 +48,7 @@ public class cUIGiftWindow : cUIOKWindow {
 
         GUI.skin.label.font = m_PriceFont;
         GUI.skin.label.alignment = TextAnchor.UpperLeft;
-        if(cDeviceManager.Language == LanguageType.LT_KOREAN){
+        if(cDeviceManager.Language == LanguageType.GUK){
 		    GUI.Label( new Rect(m_Rect.x - 55, m_Rect.y - 22, 120, 30), m_GiftSubject);
         }
         else{
@@ -133,7 +133,7 @@ public class cUIGiftWindow : cUIOKWindow {
         if (m_BabyWho != -1)
         {
             GUI.skin.label.font = m_PriceFont;
-            if (cDeviceManager.Language == LanguageType.LT_KOREAN)
+            if (cDeviceManager.Language == LanguageType.GUK)
             {
                 GUI.Label(new Rect(m_Rect.x - 25, m_Rect.y - 22, 120, 30), cTextManager.instance.GetString((gameString_e.GTI_BABY_COB + m_BabyWho)));
             }

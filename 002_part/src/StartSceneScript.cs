@@ -34,7 +34,7 @@ public class StartSceneScript : MonoBehaviour {
 		
 		// The user agreement UI is enabled for the Korean build or any device set to Korean, and
 		// must be set before ActiveUserStart.
-		if (cClientInfo.isKoreanVersion() || cDeviceManager.Language == LanguageType.Korean) {
+		if (cClientInfo.isKoreanVersion() || cDeviceManager.Language == LanguageType.GUK) {
 			GalraRexBinding.ActiveUserSetEnableUserAgreeUI();
 		}
 		

@@ -504,7 +504,7 @@ public class cArcadeManager : MonoBehaviour {
 			// throw.
 			switch(cDeviceManager.Language)
 			{
-			case LanguageType.Korea: 
+			case LanguageType.GUK: 
 				boss.name = nameKor;
 				boss.say1 = saystrKor[0];
 				boss.say2 = saystrKor[1];

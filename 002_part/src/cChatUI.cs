@@ -54,7 +54,7 @@ public class cChatUI : MonoBehaviour
 				else
 				{
 					cNetworkClient.instance.send_ReqChat(4,
-						cNetworkClient.instance.PeerType == PeerType.HOST,
+						cNetworkClient.instance.PeerType == PeerType.SERVER,
 						m_CurText);
 				}
 
@@ -73,21 +73,21 @@ public class cChatUI : MonoBehaviour
 		else if (m_ChatBtn1.ButtonUp)
 		{
 			cNetworkClient.instance.send_ReqChat(1,
-				cNetworkClient.instance.PeerType == PeerType.HOST,
+				cNetworkClient.instance.PeerType == PeerType.SERVER,
 				string.Empty);
 			m_ChatBtn1.ResetUpDown();
 		}
 		else if (m_ChatBtn2.ButtonUp)
 		{
 			cNetworkClient.instance.send_ReqChat(2,
-				cNetworkClient.instance.PeerType == PeerType.HOST,
+				cNetworkClient.instance.PeerType == PeerType.SERVER,
 				string.Empty);
 			m_ChatBtn2.ResetUpDown();
 		}
 		else if (m_ChatBtn3.ButtonUp)
 		{
 			cNetworkClient.instance.send_ReqChat(3,
-				cNetworkClient.instance.PeerType == PeerType.HOST,
+				cNetworkClient.instance.PeerType == PeerType.SERVER,
 				string.Empty);
 			m_ChatBtn3.ResetUpDown();
 		}

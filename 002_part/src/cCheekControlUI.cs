@@ -13,8 +13,7 @@ public class cCheekControlUI : MonoBehaviour {
 	bool m_ShowUI;
     bool m_Process;
     /// <summary>
-    /// Indexed by cCheekPlayerController.CheekState; the loops use CS_COUNT, so this size must be
-    /// at least CS_COUNT.
+    /// Indexed by cheekKey_e; the loops use ck_max, so this size must be at least ck_max.
     /// </summary>
     bool[] m_KeyState = new bool[6];
     /// <summary>
@@ -86,34 +85,34 @@ public class cCheekControlUI : MonoBehaviour {
         // Left and right are held keys (ButtonState); attack, avoid and taunt are edge presses
         // (ButtonDown).
         if (m_LeftButton.ButtonState) {
-            m_KeyState[(int)cCheekPlayerController.CheekState.CS_LEFT] = true;
+            m_KeyState[(int)cheekKey_e.ck_left] = true;
             m_LeftButton.ResetUpDown();
             m_ControlPlayer.immediateApplyLeftKey();
         }
         if (m_RightButton.ButtonState) {
-            m_KeyState[(int)cCheekPlayerController.CheekState.CS_RIGHT] = true;
+            m_KeyState[(int)cheekKey_e.ck_right] = true;
             m_RightButton.ResetUpDown();
             m_ControlPlayer.immediateApplyRightKey();
         }
         if (m_AttackButton.ButtonDown) {
-            m_KeyState[(int)cCheekPlayerController.CheekState.CS_ATTACK] = true;            
+            m_KeyState[(int)cheekKey_e.ck_attack] = true;            
             m_AttackButton.ResetUpDown();
         }
         if (m_AvoidButton.ButtonDown) {
-            m_KeyState[(int)cCheekPlayerController.CheekState.CS_AVOID] = true;
+            m_KeyState[(int)cheekKey_e.ck_avoid] = true;
             m_AvoidButton.ResetUpDown();        
         }
         if (m_TauntButton.ButtonDown) {
-            m_KeyState[(int)cCheekPlayerController.CheekState.CS_TAUNT] = true;            
+            m_KeyState[(int)cheekKey_e.ck_taunt] = true;            
             m_TauntButton.ResetUpDown();
             PlayerPrefs.SetInt("HELP_TEASE", 1);
         }
         // In multiplayer with HALF_FRAME, keys accumulate over the odd frame because the reset
         // runs only on sampled frames.
         if (m_SPItem.getHitItemP()) {
-            m_KeyState[(int)cCheekPlayerController.CheekState.CS_SPITEM] = true;
+            m_KeyState[(int)cheekKey_e.ck_item] = true;
         }
-        if (!m_KeyState[(int)cCheekPlayerController.CheekState.CS_LEFT] && !m_KeyState[(int)cCheekPlayerController.CheekState.CS_RIGHT]) {
+        if (!m_KeyState[(int)cheekKey_e.ck_left] && !m_KeyState[(int)cheekKey_e.ck_right]) {
             m_ControlPlayer.immediateApplyNone();
         }
 
@@ -143,8 +142,8 @@ public class cCheekControlUI : MonoBehaviour {
                     // change queued entries.
                     CheekKey_s nextKey = new CheekKey_s();
                     nextKey.frame = m_FrameCnt;
-                    nextKey.key = new bool[(int)cCheekPlayerController.CheekState.CS_COUNT];
-                    for (int i = 0; i < (int)cCheekPlayerController.CheekState.CS_COUNT; i++) {
+                    nextKey.key = new bool[(int)cheekKey_e.ck_max];
+                    for (int i = 0; i < (int)cheekKey_e.ck_max; i++) {
                         nextKey.key[i] = m_KeyState[i];
                     }
                     m_KeyArray.Add(nextKey);
@@ -191,7 +190,7 @@ public class cCheekControlUI : MonoBehaviour {
 	}
 
     void resetKeyState() {
-        for (int i = 0; i < (int)cCheekPlayerController.CheekState.CS_COUNT; i++) {
+        for (int i = 0; i < (int)cheekKey_e.ck_max; i++) {
             m_KeyState[i] = false;
         }
     }

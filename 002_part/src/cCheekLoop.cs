@@ -161,7 +161,7 @@ public class cCheekLoop : MonoBehaviour
 	void Start()
 	{
 		// item
-		bool _hasSpecialItem = cClientInfo.instance.HasItem(ItemType.Special);
+		bool _hasSpecialItem = cClientInfo.instance.HasItem(ItemType.skill_energy_up);
 		// With ActiveUserIndex 2 the item icon effect is never shown. Otherwise it is shown only
 		// in multiplayer when the network skill energy count is above zero.
 		if(cGlobalManager.instance.ActiveUserIndex != 2)
@@ -253,12 +253,12 @@ public class cCheekLoop : MonoBehaviour
 				string opponentID = string.Empty;
 				switch(cArcadeManager.instance.CpuBabyWho)
 				{
-				case babyWho_e.doogie:	opponentID = "DOOGIE";	break;
-				case babyWho_e.momoka:	opponentID = "MOMOKA";	break;
-				case babyWho_e.cafLeo:	opponentID = "CAFLEO";	break;
-				case babyWho_e.zambie:	opponentID = "ZAMBIE";	break;
-				case babyWho_e.panpan:	opponentID = "PANPAN";	break;
-				case babyWho_e.donburi:	opponentID = "DONBURI";	break;
+				case babyWho_e.inHouseArcadeBigDigger:	opponentID = "DOOGIE";	break;
+				case babyWho_e.inHouseArcadeClimber:	opponentID = "MOMOKA";	break;
+				case babyWho_e.inHouseArcadeFootFighter:	opponentID = "CAFLEO";	break;
+				case babyWho_e.inHouseArcadeJumper:	opponentID = "ZAMBIE";	break;
+				case babyWho_e.inHouseArcadeSkater:	opponentID = "PANPAN";	break;
+				case babyWho_e.inHouseArcadeMonkey:	opponentID = "DONBURI";	break;
 				}
 				
 				m_GameUIManager.m_IntroUI.Init(false, 
@@ -353,7 +353,8 @@ public class cCheekLoop : MonoBehaviour
 		if(m_isMultiPlay)
 		{
 			// An empty opponent network id means the peer was never reached, and the window that
-			// opens leaves the match at once. Only PlayerA opens the normal disconnect window.
+			// opens leaves the match at once. A P2P link already down (NONE) opens the normal
+			// disconnect window.
 			if(string.Empty == cNetworkClient.instance.m_NetworkId)
 			{
 				cWindowManager.instance.CreateOKWindow(
@@ -362,7 +363,7 @@ public class cCheekLoop : MonoBehaviour
 					cTextManager.instance.GetString(gameString_e.outofrange_desc)
 				);
 			}
-			else if(cNetworkClient.instance.PeerType == PeerType.PlayerA)
+			else if(cNetworkClient.instance.PeerType == PeerType.NONE)
 			{
 				cWindowManager.instance.CreateOKWindow(
 					"DISCONNECT_P2P", 

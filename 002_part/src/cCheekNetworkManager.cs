@@ -349,7 +349,7 @@ public class cCheekNetworkManager : MonoBehaviour {
 		
 		// 自信が準備完了になったパケットを送る
 		cPacketP2P packet = new cPacketP2P();
-		packet.packetID = (int)packetID_e.READY;
+		packet.packetID = (int)packetID_e.PID_P2P_READY;
 		packet.push(cGlobalManager.instance.ActiveUserIndex);
 		
 		cNetworkClient.instance.SendPacketP2P(packet);
@@ -360,10 +360,10 @@ public class cCheekNetworkManager : MonoBehaviour {
 		
 		cPacketP2P packet = new cPacketP2P();
 		if(good) {
-			packet.packetID = (int)packetID_e.KEY_STATE;
+			packet.packetID = (int)packetID_e.PID_P2P_KEYSTATE;
 		}
 		else {
-			packet.packetID = (int)packetID_e.POISON;
+			packet.packetID = (int)packetID_e.PID_P2P_KEYSTATE_BAD;
 		}
 		
 		packet.push(isLeft);
@@ -393,7 +393,7 @@ public class cCheekNetworkManager : MonoBehaviour {
 	public void send_Suspend() {
 		
 		cPacketP2P packet = new cPacketP2P();
-		packet.packetID = (int)packetID_e.SUSPEND;
+		packet.packetID = (int)packetID_e.PID_P2P_SUSPEND;
 		
 		// Suspend and resume go through the reliable channel, unlike key states, so the pause flag
 		// on the other side is not left stale.
@@ -404,7 +404,7 @@ public class cCheekNetworkManager : MonoBehaviour {
 	public void send_Resume() {
 		
 		cPacketP2P packet = new cPacketP2P();
-		packet.packetID = (int)packetID_e.RESUME;
+		packet.packetID = (int)packetID_e.PID_P2P_RESUME;
 		
 		cNetworkClient.instance.SendPacketP2PReliable(packet);
 	}
@@ -417,7 +417,7 @@ public class cCheekNetworkManager : MonoBehaviour {
 		cGlobalManager.instance.setReady(user_index, true);
 		
 		cPacketP2P pct = new cPacketP2P();
-		pct.packetID = (int)packetID_e.ALL_READY;
+		pct.packetID = (int)packetID_e.PID_P2P_ALLREADY;
 		
 		// みんなの準備が終わった状態
 		if(cGlobalManager.instance.getReady(cGlobalManager.instance.ActiveUserIndex))
@@ -515,25 +515,25 @@ public class cCheekNetworkManager : MonoBehaviour {
 	// P2P受信データから対応する処理を探す
 	public void DispatchP2PPacket(cPacketP2P packet) {
 		switch((packetID_e)packet.packetID) {
-		case packetID_e.READY:
+		case packetID_e.PID_P2P_READY:
 			receive_Ready(packet);
 			break;
-		case packetID_e.ALL_READY:
+		case packetID_e.PID_P2P_ALLREADY:
 			receive_AllReady(packet);
 			break;
-		case packetID_e.KEY_STATE:
+		case packetID_e.PID_P2P_KEYSTATE:
 			receive_KeyState(packet);
-			// Only KEY_STATE packets are counted. POISON packets are decoded in exactly the same
-			// way.
+			// Only PID_P2P_KEYSTATE packets are counted. PID_P2P_KEYSTATE_BAD packets are
+			// decoded in exactly the same way.
 			cGlobalManager.instance.PACKET_RECEIVE_COUNT++;
 			break;
-		case packetID_e.POISON:
+		case packetID_e.PID_P2P_KEYSTATE_BAD:
 			receive_KeyState(packet);
 			break;
-		case packetID_e.SUSPEND:
+		case packetID_e.PID_P2P_SUSPEND:
 			receive_Suspend();
 			break;
-		case packetID_e.RESUME:
+		case packetID_e.PID_P2P_RESUME:
 			receive_Resume();
 			break;
 		}

@@ -5,7 +5,7 @@ public class cCheekPlayerController : MonoBehaviour
 	private cCheekPlayer	m_Player = null;
 	
 	/// <summary>
-	/// Indexed by CheekPlayerControllKey_e; six keys, filled by setKeyState and cleared after each
+	/// Indexed by cheekKey_e; six keys, filled by setKeyState and cleared after each
 	/// process.
 	/// </summary>
 	private bool[]	m_KeyState;
@@ -71,17 +71,17 @@ public class cCheekPlayerController : MonoBehaviour
 			return;
 		}
 		
-		if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_left] ||
-			true == m_KeyState[(int)CheekPlayerControllKey_e.pck_right] )
+		if( true == m_KeyState[(int)cheekKey_e.ck_left] ||
+			true == m_KeyState[(int)cheekKey_e.ck_right] )
 		{
 			// 동시에 눌렸을 때
-			if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_left] &&
-				true == m_KeyState[(int)CheekPlayerControllKey_e.pck_right] )
+			if( true == m_KeyState[(int)cheekKey_e.ck_left] &&
+				true == m_KeyState[(int)cheekKey_e.ck_right] )
 			{
 				// With both keys held, the one applied more recently wins; the larger count means
 				// less recent.
-				if( m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_left] > 
-				m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_right] )
+				if( m_PrevKeyFrame[(int)cheekKey_e.ck_left] > 
+				m_PrevKeyFrame[(int)cheekKey_e.ck_right] )
 				{
 					applyRightKey();
 				}
@@ -90,11 +90,11 @@ public class cCheekPlayerController : MonoBehaviour
 					applyLeftKey();
 				}
 			}
-			else if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_left] )
+			else if( true == m_KeyState[(int)cheekKey_e.ck_left] )
 			{
 				applyLeftKey();
 			}
-			else if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_right] )
+			else if( true == m_KeyState[(int)cheekKey_e.ck_right] )
 			{
 				applyRightKey();
 			}
@@ -110,8 +110,8 @@ public class cCheekPlayerController : MonoBehaviour
 	{
 		// A dash needs the same key applied again between 2 and 10 frames ago, and no dash
 		// directly before it.
-		if( 1 < m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_left] && 
-		11 > m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_left] && 
+		if( 1 < m_PrevKeyFrame[(int)cheekKey_e.ck_left] && 
+		11 > m_PrevKeyFrame[(int)cheekKey_e.ck_left] && 
 		true == m_Player.CanUseDash	&& CheekPlayerState_e.ps_dash != m_Player.PrevPlayerState )
 		{
 			CobDebug.Log( m_Player.PrevPlayerState );
@@ -123,8 +123,8 @@ public class cCheekPlayerController : MonoBehaviour
 			m_Player.PlayerState = CheekPlayerState_e.ps_walk;
 		}
 		
-		m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_left] = 0;
-		m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_right] = RESET_PREV_KEY_FRAME;
+		m_PrevKeyFrame[(int)cheekKey_e.ck_left] = 0;
+		m_PrevKeyFrame[(int)cheekKey_e.ck_right] = RESET_PREV_KEY_FRAME;
 		
 		m_Player.MoveDir = CheekPlayerMoveDirection_e.pmd_left;
 	}
@@ -132,8 +132,8 @@ public class cCheekPlayerController : MonoBehaviour
 	// 오른쪽 키 조작에 따른 상태 처리
 	private void applyRightKey()
 	{
-		if( 1 < m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_right] && 
-		11 > m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_right] && 
+		if( 1 < m_PrevKeyFrame[(int)cheekKey_e.ck_right] && 
+		11 > m_PrevKeyFrame[(int)cheekKey_e.ck_right] && 
 		true == m_Player.CanUseDash	 && CheekPlayerState_e.ps_dash != m_Player.PrevPlayerState ) 
 		{
 			CobDebug.Log( m_Player.PrevPlayerState );
@@ -145,8 +145,8 @@ public class cCheekPlayerController : MonoBehaviour
 			m_Player.PlayerState = CheekPlayerState_e.ps_walk;
 		}
 		
-		m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_right] = 0;
-		m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_left] = RESET_PREV_KEY_FRAME;
+		m_PrevKeyFrame[(int)cheekKey_e.ck_right] = 0;
+		m_PrevKeyFrame[(int)cheekKey_e.ck_left] = RESET_PREV_KEY_FRAME;
 		
 		m_Player.MoveDir = CheekPlayerMoveDirection_e.pmd_right;
 	}
@@ -157,21 +157,21 @@ public class cCheekPlayerController : MonoBehaviour
 		if( CheekPlayerState_e.ps_idle == m_Player.PlayerState ||
 		(	CheekPlayerState_e.ps_walk == m_Player.PlayerState ) )
 		{
-			if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_attack] )
+			if( true == m_KeyState[(int)cheekKey_e.ck_attack] )
 			{
-				m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_attack] = 0;
+				m_PrevKeyFrame[(int)cheekKey_e.ck_attack] = 0;
 			
 				m_Player.PlayerState = CheekPlayerState_e.ps_attack;
 			}
-			else if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_avoid] )
+			else if( true == m_KeyState[(int)cheekKey_e.ck_avoid] )
 			{
-				m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_avoid] = 0;
+				m_PrevKeyFrame[(int)cheekKey_e.ck_avoid] = 0;
 					
 				m_Player.PlayerState = CheekPlayerState_e.ps_avoid;
 			}
-			else if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_taunt] && true == m_Player.CanUseTaunt )
+			else if( true == m_KeyState[(int)cheekKey_e.ck_taunt] && true == m_Player.CanUseTaunt )
 			{
-				m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_taunt] = 0;
+				m_PrevKeyFrame[(int)cheekKey_e.ck_taunt] = 0;
 					
 				m_Player.PlayerState = CheekPlayerState_e.ps_taunt;
 			}
@@ -181,20 +181,20 @@ public class cCheekPlayerController : MonoBehaviour
 		{
 			// During attack or avoid, a new action is taken only inside the chain window that the
 			// animation opens near the clip end.
-			if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_attack] )
+			if( true == m_KeyState[(int)cheekKey_e.ck_attack] )
 			{
 				if( true == m_Player.CanAttackWhileAttack )
 				{
-					m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_attack] = 0;
+					m_PrevKeyFrame[(int)cheekKey_e.ck_attack] = 0;
 			
 					m_Player.PlayerState = CheekPlayerState_e.ps_attack;
 				}
 			}
-			else if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_avoid] )
+			else if( true == m_KeyState[(int)cheekKey_e.ck_avoid] )
 			{
 				if( true == m_Player.CanAttackWhileAttack )
 				{
-					m_PrevKeyFrame[(int)CheekPlayerControllKey_e.pck_avoid] = 0;
+					m_PrevKeyFrame[(int)cheekKey_e.ck_avoid] = 0;
 					
 					m_Player.PlayerState = CheekPlayerState_e.ps_avoid;
 				}
@@ -210,7 +210,7 @@ public class cCheekPlayerController : MonoBehaviour
 		}
 		
 		if(	CheekPlayerState_e.ps_dash == m_Player.PlayerState &&
-			true == m_KeyState[(int)CheekPlayerControllKey_e.pck_attack ] )
+			true == m_KeyState[(int)cheekKey_e.ck_attack ] )
 		{
 			m_Player.DashAttackOn = true;
 		}
@@ -218,7 +218,7 @@ public class cCheekPlayerController : MonoBehaviour
 	
 	private void UpdateItemKeyState()
 	{
-		if( true == m_KeyState[(int)CheekPlayerControllKey_e.pck_item] )
+		if( true == m_KeyState[(int)cheekKey_e.ck_item] )
 		{
 			// Every frame the item key is set adds 20 health rate; nothing here limits how often.
 			m_Player.AddHealthRate( 20.0f );

@@ -99,16 +99,16 @@ public class cCheekPlayerCreator : MonoBehaviour {
             partsType_e _type = cShopItem.instance.GetPartsInfo( _who, _equip[i] ).type;
             // Only these part types are copied onto the portrait heads; other equipment appears
             // only on the full fighter.
-            if ( _type == partsType_e.PARTS_TYPE_FLAG 
-                || _type == partsType_e.PARTS_TYPE_FACE 
-                || _type == partsType_e.PARTS_TYPE_BADGE
-                || _type == partsType_e.PARTS_TYPE_NECKLACE
-                || _type == partsType_e.PARTS_TYPE_BACK ) {
+            if ( _type == partsType_e.HAT 
+                || _type == partsType_e.FACE 
+                || _type == partsType_e.HAIR
+                || _type == partsType_e.GLASSES
+                || _type == partsType_e.EYES ) {
                 m_LeftPartsHead[i] = _parts[i];
                 m_LeftHolderHead[i] = _holder[i];
-                // Helmet here means a flag part; it makes Update skip the face-texture swap for
+                // Helmet here means a HAT part; it makes Update skip the face-texture swap for
                 // that side.
-                if ( _type == partsType_e.PARTS_TYPE_FLAG ) {
+                if ( _type == partsType_e.HAT ) {
                     m_LeftHasHelmet = true;
                 }
             }
@@ -126,7 +126,7 @@ public class cCheekPlayerCreator : MonoBehaviour {
 
         // Big head is applied only to human fighters; the CPU fighter never receives it.
         if ( cGlobalManager.instance.ActiveUserIndex == 0 ) {
-            if ( cClientInfo.instance.isEquippedItem( ItemType.BIGHEAD ) ) {
+            if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
                 m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
             }
         }
@@ -171,14 +171,14 @@ public class cCheekPlayerCreator : MonoBehaviour {
 
             partsType_e _type = cShopItem.instance.GetPartsInfo( _who, _equip[i] ).type;
 
-            if (_type == partsType_e.PARTS_TYPE_FLAG
-                || _type == partsType_e.PARTS_TYPE_FACE
-                || _type == partsType_e.PARTS_TYPE_BADGE
-                || _type == partsType_e.PARTS_TYPE_NECKLACE
-                || _type == partsType_e.PARTS_TYPE_BACK ) {
+            if (_type == partsType_e.HAT
+                || _type == partsType_e.FACE
+                || _type == partsType_e.HAIR
+                || _type == partsType_e.GLASSES
+                || _type == partsType_e.EYES ) {
                 m_RightPartsHead[i] = _parts[i];
                 m_RightHolderHead[i] = _holder[i];
-                if (_type == partsType_e.PARTS_TYPE_FLAG) {
+                if (_type == partsType_e.HAT) {
                     m_RightHasHelmet = true;
                 }
             }
@@ -192,7 +192,7 @@ public class cCheekPlayerCreator : MonoBehaviour {
         m_RightChar.transform.localScale = Vector3.one * 3.25f;
         
         if ( cGlobalManager.instance.ActiveUserIndex == 1 ) {
-            if ( cClientInfo.instance.isEquippedItem( ItemType.BIGHEAD ) ) {
+            if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
                 m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
             }
         }

@@ -38,7 +38,7 @@ public class cClientInfoUI : MonoBehaviour
 		m_InitPos = new Vector2(Screen.width * x + m_BG.pixelInset.x,
 							Screen.height * (1.0f - y) - m_BG.pixelInset.y);
 
-		if (cDeviceManager.Language == LanguageType.TH)
+		if (cDeviceManager.Language == LanguageType.GUK)
 		{
 			m_ItemName.pixelOffset -= new Vector2(0, 2);
 		}

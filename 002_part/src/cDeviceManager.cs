@@ -46,7 +46,7 @@ public class cDeviceManager : MonoBehaviour {
                         m_Language = LanguageType.English;
                         break;
                     case "ko":
-                        m_Language = LanguageType.Korean;
+                        m_Language = LanguageType.GUK;
                         break;
                     default:
                         m_Language = LanguageType.English;
@@ -153,7 +153,7 @@ public class cDeviceManager : MonoBehaviour {
 	// 진동 1이 on 0이 off
     public static void Vibrate()
     {
-        if (cClientInfo.instance.Vibration == (int)VibrationType.On)
+        if (cClientInfo.instance.Vibration == (int)saveData_e.On)
         { // 진동on 상태이면 바로 발생
             Handheld.Vibrate();            
         }

@@ -239,7 +239,7 @@ public class cDummyManager : MonoBehaviour
             for (int i = 0; i < basePartIds.Length; i++)
             {
                 partsType_e pt = cShopItem.instance.GetPartsInfo(babyWho, basePartIds[i]).type;
-                if (pt == partsType_e.HEAD || pt == partsType_e.EYE || pt == partsType_e.MOUSE)
+                if (pt == partsType_e.HAIR || pt == partsType_e.EYES || pt == partsType_e.FACE)
                 {
                     equipList.Add(basePartIds[i]);
                 }
@@ -248,14 +248,14 @@ public class cDummyManager : MonoBehaviour
         else
         {
             equipList.Add(pkgInfo.head);
-            // A HEAD item still needs the base eyes and mouth; any other head-slot type is assumed
+            // A HAIR item still needs the base eyes and mouth; any other head-slot type is assumed
             // to cover the face.
-            if (cShopItem.instance.GetPartsInfo(babyWho, pkgInfo.head).type == partsType_e.HEAD)
+            if (cShopItem.instance.GetPartsInfo(babyWho, pkgInfo.head).type == partsType_e.HAIR)
             {
                 for (int i = 0; i < basePartIds.Length; i++)
                 {
                     partsType_e pt = cShopItem.instance.GetPartsInfo(babyWho, basePartIds[i]).type;
-                    if (pt == partsType_e.EYE || pt == partsType_e.MOUSE)
+                    if (pt == partsType_e.EYES || pt == partsType_e.FACE)
                     {
                         equipList.Add(basePartIds[i]);
                     }
@@ -357,9 +357,9 @@ public class cDummyManager : MonoBehaviour
         List<cPartsInfo> list;
 
         // head(with eye, mouse)        
-        list = cShopItem.instance.GetShopItems(babyWho, partsType_e.HEAD);        
-        // HEAD and FACE items share one draw, because either one fills the head slot.
-        list.AddRange(cShopItem.instance.GetShopItems(babyWho, partsType_e.FACE));    
+        list = cShopItem.instance.GetShopItems(babyWho, partsType_e.HAIR);        
+        // HAIR and HAT items share one draw, because either one fills the head slot.
+        list.AddRange(cShopItem.instance.GetShopItems(babyWho, partsType_e.HAT));    
         // With n shop items, ran lies in -1..n-1, so the base parts come up with probability
         // 1/(n+1). An empty list always gives -1.
         int ran = Random.Range(-1, list.Count);
@@ -368,7 +368,7 @@ public class cDummyManager : MonoBehaviour
             for (int i = 0; i < basePartIds.Length; i++)
             {
                 partsType_e pt = cShopItem.instance.GetPartsInfo(basePartIds[i]).type;
-                if (pt == partsType_e.HEAD || pt == partsType_e.EYE || pt == partsType_e.MOUSE)
+                if (pt == partsType_e.HAIR || pt == partsType_e.EYES || pt == partsType_e.FACE)
                 {// 파츠일 경우
                     equipList.Add(basePartIds[i]);
                 }
@@ -376,18 +376,18 @@ public class cDummyManager : MonoBehaviour
         }
         else
         {
-            // A FACE item replaces head, eyes and mouth, so no base parts are added with it.
-            if (cShopItem.instance.GetPartsInfo(list[ran].id).type == partsType_e.FACE)
+            // A HAT item replaces hair, eyes and mouth, so no base parts are added with it.
+            if (cShopItem.instance.GetPartsInfo(list[ran].id).type == partsType_e.HAT)
             {
                 equipList.Add(list[ran].id);
             }
-            else if (cShopItem.instance.GetPartsInfo(list[ran].id).type == partsType_e.HEAD)
+            else if (cShopItem.instance.GetPartsInfo(list[ran].id).type == partsType_e.HAIR)
             {
                 // eye, mouse 처리                
                 for (int j = 0; j < basePartIds.Length; j++)
                 {
                     partsType_e pt = cShopItem.instance.GetPartsInfo(basePartIds[j]).type;
-                    if (pt == partsType_e.EYE || pt == partsType_e.MOUSE)
+                    if (pt == partsType_e.EYES || pt == partsType_e.FACE)
                     {// 파츠일 경우
                         equipList.Add(basePartIds[j]);
                     }

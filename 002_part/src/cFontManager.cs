@@ -44,7 +44,7 @@ public class cFontManager : MonoBehaviour
         // English set.
         switch (cDeviceManager.Language)
         {
-            case LanguageType.Korean:
+            case LanguageType.GUK:
                 LoadKoreanFont();
                 break;
             case LanguageType.English:

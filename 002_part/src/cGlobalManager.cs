@@ -31,7 +31,7 @@ public class cGlobalManager : MonoBehaviour {
 	private int			m_StageID;
 
 	// Result--------------
-	private MatchResult	m_ClientResult = MatchResult.DRAW;
+	private MatchResult	m_ClientResult = MatchResult.Draw;
 	public int			m_LeftWin;
 	public int			m_RightWin;
 	private int			m_AttackCnt;
@@ -191,7 +191,7 @@ public class cGlobalManager : MonoBehaviour {
 			m_SportsResult[i].GameID = gameID_e.ARCADE;
 
 			m_SportsResult[i].Point = 0;
-			m_SportsResult[i].Result = MatchResult.DRAW;
+			m_SportsResult[i].Result = MatchResult.Draw;
 			m_SportsResult[i].GotCon = 0;
 		}
 	}
@@ -638,37 +638,37 @@ public class cGlobalManager : MonoBehaviour {
 
 		for(int i=0;i<m_SportsResult.Length;i++)
 		{
-			if(m_SportsResult[i].Result == MatchResult.WIN || m_SportsResult[i].Result == MatchResult.PERFECT)
+			if(m_SportsResult[i].Result == MatchResult.Win || m_SportsResult[i].Result == MatchResult.Perfect)
 			{
 				winScore++;
 			}
-			else if(m_SportsResult[i].Result == MatchResult.LOSE)
+			else if(m_SportsResult[i].Result == MatchResult.Lose)
 			{
 				winScore--;
 			}
-			else if(m_SportsResult[i].Result == MatchResult.DRAW)
+			else if(m_SportsResult[i].Result == MatchResult.Draw)
 			{
 			}
-			else if(m_SportsResult[i].Result == MatchResult.NONE)
+			else if(m_SportsResult[i].Result == MatchResult.None)
 			{
-				// Any NONE result makes the whole set NONE, so an unfinished set never counts as a
+				// Any None result makes the whole set None, so an unfinished set never counts as a
 				// win or loss.
-				return MatchResult.NONE;
+				return MatchResult.None;
 			}
 		}
 
-		// Wins and PERFECTs add one, losses take one away, draws add nothing; for example WIN,
-		// LOSE, DRAW sums to 0 and gives DRAW.
+		// Wins and Perfects add one, losses take one away, draws add nothing; for example Win,
+		// Lose, Draw sums to 0 and gives Draw.
 		if(winScore == 0)
 		{
-			return MatchResult.DRAW;
+			return MatchResult.Draw;
 		}
 		else if(winScore > 0)
 		{
-			return MatchResult.WIN;
+			return MatchResult.Win;
 		}
 
-		return MatchResult.LOSE;
+		return MatchResult.Lose;
 	}
 
 	public int getSportsMatchPoint()
@@ -699,13 +699,13 @@ public class cGlobalManager : MonoBehaviour {
 	{
 		switch(res)
 		{
-		case MatchResult.LOSE:
-			return MatchResult.WIN;
+		case MatchResult.Lose:
+			return MatchResult.Win;
 			
-		case MatchResult.DRAW:
-			return MatchResult.DRAW;
+		case MatchResult.Draw:
+			return MatchResult.Draw;
 		}
-		// WIN, PERFECT, NONE and any other value all map to LOSE.
-		return MatchResult.LOSE;
+		// Win, Perfect, None and any other value all map to Lose.
+		return MatchResult.Lose;
 	}
 }

@@ -232,7 +232,7 @@ public class cIntroUI : MonoBehaviour
         {
             m_LeftChar = cCharacterGenerator.CreateCharacter(m_CharacterPrefab[cClientInfo.instance.BabyWho], leftPartsObject, leftPartsHolder);
             m_RightChar = cCharacterGenerator.CreateCharacter(m_CharacterPrefab[roundEnemyType], rightPartsObject, rightPartsHolder);
-            if (cClientInfo.instance.isEquippedItem(ItemType.HMD))
+            if (cClientInfo.instance.isEquippedItem(ItemType.big_head))
             {
                 m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
             }
@@ -246,7 +246,7 @@ public class cIntroUI : MonoBehaviour
             m_RightChar = cCharacterGenerator.CreateCharacter(m_CharacterPrefab[cClientInfo.instance.BabyWho], leftPartsObject, leftPartsHolder);
             m_LeftChar = cCharacterGenerator.CreateCharacter(m_CharacterPrefab[roundEnemyType], rightPartsObject, rightPartsHolder);
 
-            if (cClientInfo.instance.isEquippedItem(ItemType.HMD))
+            if (cClientInfo.instance.isEquippedItem(ItemType.big_head))
             {
                 m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
             }
@@ -673,32 +673,32 @@ public class cIntroUI : MonoBehaviour
             m_GameMode = value;
             switch (m_GameMode)
             {
-                case gameID_e.gId_Run100m:
+                case gameID_e.eID_100M:
                     m_GameModeSound = cResourcesManager.get100mNameSound();
                     m_GameModeTexture = cResourcesManager.get100mIntro();
                     m_GameModeNameTexture = cResourcesManager.get100mIntroText();
                     break;
-                case gameID_e.gId_Jump:
+                case gameID_e.eID_JUMPROPE:
                     m_GameModeSound = cResourcesManager.getJumpRopeNameSound();
                     m_GameModeTexture = cResourcesManager.getJumpRopeIntro();
                     m_GameModeNameTexture = cResourcesManager.getJumpRopeIntroText();
                     break;
-                case gameID_e.gId_Rhino:
+                case gameID_e.eID_RHINO:
                     m_GameModeSound = cResourcesManager.getRhinoNameSound();
                     m_GameModeTexture = cResourcesManager.getRhinoIntro();
                     m_GameModeNameTexture = cResourcesManager.getRhinoIntroText();
                     break;
-                case gameID_e.gId_Octo:
+                case gameID_e.eID_OCTOPUS:
                     m_GameModeSound = cResourcesManager.getOctoNameSound();
                     m_GameModeTexture = cResourcesManager.getOctoIntro();
                     m_GameModeNameTexture = cResourcesManager.getOctoIntroText();
                     break;
-                case gameID_e.gId_Balance:
+                case gameID_e.eID_PARASAIL:
                     m_GameModeSound = cResourcesManager.getBalanceNameSound();
                     m_GameModeTexture = cResourcesManager.getBalanceIntro();
                     m_GameModeNameTexture = cResourcesManager.getBalanceIntroText();
                     break;
-                case gameID_e.gId_Slapping:
+                case gameID_e.cheek:
                     m_GameModeSound = cResourcesManager.getSlappingNameSound();
                     m_GameModeTexture = cResourcesManager.getSlappingIntro();
                     m_GameModeNameTexture = cResourcesManager.getSlappingIntroText();

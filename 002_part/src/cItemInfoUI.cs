@@ -77,7 +77,7 @@ public class cItemInfoUI : MonoBehaviour
 		// background inset. Every drawing offset in OnGUI is relative to this point.
 		m_InitPos = new Vector2(Screen.width * x + m_BG.pixelInset.x, Screen.height * (1.0f - y) - m_BG.pixelInset.y);
 
-        if ( cDeviceManager.Language == LanguageType.Russian )
+        if ( cDeviceManager.Language == LanguageType.GUK )
         {
             m_ItemName.pixelOffset -= new Vector2( 0, 2 );
         }
@@ -589,11 +589,11 @@ public class cItemInfoUI : MonoBehaviour
 		for (int i = 0; i < parts.Count; i++)
 		{
 			cPartsInfo temp = cShopItem.instance.GetPartsInfo(cClientInfo.instance.BabyWho, parts[i]);
-			// The new total drops any equipped part of the same type. HAIR and HEAD count as one
+			// The new total drops any equipped part of the same type. HAIR and HAT count as one
 			// slot, so a hat removes hair and hair removes a hat.
 			if(info.type != temp.type)
 			{
-				if(!(info.type == partsType_e.HAIR && temp.type == partsType_e.HEAD) && !(info.type == partsType_e.HEAD && temp.type == partsType_e.HAIR))
+				if(!(info.type == partsType_e.HAIR && temp.type == partsType_e.HAT) && !(info.type == partsType_e.HAT && temp.type == partsType_e.HAIR))
 				{
 					newP += temp.power;
 					newS += temp.speed;
@@ -874,45 +874,45 @@ public class cItemInfoUI : MonoBehaviour
 
 			switch(temp.type)
 			{
-			// HAIR and HEAD are both dropped by headLimit.
+			// HAIR and HAT are both dropped by headLimit.
 			case partsType_e.HAIR:
-			case partsType_e.HEAD:
+			case partsType_e.HAT:
 				if(pkg.headLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
 				}
 				break;
-			case partsType_e.BODY:
+			case partsType_e.SHIRTS:
 				if(pkg.shirtsLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
 				}
 				break;
-			case partsType_e.LEFTHAND:
+			case partsType_e.GLOVES:
 				if(pkg.glovesLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
 				}
 				break;
-			case partsType_e.LEG:
+			case partsType_e.PANTS:
 				if(pkg.pantsLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
 				}
 				break;
-			case partsType_e.FOOT:
+			case partsType_e.SHOES:
 				if(pkg.shoesLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
 				}
 				break;
-			case partsType_e.UTILITY:
+			case partsType_e.NECKLACE:
 				if(pkg.necklaceLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
 				}
 				break;
-			case partsType_e.FACE:
+			case partsType_e.GLASSES:
 				if(pkg.glassesLimit == false)
 				{
 					newP += temp.power; newS += temp.speed;
@@ -1171,7 +1171,7 @@ public class cItemInfoUI : MonoBehaviour
 		int newP = 0;
 		int newS = 0;
 		
-		if(info.ItemType == ItemType.Package)
+		if(info.ItemType == ItemType.common_package)
 		{
 			newP = baseP;
 			newS = baseS;
@@ -1191,48 +1191,48 @@ public class cItemInfoUI : MonoBehaviour
 		{
 			cPartsInfo temp = cShopItem.instance.GetPartsInfo(cClientInfo.instance.BabyWho, parts[i]);
 
-			if(info.ItemType == ItemType.Package)
+			if(info.ItemType == ItemType.common_package)
 			{
 				switch(temp.type)
 				{
 				case partsType_e.HAIR:
-				case partsType_e.HEAD:
+				case partsType_e.HAT:
 					if(pkg.headLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
 					}
 					break;
-				case partsType_e.BODY:
+				case partsType_e.SHIRTS:
 					if(pkg.shirtsLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
 					}
 					break;
-				case partsType_e.LEFTHAND:
+				case partsType_e.GLOVES:
 					if(pkg.glovesLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
 					}
 					break;
-				case partsType_e.LEG:
+				case partsType_e.PANTS:
 					if(pkg.pantsLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
 					}
 					break;
-				case partsType_e.FOOT:
+				case partsType_e.SHOES:
 					if(pkg.shoesLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
 					}
 					break;
-				case partsType_e.UTILITY:
+				case partsType_e.NECKLACE:
 					if(pkg.necklaceLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
 					}
 					break;
-				case partsType_e.FACE:
+				case partsType_e.GLASSES:
 					if(pkg.glassesLimit == false)
 					{
 						newP += temp.power; newS += temp.speed;
@@ -1243,7 +1243,7 @@ public class cItemInfoUI : MonoBehaviour
 			baseP += temp.power;
 			baseS += temp.speed;
 		}
-		if(info.ItemType == ItemType.Package)
+		if(info.ItemType == ItemType.common_package)
 		{
 			newP += pkg.power;
 			newS += pkg.speed;
@@ -1256,7 +1256,7 @@ public class cItemInfoUI : MonoBehaviour
 		}
 
 		m_ItemName.text = info.name;
-		if(info.ItemType == ItemType.Badge_Free && cClientInfo.instance.isCashEventOn())
+		if(info.ItemType == ItemType.charge_medal && cClientInfo.instance.isCashEventOn())
 		{
 			m_ItemName.text += " x2";
 		}
@@ -1274,16 +1274,16 @@ public class cItemInfoUI : MonoBehaviour
 		{
 			switch(param.Type)
 			{
-			case ItemParameterType.PlusMaxPower:
+			case ItemParameterType.power:
 				newP += (int)param.Value;
 				break;
-			case ItemParameterType.PlusMaxSpeed:
+			case ItemParameterType.speed:
 				newS += (int)param.Value;
 				break;
-			case ItemParameterType.MaxPowerRatio:
+			case ItemParameterType.power_bonus:
 				powerRatio += (int)param.Value / 100.0f;
 				break;
-			case ItemParameterType.MaxSpeedRatio:
+			case ItemParameterType.speed_bonus:
 				speedRatio += (int)param.Value / 100.0f;
 				break;
 			}
@@ -1309,7 +1309,7 @@ public class cItemInfoUI : MonoBehaviour
 		m_DaysLeft = 0;
 		m_EaLeft = 0;
 		m_Unavailable = false;
-		if(info.ItemType == ItemType.Package)
+		if(info.ItemType == ItemType.common_package)
 		{
 			m_IsCommonItem = true;
 		}
@@ -1317,7 +1317,7 @@ public class cItemInfoUI : MonoBehaviour
 		{
 			// An owned and equipped non-package item is already in the current total, so no change
 			// is shown.
-			if(cClientInfo.instance.isEquippedItem(info.ID) && info.ItemType != ItemType.Package)
+			if(cClientInfo.instance.isEquippedItem(info.ID) && info.ItemType != ItemType.common_package)
 			{
 				m_AddPower = 0;
 				m_AddSpeed = 0;
@@ -1326,10 +1326,10 @@ public class cItemInfoUI : MonoBehaviour
 			{
 				switch(param.Type)
 				{
-				case ItemParameterType.Quantity:
+				case ItemParameterType.quantity:
 					m_EaLeft = cClientInfo.instance.GetItemQuantity(info.ID);
 					break;
-				case ItemParameterType.UsageDays:
+				case ItemParameterType.period:
 					DateTime boughtDate = cClientInfo.instance.GetItemBoughtDate(info.ID);
 					DateTime endDate = boughtDate.AddDays((int)param.Value);
 					CobDebug.Log("Bought : " + boughtDate.Year + " " + boughtDate.Day + " " + boughtDate.Hour + " " + boughtDate.Minute + " " + boughtDate.Second);
@@ -1370,18 +1370,18 @@ public class cItemInfoUI : MonoBehaviour
 		}
 		else
 		{
-			// An unowned ResurrectionAll is marked unavailable when any ResurrectionAll is already
+			// An unowned costume_free is marked unavailable when any costume_free is already
 			// held, which replaces the price row.
-			if(info.ItemType == ItemType.ResurrectionAll)
+			if(info.ItemType == ItemType.costume_free)
 			{
-				if(cClientInfo.instance.HasItem(ItemType.ResurrectionAll))
+				if(cClientInfo.instance.HasItem(ItemType.costume_free))
 				{
 					m_Unavailable = true;
 				}
 			}
 		}
-		// Badge_Free and ResurrectionSingle never show the detail button.
-		if(info.ItemType == ItemType.Badge_Free || info.ItemType == ItemType.ResurrectionSingle)
+		// charge_medal and charge_cashpoint never show the detail button.
+		if(info.ItemType == ItemType.charge_medal || info.ItemType == ItemType.charge_cashpoint)
 		{
 			m_DetailBtn.gameObject.active = false;
 		}

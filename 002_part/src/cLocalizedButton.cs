@@ -13,7 +13,7 @@ public class cLocalizedButton : MonoBehaviour {
 	private void Awake() {
 		m_InputButton = GetComponent<cInputButton>();
 		switch (cDeviceManager.Language) {
-		case LanguageType.Korean :
+		case LanguageType.GUK :
 			m_InputButton.m_DownTexture = m_KoDownTexture;
 			m_InputButton.m_UpTexture = m_KoUpTexture;
 			break;

@@ -12,7 +12,7 @@ public class cLocalizedButtonTextureAnimation : MonoBehaviour {
 	private void Awake() {
 		m_Animation = GetComponent<cButtonTextureAnimation>();
 		switch (cDeviceManager.Language) {
-		case LanguageType.Korean :
+		case LanguageType.GUK :
 			m_Animation.m_Texture = m_KoTexture;
 			break;
 		default :

@@ -11,7 +11,7 @@ public class cLocalizedGUI : MonoBehaviour {
 	private void Awake() {
 		m_GuiTexture = guiTexture;
 		switch (cDeviceManager.Language) {
-		case LanguageType.Korean :
+		case LanguageType.GUK :
 			m_GuiTexture.texture = m_KoTexture;
 			break;
 		default :

@@ -1182,7 +1182,7 @@ public class cMainButtons : MonoBehaviour {
 			BuyBaby();
 			cClientInfo.ChargeData cData = new cClientInfo.ChargeData();
 			cData.Price = cShopItem.instance.getBabyCashPrice((int)m_CurBaby);
-			cData.Type = (babyWho_e)m_CurBaby;
+			cData.Type = (ChargeType)m_CurBaby;
 			cData.ChargeValue = 0;
 			cClientInfo.instance.ChargeList.Add( cData );
 			cClientInfo.instance.WriteChargeFile();

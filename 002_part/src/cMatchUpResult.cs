@@ -44,8 +44,8 @@ public class cMatchUpResult : MonoBehaviour {
 	
 	void Awake()
 	{
-		// The server peer never gets a retry button; only the other peer can start a rematch.
-		if( cNetworkClient.instance.PeerType == PeerType.PEER_SERVER )
+		// With no peer left (NONE) there is no retry button, since no rematch can be asked.
+		if( cNetworkClient.instance.PeerType == PeerType.NONE )
 		{
 			m_RetryBtn.gameObject.active = false;	
 		}
@@ -86,7 +86,7 @@ public class cMatchUpResult : MonoBehaviour {
 			m_LeftChar = cCharacterGenerator.CreateCharacter( m_CharPrefab[cClientInfo.instance.BabyWho] , localAttObj , localAttBoneHolder );
 			m_RightChar = cCharacterGenerator.CreateCharacter( m_CharPrefab[cNetworkClient.instance.m_NetworkBabyWho] , networkAttObj , networkAttBoneHolder );
 			
-			if( cClientInfo.instance.isEquippedItem( ItemType.ITEM_HAT ) )
+			if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) )
 			{
 				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 			}
@@ -96,8 +96,8 @@ public class cMatchUpResult : MonoBehaviour {
 				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 			}
 			
-			// The chat panel slides in on the local player's side only for the non-server peer.
-			if( cNetworkClient.instance.PeerType != PeerType.PEER_SERVER )
+			// The chat panel slides in on the local player's side only while a peer is linked.
+			if( cNetworkClient.instance.PeerType != PeerType.NONE )
 			{
 				m_LeftChatAnimation.SetIn();
 			}
@@ -107,7 +107,7 @@ public class cMatchUpResult : MonoBehaviour {
 			m_RightChar = cCharacterGenerator.CreateCharacter( m_CharPrefab[cClientInfo.instance.BabyWho] , localAttObj , localAttBoneHolder );		
 			m_LeftChar = cCharacterGenerator.CreateCharacter( m_CharPrefab[cNetworkClient.instance.m_NetworkBabyWho] , networkAttObj , networkAttBoneHolder );
 			
-			if( cClientInfo.instance.isEquippedItem( ItemType.ITEM_HAT ) )
+			if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) )
 			{
 				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 			}
@@ -117,7 +117,7 @@ public class cMatchUpResult : MonoBehaviour {
 				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 			}
 			
-			if( cNetworkClient.instance.PeerType != PeerType.PEER_SERVER )
+			if( cNetworkClient.instance.PeerType != PeerType.NONE )
 			{
 				m_RightChatAnimation.SetIn();
 			}
@@ -141,14 +141,14 @@ public class cMatchUpResult : MonoBehaviour {
 		{
 			
 			// In this mode GameResult is rebuilt from the sports result. GameResult is side-based:
-			// 0 means the left side won, 1 the right side, 2 a draw. A player-1 win with the local
+			// 0 means the left side won, 1 the right side, 2 a draw. A local loss with the local
 			// player at index 1 (right side) therefore gives 0.
 			switch( cGlobalManager.instance.getSportsMatchResult() )
 			{
-			case MatchResult.RESULT_DRAW:
+			case MatchResult.Draw:
 				cGlobalManager.instance.GameResult = 2;
 				break;
-			case MatchResult.RESULT_WIN_PLAYER_1:
+			case MatchResult.Lose:
 				if( cGlobalManager.instance.ActiveUserIndex == 0 )
 				{
 					cGlobalManager.instance.GameResult = 1;
@@ -673,9 +673,9 @@ public class cMatchUpResult : MonoBehaviour {
 				cNetworkClient.instance.ResetNetworkInfo();
 				cNetworkClient.instance.ResetNetworkResult();
 				
-				// Both branches end the game and return to the stage. Only the non-server peer
-				// also sends the peer-to-peer disconnect.
-				if( cNetworkClient.instance.PeerType == PeerType.PEER_SERVER )
+				// Both branches end the game and return to the stage. Only while a peer is
+				// linked is the peer-to-peer disconnect also sent.
+				if( cNetworkClient.instance.PeerType == PeerType.NONE )
 				{
 					cWindowManager.instance.DestroyCurWindow();
 					

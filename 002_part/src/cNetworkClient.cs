@@ -241,7 +241,7 @@ public class cNetworkClient : MonoBehaviour {
     public int m_NetworkWinCount = 0;
     public int m_NetworkDrawCount = 0;
     public int m_NetworkLoseCount = 0;
-    public int m_NetworkBabyWho = (int)Ming.None;
+    public int m_NetworkBabyWho = (int)babyWho_e.none;
     public List<int> m_NetworkEquip = new List<int>();
     public int m_NetworkPkgEquip = -1;
     public bool m_NetworkCanUseDash;
@@ -594,7 +594,7 @@ public class cNetworkClient : MonoBehaviour {
         m_NetworkCountry = 0;
         m_NetworkExp = 0;
         m_NetworkRank = 0;
-        m_NetworkBabyWho = (int)Ming.None;
+        m_NetworkBabyWho = (int)babyWho_e.none;
         m_NetworkPkgEquip = -1;
         m_NetworkWinCount = 0;
         m_NetworkDrawCount = 0;
@@ -1484,7 +1484,7 @@ public class cNetworkClient : MonoBehaviour {
         MemoryStream stream = new MemoryStream();
         StreamWriter writer = new StreamWriter(stream);
         writer.WriteLine(cClientInfo.instance.BabyWho);
-        if(cClientInfo.instance.BabyWho != (int)Ming.None && cClientInfo.instance.Equip[cClientInfo.instance.BabyWho].Count > 0)
+        if(cClientInfo.instance.BabyWho != (int)babyWho_e.none && cClientInfo.instance.Equip[cClientInfo.instance.BabyWho].Count > 0)
         {
 
             writer.WriteLine(cClientInfo.instance.Equip[cClientInfo.instance.BabyWho].Count);
@@ -1506,7 +1506,7 @@ public class cNetworkClient : MonoBehaviour {
         m_Writer.Write(itemData.Length);
         m_Writer.Write(itemData, 0, itemData.Length);
         int omItem = 0;
-        if(cClientInfo.instance.isEquippedItem(ItemType.om))
+        if(cClientInfo.instance.isEquippedItem(ItemType.big_head))
         {
             omItem = 1;
         }
@@ -1986,12 +1986,12 @@ public class cNetworkClient : MonoBehaviour {
         
         switch(win)
         {
-        case MatchResult.draw :
+        case MatchResult.Draw :
             cClientInfo.instance.SportsDrawCount++;
             m_NetworkDrawCount++;
             break;
     
-        case MatchResult.lose :
+        case MatchResult.Lose :
             cClientInfo.instance.SportsLoseCount++;
             m_NetworkWinCount++;
             break;
@@ -2613,7 +2613,7 @@ public class cNetworkClient : MonoBehaviour {
         }
         else
         {
-            cSceneManager.instance.LoadLevel("matchUpResult");
+            cSceneManager.instance.LoadLevel("matchupResult");
         }
     }
     
@@ -3206,7 +3206,7 @@ public class cNetworkClient : MonoBehaviour {
 		cWindowManager.instance.DestroyCurWindow();
 		int exp = m_Reader.ReadInt32();
         cWindowManager.instance.CreateGiftWindow("GOT_GIFT",new Rect(240f, 160f, 240f, 100f),
-                exp, 0, (int)Ming.None, cTextManager.instance.GetString(gameString_e.event6_sub6));
+                exp, 0, (int)babyWho_e.none, cTextManager.instance.GetString(gameString_e.event6_sub6));
         cClientInfo.instance.GotCon(exp);
 		cClientInfo.instance.WriteDataFile();
 	}
@@ -3562,7 +3562,7 @@ public class cNetworkClient : MonoBehaviour {
         }
         else
         {
-            cSceneManager.instance.LoadLevel("matchUpResult");
+            cSceneManager.instance.LoadLevel("matchupResult");
         }
     }
     
@@ -3795,7 +3795,7 @@ public class cNetworkClient : MonoBehaviour {
         int strLen = m_Reader.ReadInt32();
         CobDebug.Log("receive_ResServerNotice Len : " + strLen);
         byte[] buffer = m_Reader.ReadBytes(strLen);
-        if(cDeviceManager.Language == LanguageType.R1)
+        if(cDeviceManager.Language == LanguageType.GUK)
         {
             m_ServerNoticeStr = System.Text.Encoding.UTF8.GetString(buffer);
         }
@@ -3811,7 +3811,7 @@ public class cNetworkClient : MonoBehaviour {
     {
         int strLen = m_Reader.ReadInt32();
         byte[] buffer = m_Reader.ReadBytes(strLen);
-        if(cDeviceManager.Language == LanguageType.R1)
+        if(cDeviceManager.Language == LanguageType.GUK)
         {
             m_ServerStatusStr = System.Text.Encoding.UTF8.GetString(buffer);
         }
@@ -4620,9 +4620,9 @@ public class cNetworkClient : MonoBehaviour {
         packet.push(cClientInfo.instance.ItemPowerRatio);
         packet.push(cClientInfo.instance.ItemSpeedPlus);
         packet.push(cClientInfo.instance.ItemSpeedRatio);
-        packet.push(cClientInfo.instance.isEquippedItem(ItemType.om));
-        packet.push(cClientInfo.instance.GetItemQuantity(ItemType.speed_plus));
-        packet.push(cClientInfo.instance.GetItemQuantity(ItemType.power_plus));
+        packet.push(cClientInfo.instance.isEquippedItem(ItemType.big_head));
+        packet.push(cClientInfo.instance.GetItemQuantity(ItemType.skill_auto_touch));
+        packet.push(cClientInfo.instance.GetItemQuantity(ItemType.skill_energy_up));
         SendPacketP2PReliable(packet);
     }
     

@@ -101,7 +101,7 @@ public class cPauseUI : MonoBehaviour {
 				{
 					if (cTutorialManager.instance.TutorialMode == true) {
 						cWindowManager.instance.CreateOKWindowWithOKTexture ("MENU", rect: new Rect (x: 240, y: 160, width: 310, height: 150), 
-					                                                             msg: cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_));
+					                                                             str: cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_));
 					} else {
 						cWindowManager.instance.CreateYesOrNoWindow ("MENU", new Rect (Screen.width * 0.5f, Screen.height * 0.5f, 310, 150), cTextManager.instance.GetString (gameString_e._MESSAGE_GAME_ESC_));
 					}
@@ -143,7 +143,7 @@ public class cPauseUI : MonoBehaviour {
 						cWindowManager.instance.CreateYesOrNoWindow("MENU", new Rect(x: 160, y: 240, width: 310, height: 150),cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_ESC_));
 					}else if (cTutorialManager.instance.TutorialMode == true) {
 						cWindowManager.instance.CreateOKWindowWithOKTexture ("MENU", rect: new Rect (x: 240, y: 160, width: 310, height: 150), 
-						                                                     msg: cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_));
+						                                                     str: cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_));
 					}else{
 						cWindowManager.instance.CreateYesOrNoWindow("MENU", new Rect(x: 240, y: 160, width: 310, height: 150),cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_ESC_));
 					}
@@ -156,7 +156,7 @@ public class cPauseUI : MonoBehaviour {
 						cWindowManager.instance.CreateYesOrNoWindow("MENU", new Rect(x: 160, y: 240, width: 310, height: 150),cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_ESC_));
 					}else if (cTutorialManager.instance.TutorialMode == true) {
 						cWindowManager.instance.CreateOKWindowWithOKTexture ("MENU", rect: new Rect (x: 240, y: 160, width: 310, height: 150), 
-						                                                     msg: cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_));
+						                                                     str: cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_));
 					}else{
 						cWindowManager.instance.CreateYesOrNoWindow("MENU", new Rect(x: 240, y: 160, width: 310, height: 150),cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_ESC_));
 					}

@@ -59,22 +59,22 @@ public class cPlayerIDUI : MonoBehaviour {
 				// right side, flag included.
 				switch(cArcadeManager.instance.CpuBabyWho)
 				{
-				case babyWho_e.DOOGIE:
+				case babyWho_e.inHouseArcadeBigDigger:
 					m_RightID = "DOOGIE";
 					break;
-				case babyWho_e.MOMOKA:
+				case babyWho_e.inHouseArcadeClimber:
 					m_RightID = "MOMOKA";
 					break;
-				case babyWho_e.CAFLEO:
+				case babyWho_e.inHouseArcadeFootFighter:
 					m_RightID = "CAFLEO";
 					break;
-				case babyWho_e.ZAMBIE:
+				case babyWho_e.inHouseArcadeJumper:
 					m_RightID = "ZAMBIE";
 					break;
-				case babyWho_e.PANPAN:
+				case babyWho_e.inHouseArcadeSkater:
 					m_RightID = "PANPAN";
 					break;
-				case babyWho_e.DONBURI:
+				case babyWho_e.inHouseArcadeMonkey:
 					m_RightID = "DONBURI";
 					break;
 				}

@@ -197,8 +197,8 @@ public class cProfileUI : MonoBehaviour
         // This runs the setter because m_GameType is still -1, so the initial icons are set.
         GameType = 0;
 
-        // For Japanese only, the "not ranked" labels are moved down by 2 pixels.
-        if (cDeviceManager.Language == LanguageType.propertyName_jp_JP)
+        // For Korean only, the "not ranked" labels are moved down by 2 pixels.
+        if (cDeviceManager.Language == LanguageType.GUK)
         {
             m_MatchupRankingNone.pixelOffset -= new Vector2(0.0f, 2.0f);
             m_ArcadeRankNone.pixelOffset -= new Vector2(0.0f, 2.0f);

@@ -413,7 +413,7 @@ public class cPunchLoop : MonoBehaviour
 		{
 			if ( 0 == m_UIManager.m_ScoreUI.CurCount)
 			{
-				cGlobalManager.instance.ClientResult = MatchResult.CLIENT_RESULT_DEFEAT;
+				cGlobalManager.instance.ClientResult = MatchResult.Lose;
 				
 				m_UIManager.m_MiniGameResultUI.SetLose(cClientInfo.instance.Exp, cGlobalManager.instance.Stage);
 			}
@@ -474,7 +474,7 @@ public class cPunchLoop : MonoBehaviour
 				cGlobalManager.instance.TotalScore = (int)(cGlobalManager.instance.TotalScore * cClientInfo.instance.ItemExpRatio);
 				cGlobalManager.instance.GotCon = (int)(cGlobalManager.instance.GotCon * cClientInfo.instance.ItemMedlaRaio);
 				cGlobalManager.instance.GotCon = (int)(cGlobalManager.instance.GotCon * cClientInfo.instance.TrainingMedalPercent);
-				cGlobalManager.instance.ClientResult = MatchResult.CLIENT_RESULT_VICTORY;
+				cGlobalManager.instance.ClientResult = MatchResult.Win;
 				cGlobalManager.instance.TotalScore = m_CurStageScore;
 				cClientInfo.instance.Exp += cGlobalManager.instance.TotalScore;
 				

@@ -104,9 +104,10 @@ public class cPunchObjectNormal : cPunchObject
             m_State = cPunchObject.PunchState_e.ps_stay;
         }
 
-        if (m_Type == PunchType_e.pt_normal)
+        if (m_Type == cPunchObjectManager.PunchType_e.pt_punch)
         {
-            // Counts every frame of the rise; at frame 15 the player is told it was attacked, once
+            // Only for an attacking pt_punch target, which the manager never builds with this class:
+            // counts every frame of the rise; at frame 15 the player is told it was attacked, once
             // only because the count keeps rising past 15.
             m_FrameCnt++;
 

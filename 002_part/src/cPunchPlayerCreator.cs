@@ -94,10 +94,10 @@ public class cPunchPlayerCreator : MonoBehaviour
 			// 캡
 			// 안대
 			// 안경
-			if( type == partsType_e.BAGAJI ||
-				type == partsType_e.HEDSET ||
-				type == partsType_e.CAP ||
-				type == partsType_e.EYEPATCH ||
+			if( type == partsType_e.HAIR ||
+				type == partsType_e.HAT ||
+				type == partsType_e.FACE ||
+				type == partsType_e.EYES ||
 				type == partsType_e.GLASSES )
 			{
 				// The same prefab object and holder are shared with the body build, so both
@@ -106,7 +106,7 @@ public class cPunchPlayerCreator : MonoBehaviour
 				m_LeftHolderHead[i] = partsHolder[i];
 				
 				// 헤드셋이면 표정 변경을 기다리지 않는다.
-				if( type == partsType_e.HEDSET )
+				if( type == partsType_e.HAT )
 					m_HasHelmet = true;
 			}
 		}
@@ -122,7 +122,7 @@ public class cPunchPlayerCreator : MonoBehaviour
 		m_LeftChar.transform.localScale = Vector3.one*3.8f;
 		
 		// 빅헤드 아이템을 장착했다면 Head의 크기를 키운다.
-		if( cClientInfo.instance.isEquippedItem(ItemType.BIG_HEAD) )
+		if( cClientInfo.instance.isEquippedItem(ItemType.big_head) )
 		{
 			// cCharacterBoneController applies this in LateUpdate every frame, so the head stays
 			// 1.5 times larger even while animation writes the bone scale.

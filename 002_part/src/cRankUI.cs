@@ -2,6 +2,15 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class cRankUI : MonoBehaviour {
+	/// <summary>
+	/// Values of Type: the ranking list shown.
+	/// </summary>
+	public enum UIType
+	{
+		matchup = 0,
+		arcade = 1,
+		training = 2
+	}
 #region public
 	int					m_Type = 0;			// 0 : MATCHUP Rank 1 : ARCADE Rank 2 : TRAINING RANK
 	Vector2				m_ScrollPosition;

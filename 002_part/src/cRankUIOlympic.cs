@@ -4,6 +4,15 @@ using System;
 
 public class cRankUIOlympic : MonoBehaviour
 {
+	/// <summary>
+	/// Values of Type: the ranking list shown; challenge (2) also shows the event selector.
+	/// </summary>
+	public enum UIType
+	{
+		matchup = 0,
+		arcade = 1,
+		challenge = 2
+	}
 	
 	public GUISkin m_Skin;
 	

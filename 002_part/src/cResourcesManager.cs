@@ -77,7 +77,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// "mission-m1-text". The Korean set lives in a "kr" subfolder and keeps the same numbering.
 	/// </summary>
 	public static Texture2D getMissionSubjectTexture(int missionIndex) {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Mission/kr/mission-m" + (missionIndex + 1) + "-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Mission/mission-m" + (missionIndex + 1) + "-text", typeof(Texture2D));
@@ -113,7 +113,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// folder. The two paths differ in both places.
 	/// </summary>
 	public static Texture2D getMissionCompletedTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Mission/kr/mission-completeKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Mission/mission-complete-text", typeof(Texture2D));
@@ -121,7 +121,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getMissionBonusGiftTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Mission/kr/mission-bonusGiftKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Mission/mission-bonusGift-text", typeof(Texture2D));
@@ -217,7 +217,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// normal state is "cancleKR".
 	/// </summary>
 	public static Texture2D getWindowCancelBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-cancleKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-cancle-btn", typeof(Texture2D));
@@ -225,7 +225,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowCancelBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-cancle2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-cancle2-btn", typeof(Texture2D));
@@ -233,7 +233,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowDisconnectBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-disconnectKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-disconnect-btn", typeof(Texture2D));
@@ -241,7 +241,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowDisconnectBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-disconnect2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-disconnect2-btn", typeof(Texture2D));
@@ -253,7 +253,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// branches therefore do not follow the same pattern.
 	/// </summary>
 	public static Texture2D getWindowExitBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-exitKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-exit1-btn", typeof(Texture2D));
@@ -261,7 +261,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowExitBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-exit2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-exit2-btn", typeof(Texture2D));
@@ -269,7 +269,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowNoBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-noKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-no-btn", typeof(Texture2D));
@@ -277,7 +277,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowNoBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-no2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-no2-btn", typeof(Texture2D));
@@ -285,7 +285,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowOKBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-okKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-ok-btn", typeof(Texture2D));
@@ -293,7 +293,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowOKBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-ok2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-ok2-btn", typeof(Texture2D));
@@ -301,7 +301,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowYesBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-yesKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-yes-btn", typeof(Texture2D));
@@ -309,7 +309,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowYesBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-yes2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-yes2-btn", typeof(Texture2D));
@@ -320,7 +320,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// The "Go" button is stored under "link" file names: "link1" for up and "link2" for down.
 	/// </summary>
 	public static Texture2D getWindowGoBtnUp() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-link1KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-link1-btn", typeof(Texture2D));
@@ -328,7 +328,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getWindowGoBtnDown() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("common/kr/common-link2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("common/common-link2-btn", typeof(Texture2D));
@@ -369,7 +369,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getInventoryFreeTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-freeKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-free-text", typeof(Texture2D));
@@ -381,7 +381,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// default name.
 	/// </summary>
 	public static Texture2D getInventoryFreeBabiesTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-free2babiesKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-free2babies-text", typeof(Texture2D));
@@ -389,7 +389,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getInventoryBaseEquipTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-originalItemKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-originalItem-text", typeof(Texture2D));
@@ -397,7 +397,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getInventoryCommonItemTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-commonItemKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-commonItem-text", typeof(Texture2D));
@@ -408,7 +408,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// The method name says hours, but the asset names say "remainTime".
 	/// </summary>
 	public static Texture2D getInventoryRemainHoursTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-remainTimeKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-remainTime-text", typeof(Texture2D));
@@ -416,7 +416,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getInventoryRemainDaysTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-remainDayKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-remainDay-text", typeof(Texture2D));
@@ -424,7 +424,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getInventoryRemainEaTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-remainEaKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-remainEa-text", typeof(Texture2D));
@@ -436,7 +436,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// name.
 	/// </summary>
 	public static Texture2D getInventoryUnavailableTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-unavailableKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-unavailable-text", typeof(Texture2D));
@@ -475,7 +475,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getInventoryChargeBtn() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("inventory/kr/inventory-chargeKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("inventory/inventory-charge-btn", typeof(Texture2D));
@@ -487,7 +487,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// ("completed1"/"completed2" versus "complete").
 	/// </summary>
 	public static Texture2D getMissionCompletedTexture1() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Mission/kr/mission-completed1KR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Mission/mission-completed1-text", typeof(Texture2D));
@@ -495,7 +495,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getMissionCompletedTexture2() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Mission/kr/mission-completed2KR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Mission/mission-completed2-text", typeof(Texture2D));
@@ -503,7 +503,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getMatchupDeleteRivalBtn() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-deleteRivalKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-deleteRival-btn", typeof(Texture2D));
@@ -523,7 +523,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// state and 2 is the down state. The reset buttons have no Korean variant.
 	/// </summary>
 	public static Texture2D getSaveDataUpBtn() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Main/kr/main-saveData1KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Main/main-saveData1-btn", typeof(Texture2D));
@@ -531,7 +531,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getSaveDataDownBtn() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Main/kr/main-saveData2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Main/main-saveData2-btn", typeof(Texture2D));
@@ -539,7 +539,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getLoadDataUpBtn() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Main/kr/main-loadData1KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Main/main-loadData1-btn", typeof(Texture2D));
@@ -547,7 +547,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getLoadDataDownBtn() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Main/kr/main-loadData2KR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Main/main-loadData2-btn", typeof(Texture2D));
@@ -717,7 +717,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// name.
 	/// </summary>
 	public static Texture2D get100MIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-100mKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-100m-icon", typeof(Texture2D));
@@ -725,7 +725,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D get100MMidIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-100mMidKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-100mMid-icon", typeof(Texture2D));
@@ -733,7 +733,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getJumpRopeIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-jumpRopeKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-jumpRope-icon", typeof(Texture2D));
@@ -741,7 +741,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getJumpRopeMidIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-jumpRopeMidKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-jumpRopeMid-icon", typeof(Texture2D));
@@ -749,7 +749,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRhinoIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rhinoKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rhino-icon", typeof(Texture2D));
@@ -757,7 +757,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRhinoMidIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rhinoMidKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rhinoMid-icon", typeof(Texture2D));
@@ -765,7 +765,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getOctoIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-octoKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-octo-icon", typeof(Texture2D));
@@ -773,7 +773,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getOctoMidIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-octoMidKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-octoMid-icon", typeof(Texture2D));
@@ -781,7 +781,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getBalanceIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-balanceKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-balance-icon", typeof(Texture2D));
@@ -789,7 +789,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getBalanceMidIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-balanceMidKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-balanceMid-icon", typeof(Texture2D));
@@ -800,7 +800,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// The slapping event has only a Mid icon here, with no full-size getter.
 	/// </summary>
 	public static Texture2D getSlappingMidIcon() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-slappingMidKR-icon", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-slappingMid-icon", typeof(Texture2D));
@@ -817,7 +817,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D get100MText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-100MKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-100M-text", typeof(Texture2D));
@@ -829,7 +829,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getJumpRopeText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-jumpRopeKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-jumpRope-text", typeof(Texture2D));
@@ -841,7 +841,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRhinoText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rhinoKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rhino-text", typeof(Texture2D));
@@ -853,7 +853,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getOctoText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-octoKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-octo-text", typeof(Texture2D));
@@ -865,7 +865,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getBalanceText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-balanceKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-balance-text", typeof(Texture2D));
@@ -877,7 +877,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// not.
 	/// </summary>
 	public static Texture2D getStartBtnUpTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rouletteStartUpKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rouletteStartUp-btn", typeof(Texture2D));
@@ -885,7 +885,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getStartBtnDownTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rouletteStartDownKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rouletteStartDown-btn", typeof(Texture2D));
@@ -893,7 +893,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRewardBtnDownTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rouletteRewardDownKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rouletteRewardDown-btn", typeof(Texture2D));
@@ -901,7 +901,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRewardBtnUpTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Select/kr/select-rouletteRewardUpKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Select/select-rouletteRewardUp-btn", typeof(Texture2D));
@@ -917,7 +917,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 
 	public static Texture2D get100mMatchupText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-100mKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-100m-text", typeof(Texture2D));
@@ -925,7 +925,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getJumpRopeMatchupText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-jumpRopeKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-jumpRope-text", typeof(Texture2D));
@@ -933,7 +933,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRhinoMatchupText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-rhinoKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-rhino-text", typeof(Texture2D));
@@ -941,7 +941,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getOctoMatchupText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-octoKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-octo-text", typeof(Texture2D));
@@ -949,7 +949,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getBalanceMatchupText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-balanceKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-balance-text", typeof(Texture2D));
@@ -961,7 +961,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// the ones this name refers to.
 	/// </summary>
 	public static Texture2D getCheekMatchupText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Matchup/kr/matchup-slappingKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Matchup/matchup-slapping-text", typeof(Texture2D));
@@ -973,7 +973,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getSlappingText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Main/kr/main-slappingKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Main/main-slapping-text", typeof(Texture2D));
@@ -988,7 +988,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getOlympicText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Main/kr/main-sportsKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Main/main-sports-text", typeof(Texture2D));
@@ -1024,7 +1024,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 		
 	public static Texture2D get100mIntroText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Ingame/kr/ingame-100mNameKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Ingame/ingame-100mName-text", typeof(Texture2D));
@@ -1032,7 +1032,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getJumpRopeIntroText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Ingame/kr/ingame-jumpRopeNameKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Ingame/ingame-jumpRopeName-text", typeof(Texture2D));
@@ -1040,7 +1040,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getRhinoIntroText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Ingame/kr/ingame-rhinoNameKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Ingame/ingame-rhinoName-text", typeof(Texture2D));
@@ -1048,7 +1048,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getOctoIntroText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Ingame/kr/ingame-octoNameKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Ingame/ingame-octoName-text", typeof(Texture2D));
@@ -1056,7 +1056,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getBalanceIntroText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Ingame/kr/ingame-balanceNameKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Ingame/ingame-balanceName-text", typeof(Texture2D));
@@ -1064,7 +1064,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getSlappingIntroText() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Ingame/kr/ingame-slappingNameKR-text", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Ingame/ingame-slappingName-text", typeof(Texture2D));
@@ -1144,7 +1144,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static Texture2D getCreditTermsBtnUpTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Credit/kr/credit-termsofserviceUpKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Credit/credit-termsofserviceUp-btn", typeof(Texture2D));
@@ -1152,7 +1152,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 
 	public static Texture2D getCreditTermsBtnDownTexture() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (Texture2D) Resources.Load("Credit/kr/credit-termsofserviceDownKR-btn", typeof(Texture2D));
 		} else {
 			return (Texture2D) Resources.Load("Credit/credit-termsofserviceDown-btn", typeof(Texture2D));
@@ -1213,7 +1213,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// kr subfolder.
 	/// </summary>
 	public static AudioClip get1stRoundSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-1stKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-1st-sound", typeof(AudioClip));
@@ -1221,7 +1221,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 
 	public static AudioClip get2ndRoundSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-2ndKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-2nd-sound", typeof(AudioClip));
@@ -1229,7 +1229,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 
 	public static AudioClip getFinalRoundSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-finalKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-final-sound", typeof(AudioClip));
@@ -1237,7 +1237,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 
 	public static AudioClip get100mNameSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-100mNameKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-100mName-sound", typeof(AudioClip));
@@ -1249,7 +1249,7 @@ public class cResourcesManager : MonoBehaviour {
 	/// that casing.
 	/// </summary>
 	public static AudioClip getJumpRopeNameSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-JumpRopeNameKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-JumpRopeName-sound", typeof(AudioClip));
@@ -1257,7 +1257,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static AudioClip getRhinoNameSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-rhinoNameKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-rhinoName-sound", typeof(AudioClip));
@@ -1265,7 +1265,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static AudioClip getOctoNameSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-octoNameKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-octoName-sound", typeof(AudioClip));
@@ -1273,7 +1273,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static AudioClip getBalanceNameSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-balanceNameKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-balanceName-sound", typeof(AudioClip));
@@ -1281,7 +1281,7 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	public static AudioClip getSlappingNameSound() {
-		if (cDeviceManager.Language == cDeviceManager.LanguageType.GUK) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
 			return (AudioClip) Resources.Load("Sound/Ingame/kr/ingame-slappingNameKR-sound", typeof(AudioClip));
 		} else {
 			return (AudioClip) Resources.Load("Sound/Ingame/ingame-slappingName-sound", typeof(AudioClip));
@@ -1289,22 +1289,22 @@ public class cResourcesManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each enum value has its own clip name, and DONBURY maps to the file "donburi". An enum value
-	/// not listed falls through and returns null.
+	/// Each baby has its own clip, named after the baby (inHouseArcadeMonkey loads "donburi"). An
+	/// enum value not listed falls through and returns null.
 	/// </summary>
 	public static AudioClip getBabyNameVoice(global::babyWho_e babyWho) {
 		switch(babyWho) {
-		case global::babyWho_e.DOOGIE:
+		case global::babyWho_e.inHouseArcadeBigDigger:
 			return (AudioClip) Resources.Load("Sound/Voice/BabyName/doogie", typeof(AudioClip));
-		case global::babyWho_e.MOMOKA:
+		case global::babyWho_e.inHouseArcadeClimber:
 			return (AudioClip) Resources.Load("Sound/Voice/BabyName/momoka", typeof(AudioClip));
-		case global::babyWho_e.CAFLEO:
+		case global::babyWho_e.inHouseArcadeFootFighter:
 			return (AudioClip) Resources.Load("Sound/Voice/BabyName/cafleo", typeof(AudioClip));
-		case global::babyWho_e.ZAMBIE:
+		case global::babyWho_e.inHouseArcadeJumper:
 			return (AudioClip) Resources.Load("Sound/Voice/BabyName/zambie", typeof(AudioClip));
-		case global::babyWho_e.PANPAN:
+		case global::babyWho_e.inHouseArcadeSkater:
 			return (AudioClip) Resources.Load("Sound/Voice/BabyName/panpan", typeof(AudioClip));
-		case global::babyWho_e.DONBURY:
+		case global::babyWho_e.inHouseArcadeMonkey:
 			return (AudioClip) Resources.Load("Sound/Voice/BabyName/donburi", typeof(AudioClip));
 		}
 		// Reached for any babyWho_e value without a case above.

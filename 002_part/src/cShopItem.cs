@@ -55,7 +55,7 @@ public class cShopItem : MonoBehaviour {
 		{
 			id = -1;
 			name = "Default";
-			babyWho = babyWho_e.total;
+			babyWho = babyWho_e.max;
 			head = -1;
 			headLimit = false;
 			shirts = -1;
@@ -609,7 +609,7 @@ public class cShopItem : MonoBehaviour {
 			switch(cDeviceManager.Language)
 			{
 
-				case LanguageType.korean:
+				case LanguageType.GUK:
 				{
 					temp.name = name;
 					break;
@@ -699,7 +699,7 @@ public class cShopItem : MonoBehaviour {
 			switch(cDeviceManager.Language)
 			{
 
-				case LanguageType.korean:
+				case LanguageType.GUK:
 				{
 					temp.name = nameKorean;
 					temp.description = descriptionKorean;
@@ -1018,7 +1018,7 @@ public class cShopItem : MonoBehaviour {
 			switch(cDeviceManager.Language)
 			{
 
-				case LanguageType.korean:
+				case LanguageType.GUK:
 				{
 					tempParts.name = name;
 					break;

@@ -23,11 +23,11 @@ public partial class cStageButtons : MonoBehaviour {
 	};
 
 	public enum uiType_e {
-		game_select,
-		item_shop,
-		match_up,
-		game_room,
-		local_match
+		game_select,		// 게임시작 UI
+		item_shop,			// 아이템 상점
+		match_up,			// 대전상대 찾기
+		game_room,			// 게임방
+		local_match			// 2P대공전 팝업창
 	};
 	
 	/// <summary>
@@ -348,7 +348,7 @@ public partial class cStageButtons : MonoBehaviour {
 		m_Character.transform.localScale = m_CharacterPositionLeft.localScale;
 		
 		// Big head follows the real equipment in cClientInfo, not the item being tried on.
-		if (cClientInfo.instance.isEquippedItem(ItemType.ITEM_TYPE_BIG_HEAD))
+		if (cClientInfo.instance.isEquippedItem(ItemType.big_head))
 		{
 			cCharacterBoneController boneController = m_Character.GetComponent<cCharacterBoneController>();
 			boneController.m_HeadScale = 1.5f;
@@ -384,29 +384,29 @@ public partial class cStageButtons : MonoBehaviour {
 		{
 			if (to.type != cShopItem.instance.GetPartsInfo(babyWho, id).type)
 			{
-				// A helmet also removes hair and the sharon or ronnie head parts.
-				if (to.type == partsType_e.type_helmet)
+				// A helmet also removes hair and the FACE and EYES parts.
+				if (to.type == partsType_e.HAT)
 				{
 					partsType_e typeTemp = cShopItem.instance.GetPartsInfo(babyWho, id).type;
-					if (typeTemp != partsType_e.type_hair &&
-						typeTemp != partsType_e.type_sharon_head &&
-						typeTemp != partsType_e.type_ronnie_head)
+					if (typeTemp != partsType_e.HAIR &&
+						typeTemp != partsType_e.FACE &&
+						typeTemp != partsType_e.EYES)
 					{
 						newList.Add(id);
 					}
 				}
-				else if (to.type == partsType_e.type_hair)
+				else if (to.type == partsType_e.HAIR)
 				{
-					// Hair replaces a worn helmet with the default sharon or ronnie head parts.
+					// Hair replaces a worn helmet with the default FACE and EYES parts.
 					partsType_e typeTemp = cShopItem.instance.GetPartsInfo(babyWho, id).type;
-					if (typeTemp == partsType_e.type_helmet)	
+					if (typeTemp == partsType_e.HAT)	
 					{
 						int[] basePartsIds = cShopItem.instance.getDefaultBabyPartsID(babyWho);
 						for (int i = 0 ; i < basePartsIds.Length ; i++)
 						{
 							Debug.LogError("ChangeTempEquip Helmet");
-							if (cShopItem.instance.GetPartsInfo(babyWho, basePartsIds[i]).type == partsType_e.type_sharon_head
-								|| cShopItem.instance.GetPartsInfo(babyWho, basePartsIds[i]).type == partsType_e.type_ronnie_head)
+							if (cShopItem.instance.GetPartsInfo(babyWho, basePartsIds[i]).type == partsType_e.FACE
+								|| cShopItem.instance.GetPartsInfo(babyWho, basePartsIds[i]).type == partsType_e.EYES)
 							{
 								newList.Add(basePartsIds[i]);
 							}
@@ -458,14 +458,14 @@ public partial class cStageButtons : MonoBehaviour {
 		}
 		
 		// Taking off a helmet brings back the base hair and head parts it had replaced.
-		if (type == partsType_e.type_helmet)
+		if (type == partsType_e.HAT)
 		{
 			Debug.LogError("PutOffEquip Helmet");
 			foreach (int basePartsId in basePartsIds)
 			{
-				if (cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.type_hair
-					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.type_sharon_head
-					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.type_ronnie_head)
+				if (cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.HAIR
+					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.FACE
+					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.EYES)
 				{
 					m_TempEquipList.Add(basePartsId);
 				}
@@ -505,14 +505,14 @@ public partial class cStageButtons : MonoBehaviour {
 			}
 		}		
 		
-		if (item.type == partsType_e.type_helmet)
+		if (item.type == partsType_e.HAT)
 		{
 			Debug.LogError("PutOffEquip Helmet");
 			foreach (int basePartsId in basePartsIds)
 			{
-				if (cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.type_hair
-					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.type_sharon_head
-					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.type_ronnie_head)
+				if (cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.HAIR
+					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.FACE
+					|| cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type == partsType_e.EYES)
 				{
 					m_TempEquipList.Add(basePartsId);
 				}
@@ -571,14 +571,14 @@ public partial class cStageButtons : MonoBehaviour {
 		}
 		
 		// 완전히 다른 옷을 입었으면 헬멧을 벗음 
-		if (type == partsType_e.type_helmet)
+		if (type == partsType_e.HAT)
 		{
 			foreach (int basePartsId in basePartsIds)
 			{
 				partsType_e basePartsType = cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type;
-				if (basePartsType == partsType_e.type_hair
-					|| basePartsType == partsType_e.type_sharon_head
-					|| basePartsType == partsType_e.type_ronnie_head)
+				if (basePartsType == partsType_e.HAIR
+					|| basePartsType == partsType_e.FACE
+					|| basePartsType == partsType_e.EYES)
 				{
 					newList.Add(basePartsId);
 					m_TempEquipList.Add(basePartsId);
@@ -650,15 +650,15 @@ public partial class cStageButtons : MonoBehaviour {
 		}
 		
 		// 완전히 다른 옷을 입었으면 헬멧을 벗음 
-		if (item.type == partsType_e.type_helmet)
+		if (item.type == partsType_e.HAT)
 		{
 			Debug.LogError("PutOffEquip Helmet");
 			foreach (int basePartsId in basePartsIds)
 			{
 				partsType_e basePartsType = cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type;
-				if (basePartsType == partsType_e.type_hair
-					|| basePartsType == partsType_e.type_sharon_head
-					|| basePartsType == partsType_e.type_ronnie_head)
+				if (basePartsType == partsType_e.HAIR
+					|| basePartsType == partsType_e.FACE
+					|| basePartsType == partsType_e.EYES)
 				{
 					newList.Add(basePartsId);
 					m_TempEquipList.Add(basePartsId);
@@ -694,20 +694,20 @@ public partial class cStageButtons : MonoBehaviour {
 		{
 		    if (item.type != cShopItem.instance.GetPartsInfo(babyWho, equippedList[i]).type)
 			{
-				if (item.type == partsType_e.type_helmet)
+				if (item.type == partsType_e.HAT)
 				{
 					partsType_e typeTemp = cShopItem.instance.GetPartsInfo(babyWho, equippedList[i]).type;
-					if (typeTemp != partsType_e.type_hair &&
-						typeTemp != partsType_e.type_sharon_head &&
-						typeTemp != partsType_e.type_ronnie_head)
+					if (typeTemp != partsType_e.HAIR &&
+						typeTemp != partsType_e.FACE &&
+						typeTemp != partsType_e.EYES)
 					{
 						newList.Add(equippedList[i]);
 					}
 				}
-				else if (item.type == partsType_e.type_hair)
+				else if (item.type == partsType_e.HAIR)
 				{
 					partsType_e typeTemp = cShopItem.instance.GetPartsInfo(babyWho, equippedList[i]).type;
-					if (typeTemp == partsType_e.type_helmet)	
+					if (typeTemp == partsType_e.HAT)	
 					{
 						Debug.LogError("PutOnEquip Helmet");
                         // Here the head parts come from getBasePartsID, while ChangeTempEquip uses
@@ -716,8 +716,8 @@ public partial class cStageButtons : MonoBehaviour {
 						foreach (int basePartsId in basePartsIds)
 						{
 							partsType_e type = cShopItem.instance.GetPartsInfo(babyWho, basePartsId).type;
-							if (type == partsType_e.type_sharon_head 
-								|| type == partsType_e.type_ronnie_head)
+							if (type == partsType_e.FACE 
+								|| type == partsType_e.EYES)
 							{
 								newList.Add(basePartsId);
 							}

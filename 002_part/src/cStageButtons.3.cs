@@ -160,27 +160,27 @@ public partial class cStageButtons : MonoBehaviour
 
         if (m_PkgList[SelectedPackageIndex].headLimit == true)
         {
-            PutOffEquip(m_TempBabyWho, partsType_e.head);
-            PutOffEquip(m_TempBabyWho, partsType_e.hair);
+            PutOffEquip(m_TempBabyWho, partsType_e.HAT);
+            PutOffEquip(m_TempBabyWho, partsType_e.HAIR);
         }
 
         if (m_PkgList[SelectedPackageIndex].shirtsLimit == true)
-            PutOffEquip(m_TempBabyWho, partsType_e.shirts);
+            PutOffEquip(m_TempBabyWho, partsType_e.SHIRTS);
 
         if (m_PkgList[SelectedPackageIndex].pantsLimit == true)
-            PutOffEquip(m_TempBabyWho, partsType_e.pants);
+            PutOffEquip(m_TempBabyWho, partsType_e.PANTS);
 
         if (m_PkgList[SelectedPackageIndex].glovesLimit == true)
-            PutOffEquip(m_TempBabyWho, partsType_e.gloves);
+            PutOffEquip(m_TempBabyWho, partsType_e.GLOVES);
 
         if (m_PkgList[SelectedPackageIndex].shoesLimit == true)
-            PutOffEquip(m_TempBabyWho, partsType_e.shoes);
+            PutOffEquip(m_TempBabyWho, partsType_e.SHOES);
 
         if (m_PkgList[SelectedPackageIndex].necklaceLimit == true)
-            PutOffEquip(m_TempBabyWho, partsType_e.necklace);
+            PutOffEquip(m_TempBabyWho, partsType_e.NECKLACE);
 
         if (m_PkgList[SelectedPackageIndex].glassesLimit == true)
-            PutOffEquip(m_TempBabyWho, partsType_e.glasses);
+            PutOffEquip(m_TempBabyWho, partsType_e.GLASSES);
 
         cClientInfo.instance.UseCon(m_PkgList[SelectedPackageIndex].conPrice);
 
@@ -261,11 +261,11 @@ public partial class cStageButtons : MonoBehaviour
 
         cShopItem.itemInfo_s itemInfo = cShopItem.instance.GetItemInfo(itemID);
 
-        if (itemInfo.ItemType == ItemType.Normal)
+        if (itemInfo.ItemType == ItemType.common_package)
         {
             foreach ( cShopItem.itemParameter itemParameter in itemInfo.Parameters)
             {
-                if (itemParameter.Type == ItemParameterType.BuyingPackage)
+                if (itemParameter.Type == ItemParameterType.package_ids)
                 {
                     List<int> pkgInfoIDList = (List<int>)itemParameter.Value;
                     for (int pkgInfoIDIndex = 0; pkgInfoIDIndex < pkgInfoIDList.Count; pkgInfoIDIndex++)
@@ -300,27 +300,27 @@ public partial class cStageButtons : MonoBehaviour
 
                             if (pkgInfo.headLimit == true)
                             {
-                                PutOffEquip(m_TempBabyWho, partsType_e.head);
-                                PutOffEquip(m_TempBabyWho, partsType_e.hair);
+                                PutOffEquip(m_TempBabyWho, partsType_e.HAT);
+                                PutOffEquip(m_TempBabyWho, partsType_e.HAIR);
                             }
 
                             if (pkgInfo.shirtsLimit == true)
-                                PutOffEquip(m_TempBabyWho, partsType_e.shirts);
+                                PutOffEquip(m_TempBabyWho, partsType_e.SHIRTS);
 
                             if (pkgInfo.pantsLimit == true)
-                                PutOffEquip(m_TempBabyWho, partsType_e.pants);
+                                PutOffEquip(m_TempBabyWho, partsType_e.PANTS);
 
                             if (pkgInfo.glovesLimit == true)
-                                PutOffEquip(m_TempBabyWho, partsType_e.gloves);
+                                PutOffEquip(m_TempBabyWho, partsType_e.GLOVES);
 
                             if (pkgInfo.shoesLimit == true)
-                                PutOffEquip(m_TempBabyWho, partsType_e.shoes);
+                                PutOffEquip(m_TempBabyWho, partsType_e.SHOES);
 
                             if (pkgInfo.necklaceLimit == true)
-                                PutOffEquip(m_TempBabyWho, partsType_e.necklace);
+                                PutOffEquip(m_TempBabyWho, partsType_e.NECKLACE);
 
                             if (pkgInfo.glassesLimit == true)
-                                PutOffEquip(m_TempBabyWho, partsType_e.glasses);
+                                PutOffEquip(m_TempBabyWho, partsType_e.GLASSES);
 
                             cClientInfo.instance.EquipPackage(m_TempBabyWho, pkgInfo.id);
 
@@ -363,11 +363,11 @@ public partial class cStageButtons : MonoBehaviour
     {
         cShopItem.itemInfo_s itemInfo = m_ChargeItemList[SelectedMedalIndex];
 
-        if (itemInfo.ItemType == ItemType.Cash)
+        if (itemInfo.ItemType == ItemType.charge_medal)
         {
             foreach (cShopItem.itemParameter itemParameter in itemInfo.Parameters)
             {
-                if (itemParameter.Type == ItemParameterType.Cash)
+                if (itemParameter.Type == ItemParameterType.medal)
                 {
                     if (cClientInfo.instance.isCashEventOn())
                     {
@@ -738,13 +738,13 @@ public partial class cStageButtons : MonoBehaviour
 			int type = -1;
 			int value = 0;
 
-        	if(itemInfo.ItemType == ItemType.Cash)
+        	if(itemInfo.ItemType == ItemType.charge_medal)
         	{
 				type = 1;
 
 				foreach (cShopItem.itemParameter itemParameter in itemInfo.Parameters)
 				{
-					if (itemParameter.Type == ItemParameterType.Cash)
+					if (itemParameter.Type == ItemParameterType.medal)
 					{
 
 						value = (int)itemParameter.Value;
@@ -758,7 +758,7 @@ public partial class cStageButtons : MonoBehaviour
 
 				foreach (cShopItem.itemParameter itemParameter in itemInfo.Parameters)
 				{
-					if (itemParameter.Type == ItemParameterType.Medal)
+					if (itemParameter.Type == ItemParameterType.cashpoint)
 					{
 						value = (int)itemParameter.Value;
 					}

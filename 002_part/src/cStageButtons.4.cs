@@ -18,12 +18,12 @@ public partial class cStageButtons : MonoBehaviour {
 			
 			int type = -1;
 			int medalCount = 0;
-			if(ChargeInfo.ItemType == ItemType.MEDAL)
+			if(ChargeInfo.ItemType == ItemType.charge_medal)
 			{
 				type = (int)ChargeType.MEDAL;
 				foreach(cShopItem.itemParameter o in ChargeInfo.Parameters )
 				{
-					if(o.Type == ItemParameterType.MEDAL)
+					if(o.Type == ItemParameterType.medal)
 					{
 						medalCount = (int)o.Value;
 					}
@@ -36,7 +36,7 @@ public partial class cStageButtons : MonoBehaviour {
 				type = (int)ChargeType.CASH;
 				foreach(cShopItem.itemParameter o in ChargeInfo.Parameters )
 				{
-					if(o.Type == ItemParameterType.CASH)
+					if(o.Type == ItemParameterType.cashpoint)
 					{
 						medalCount = (int)o.Value;
 					}

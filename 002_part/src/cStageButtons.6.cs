@@ -203,22 +203,22 @@ public partial class cStageButtons : MonoBehaviour
 
                     switch (m_ShopItems[i].type)
                     {
-                        // chop and wig share the set's head slot, so either one falls back to
+                        // HAT and HAIR share the set's head slot, so either one falls back to
                         // pkgInfo.head.
-                        case partsType_e.chop:
-                        case partsType_e.wig:
+                        case partsType_e.HAT:
+                        case partsType_e.HAIR:
                             PutOnEquip(m_TempBabyWho, pkgInfo.head); break;
-                        case partsType_e.shirts:
+                        case partsType_e.SHIRTS:
                             PutOnEquip(m_TempBabyWho, pkgInfo.shirts); break;
-                        case partsType_e.pants:
+                        case partsType_e.PANTS:
                             PutOnEquip(m_TempBabyWho, pkgInfo.pants); break;
-                        case partsType_e.gloves:
+                        case partsType_e.GLOVES:
                             PutOnEquip(m_TempBabyWho, pkgInfo.gloves); break;
-                        case partsType_e.shoes:
+                        case partsType_e.SHOES:
                             PutOnEquip(m_TempBabyWho, pkgInfo.shoes); break;
-                        case partsType_e.necklace:
+                        case partsType_e.NECKLACE:
                             PutOnEquip(m_TempBabyWho, pkgInfo.necklace); break;
-                        case partsType_e.glasses:
+                        case partsType_e.GLASSES:
                             PutOnEquip(m_TempBabyWho, pkgInfo.glasses); break;
                     }
                 }
@@ -232,7 +232,7 @@ public partial class cStageButtons : MonoBehaviour
 
                 cClientInfo.instance.WriteDataFile();
 			}
-			else if( !cClientInfo.instance.Parts.Contains( m_ShopItems[i].id ) && !cClientInfo.instance.HasItem(ItemType.Perfect_Hunter) )
+			else if( !cClientInfo.instance.Parts.Contains( m_ShopItems[i].id ) && !cClientInfo.instance.HasItem(ItemType.costume_free) )
 			{
 				// winLimit is compared against the player level. Below it, only a failure message
 				// is shown and nothing is bought.
@@ -349,32 +349,32 @@ public partial class cStageButtons : MonoBehaviour
 				// set covers are not worn alongside it.
 				if( m_PkgList[i].headLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.chop);
-                    PutOffEquip(m_TempBabyWho, partsType_e.wig);
+                    PutOffEquip(m_TempBabyWho, partsType_e.HAT);
+                    PutOffEquip(m_TempBabyWho, partsType_e.HAIR);
 				}
 				if( m_PkgList[i].shirtsLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.shirts);
+                    PutOffEquip(m_TempBabyWho, partsType_e.SHIRTS);
 				}
 				if( m_PkgList[i].pantsLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.pants);
+                    PutOffEquip(m_TempBabyWho, partsType_e.PANTS);
 				}
 				if( m_PkgList[i].glovesLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.gloves);
+                    PutOffEquip(m_TempBabyWho, partsType_e.GLOVES);
 				}
 				if( m_PkgList[i].shoesLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.shoes);
+                    PutOffEquip(m_TempBabyWho, partsType_e.SHOES);
 				}
 				if( m_PkgList[i].necklaceLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.necklace);
+                    PutOffEquip(m_TempBabyWho, partsType_e.NECKLACE);
 				}
 				if( m_PkgList[i].glassesLimit )
 				{
-                    PutOffEquip(m_TempBabyWho, partsType_e.glasses);
+                    PutOffEquip(m_TempBabyWho, partsType_e.GLASSES);
 				}
 				// 장착되어 있지 않은 경우 장착해줌
 				PutOnEquip( m_TempBabyWho, m_PkgList[i].head );
@@ -433,32 +433,32 @@ public partial class cStageButtons : MonoBehaviour
 			// 다른사람이 착용하고 있는 의상을 자신을 보여줄때 착용하면 안됨, 벗긴 상태로 보여줌
 			if( m_PkgList[i].headLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.chop);
-                PutOffTempEquip(m_TempBabyWho, partsType_e.wig);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.HAT);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.HAIR);
 			}
 			if( m_PkgList[i].shirtsLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.shirts);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.SHIRTS);
 			}
 			if( m_PkgList[i].pantsLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.pants);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.PANTS);
 			}
 			if( m_PkgList[i].glovesLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.gloves);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.GLOVES);
 			}
 			if( m_PkgList[i].shoesLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.shoes);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.SHOES);
 			}
 			if( m_PkgList[i].necklaceLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.necklace);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.NECKLACE);
 			}
 			if( m_PkgList[i].glassesLimit )
 			{
-                PutOffTempEquip(m_TempBabyWho, partsType_e.glasses);
+                PutOffTempEquip(m_TempBabyWho, partsType_e.GLASSES);
 			}
 			
 			// 세팅해줌, 실질적으로 착용은 안하게 함
@@ -475,8 +475,8 @@ public partial class cStageButtons : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Special items: Major_Head toggles equipped state, Common_Package acts like a set,
-	/// Perfect_Hunter can be owned only once, and any other unowned item opens the cash-point buy
+	/// Special items: big_head toggles equipped state, common_package acts like a set,
+	/// costume_free can be owned only once, and any other unowned item opens the cash-point buy
 	/// window.
 	/// </summary>
 	void SelectSpecial( int i )
@@ -488,7 +488,7 @@ public partial class cStageButtons : MonoBehaviour
             {
                 switch (m_SpecialItemList[i].ItemType)
                 {
-                    case ItemType.Major_Head:
+                    case ItemType.big_head:
                         {
                             bool equipped = cClientInfo.instance.isEquippedItem(m_SpecialItemList[i].ID);
                             CobDebug.Log("BigHead Equipped : " + equipped);
@@ -520,7 +520,7 @@ public partial class cStageButtons : MonoBehaviour
                             }
                         }
                         break;
-                    case ItemType.Common_Package:
+                    case ItemType.common_package:
                         {
                             // A common package resolves to a per-character set id. The lookup uses
                             // BabyWho, while the preview path below uses m_TempBabyWho.
@@ -560,32 +560,32 @@ public partial class cStageButtons : MonoBehaviour
 
                                 if (pkgInfo.headLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.chop);
-                                    PutOffEquip(m_TempBabyWho, partsType_e.wig);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.HAT);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.HAIR);
                                 }
                                 if (pkgInfo.shirtsLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.shirts);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.SHIRTS);
                                 }
                                 if (pkgInfo.pantsLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.pants);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.PANTS);
                                 }
                                 if (pkgInfo.glovesLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.gloves);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.GLOVES);
                                 }
                                 if (pkgInfo.shoesLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.shoes);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.SHOES);
                                 }
                                 if (pkgInfo.necklaceLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.necklace);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.NECKLACE);
                                 }
                                 if (pkgInfo.glassesLimit)
                                 {
-                                    PutOffEquip(m_TempBabyWho, partsType_e.glasses);
+                                    PutOffEquip(m_TempBabyWho, partsType_e.GLASSES);
                                 }
                                 PutOnEquip(m_TempBabyWho, pkgInfo.head);
                                 PutOnEquip(m_TempBabyWho, pkgInfo.shirts);
@@ -605,7 +605,7 @@ public partial class cStageButtons : MonoBehaviour
                         break;
                 }
 			}
-			else if (m_SpecialItemList[i].ItemType == ItemType.Perfect_Hunter && cClientInfo.instance.HasItem(ItemType.Perfect_Hunter))
+			else if (m_SpecialItemList[i].ItemType == ItemType.costume_free && cClientInfo.instance.HasItem(ItemType.costume_free))
 			{
 				cWindowManager.instance.CreateOKWindow( "CANT_BUY", new Rect(240,160,100,100), cTextManager.instance.GetString(gameString_e.CANT_BUY) );
 			}
@@ -635,7 +635,7 @@ public partial class cStageButtons : MonoBehaviour
 				// preview never touch the saved list.
 				cShopItem.itemInfo_s info = m_SpecialItemList[SelectedSpecialItemIndex];
 
-                if (info.ItemType == ItemType.Common_Package)
+                if (info.ItemType == ItemType.common_package)
                 {
 					int recentPackageID = cShopItem.instance.GetCommonPackageID(info.ID,m_TempBabyWho);
 					cShopItem.pkgInfo_s pkgInfo = cShopItem.instance.GetPackageInfo(recentPackageID);
@@ -650,11 +650,11 @@ public partial class cStageButtons : MonoBehaviour
 					m_TempEquipList = new List<int>(cClientInfo.instance.Equip[m_TempBabyWho]);
                     RefreshCharacter(m_TempBabyWho, m_TempEquipList);
                 }
-                else if (info.ItemType == ItemType.Major_Head)
+                else if (info.ItemType == ItemType.big_head)
                 {
                     RefreshCharacter(m_TempBabyWho, m_TempEquipList);
 
-                    bool nowV = cClientInfo.instance.isEquippedItem(ItemType.Major_Head);
+                    bool nowV = cClientInfo.instance.isEquippedItem(ItemType.big_head);
                     // When the big head is not really equipped, the head is shrunk back after its
                     // preview.
                     if (!nowV)
@@ -684,38 +684,38 @@ public partial class cStageButtons : MonoBehaviour
 			// 다른사람이 착용하고 있는 의상을 자신을 보여줄때 착용하면 안됨, 벗긴 상태로 보여줌
 			cShopItem.itemInfo_s stemp = m_SpecialItemList[i];
 
-			if (stemp.ItemType == ItemType.Common_Package)
+			if (stemp.ItemType == ItemType.common_package)
             {
                 int recentPackageID = cShopItem.instance.GetCommonPackageID(stemp.ID, m_TempBabyWho);
                 cShopItem.pkgInfo_s pkgInfo = cShopItem.instance.GetPackageInfo(recentPackageID);
                 if (pkgInfo.headLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.chop);
-					PutOffTempEquip(m_TempBabyWho, partsType_e.wig);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.HAT);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.HAIR);
 				}
                 if (pkgInfo.shirtsLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.shirts);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.SHIRTS);
 				}
                 if (pkgInfo.pantsLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.pants);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.PANTS);
 				}
                 if (pkgInfo.glovesLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.gloves);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.GLOVES);
 				}
                 if (pkgInfo.shoesLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.shoes);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.SHOES);
 				}
                 if (pkgInfo.necklaceLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.necklace);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.NECKLACE);
 				}
                 if (pkgInfo.glassesLimit)
 				{
-					PutOffTempEquip(m_TempBabyWho, partsType_e.glasses);
+					PutOffTempEquip(m_TempBabyWho, partsType_e.GLASSES);
 				}
 				
 				// 세팅해줌, 실질적으로 착용은 안하게 함
@@ -727,9 +727,9 @@ public partial class cStageButtons : MonoBehaviour
 				ChangeTempEquip( m_TempBabyWho, pkgInfo.necklace );
 				ChangeTempEquip( m_TempBabyWho, pkgInfo.glasses );
 			}
-			else if (stemp.ItemType == ItemType.Major_Head)
+			else if (stemp.ItemType == ItemType.big_head)
             {
-                bool nowV = cClientInfo.instance.isEquippedItem(ItemType.Major_Head);
+                bool nowV = cClientInfo.instance.isEquippedItem(ItemType.big_head);
                 // The head is grown only for preview when it isn't equipped. If it is already
                 // equipped, it stays at its current scale.
                 if (!nowV)

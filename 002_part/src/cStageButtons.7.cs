@@ -19,10 +19,10 @@ public partial class cStageButtons : MonoBehaviour {
         switch( type )
         {
             case shopType_e.hair:
-                // HEAD parts come before HAIR parts, but the sort that follows reorders them by
+                // HAT parts come before HAIR parts, but the sort that follows reorders them by
                 // status, so that order only survives as a tie-break when List.Sort happens to
                 // keep it. List.Sort is not stable.
-                m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.HEAD ) ); 
+                m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.HAT ) ); 
                 m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.HAIR ) );
                 m_PartsNameGT.texture = m_HairPartsTex;
                 m_ItemInfoUI.m_Outline.color = new Color( 0.392156863f, 0.666666667f, 1f );
@@ -58,8 +58,8 @@ public partial class cStageButtons : MonoBehaviour {
                 break;
                 
             case shopType_e.accessories:
-                m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.ACCESSORIES ) );  
-                m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.FACE ) );
+                m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.NECKLACE ) );  
+                m_ShopItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.GLASSES ) );
                 m_PartsNameGT.texture = m_AccessoriesPartsTex;
                 m_ItemInfoUI.m_Outline.color = new Color( 1f, 0.431372549f, 0.431372549f );
                 m_ShopCam.ShowAccessories();
@@ -98,10 +98,10 @@ public partial class cStageButtons : MonoBehaviour {
         m_ItemInfoUI.m_Outline.color = new Color( 1f, 0.431372549f, 0.431372549f );
         m_ShopCam.ShowAccessories();
         
-        // The tutorial shows FACE and ACCESSORIES parts filtered to those with conPrice 1000. The
+        // The tutorial shows GLASSES and NECKLACE parts filtered to those with conPrice 1000. The
         // tab state is set to accessories so the rest of the shop treats it as that tab.
-        List<cPartsInfo> tempItems = cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.FACE );
-        tempItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.ACCESSORIES ) );
+        List<cPartsInfo> tempItems = cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.GLASSES );
+        tempItems.AddRange( cShopItem.instance.GetShopItems( m_TempBabyWho, partsType_e.NECKLACE ) );
         for( int i=0;i<tempItems.Count;i++ )
         {
             // When nothing matches, the list stays empty and no buttons are built.
@@ -571,8 +571,8 @@ public partial class cStageButtons : MonoBehaviour {
                              new Rect( m_ItemPos.x, m_ItemPos.y + scrollViewHeight, m_ItemPos.width - 17, 180 * m_ShopMaxPage - innerViewHeight) );
         GUI.color = new Color( 1, 1, 1, 1 );
         
-        // Holding ALL_IN_ONE clears both the unowned dim and the level lock mark for every part.
-        bool hasAllInOneItem = cClientInfo.instance.HasItem( ItemType.ALL_IN_ONE );
+        // Holding costume_free clears both the unowned dim and the level lock mark for every part.
+        bool hasAllInOneItem = cClientInfo.instance.HasItem( ItemType.costume_free );
         
         int gridX=0, gridY=0;
         for( int i=0;i<m_ShopItems.Count;i++ )
@@ -788,11 +788,11 @@ public partial class cStageButtons : MonoBehaviour {
             gridX = i%3;
             gridY = i/3;
             
-            // Only MEDAL items get the badge, and only while a cash event is running. m_2xBlink
+            // Only charge_medal items get the badge, and only while a cash event is running. m_2xBlink
             // alternates between the two textures.
             if( cClientInfo.instance.isCashEventOn() )
             {
-                if( m_ChargeItemList[i].ItemType == ItemType.MEDAL )
+                if( m_ChargeItemList[i].ItemType == ItemType.charge_medal )
                 {
                     if( m_2xBlink )
                     {

@@ -69,15 +69,15 @@ public partial class cStageButtons : MonoBehaviour {
 			{
 				switch (m_SpecialItemList[i].ItemType)
 				{
-					// An equipped cartridge is found through the package shared by the item and
+					// An equipped common package is found through the package shared by the item and
 					// m_TempBabyWho, not through the item ID itself.
-					case ItemType.sports_medal:
+					case ItemType.big_head:
  						if (cClientInfo.instance.isEquippedItem(m_SpecialItemList[i].ID))
  						{
  							GUI.DrawTexture(new Rect(m_ItemPos.x + (m_ItemBtnSize + m_ItemGapX) * tempColumn + 35, m_ItemPos.y + (m_ItemBtnSize + m_ItemGapY) * tempRow - 3, 30, 30), m_EquipMark);
  						}
 						break;
-					case ItemType.cartridge:
+					case ItemType.common_package:
 						int packageID = cShopItem.instance.GetCommonPackageID(m_SpecialItemList[i].ID, m_TempBabyWho);
 						if (packageID == cClientInfo.instance.PackageEquip[m_TempBabyWho])
 						{
@@ -123,9 +123,9 @@ public partial class cStageButtons : MonoBehaviour {
 				}
 			}
 
-			// The marker appears only on an armor item the player lacks while the player already
-			// owns some other armor.
-			if (m_SpecialItemList[i].ItemType == ItemType.Armor && !bHadItem && cClientInfo.instance.HasItem(ItemType.Armor))
+			// The marker appears only on a costume_free item the player lacks while the player already
+			// owns some other costume_free item.
+			if (m_SpecialItemList[i].ItemType == ItemType.costume_free && !bHadItem && cClientInfo.instance.HasItem(ItemType.costume_free))
 			{
 				GUI.DrawTexture(new Rect(m_ItemPos.x + (m_ItemBtnSize + m_ItemGapX) * tempColumn + 38, m_ItemPos.y + (m_ItemBtnSize + m_ItemGapY) * tempRow, 19, 24), m_NoHaveMark);
 			}

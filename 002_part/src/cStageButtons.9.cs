@@ -3,13 +3,13 @@ using UnityEngine;
 public partial class cStageButtons : MonoBehaviour { 
 	
 	/// <summary>
-	/// Per-frame game-room update for quick match. PeerType None means no opponent is paired yet.
+	/// Per-frame game-room update for quick match. PeerType NONE means no opponent is paired yet.
 	/// Any other PeerType means a peer is linked and its character should be shown.
 	/// </summary>
 	private void UpdateGameRoom()
 	{
 		// 내가 클라이언트일 때
-		if( cNetworkClient.instance.PeerType == PeerType.None ) {
+		if( cNetworkClient.instance.PeerType == PeerType.NONE ) {
 			// 상대편이 들어와 있던 경우 처리
 			if( null != m_CharacterNetwork ) {
 				// Equipped parts are unloaded before the character is destroyed and before
@@ -109,7 +109,7 @@ public partial class cStageButtons : MonoBehaviour {
 					
 					m_GameRoomReadyAnimation.SetIn();
 					m_GameRoomVSAnimation.SetIn();
-					if( cNetworkClient.instance.PeerType == PeerType.Server ) {
+					if( cNetworkClient.instance.PeerType == PeerType.SERVER ) {
 						m_ClientInfo.SetPosition( m_LeftInfoPos );
 						m_NetworkInfo.SetPosition( m_RightInfoPos );
 						m_GameRoomNetworkInfoAnimation.SetIn();
@@ -120,7 +120,7 @@ public partial class cStageButtons : MonoBehaviour {
 						m_CharacterNetwork.transform.rotation = m_CharacterPositionRight.rotation;
 						m_CharacterNetwork.transform.localScale = m_CharacterPositionRight.localScale;
 						m_LeftChatAnimation.SetIn();
-					} else { // etc. PeerType.Client
+					} else { // etc. PeerType.CLIENT
 						m_ClientInfo.SetPosition( m_RightInfoPos );
 						m_NetworkInfo.SetPosition( m_LeftInfoPos );						
 						// The Client's own panel moves to the right, so it is reset to the out
@@ -219,7 +219,7 @@ public partial class cStageButtons : MonoBehaviour {
 			// owns the room.
 			if( !cNetworkClient.instance.NetworkReady || !cNetworkClient.instance.ClientReady ) {
 				cSoundManager.instance.PlayButtonSound();
-				if( cNetworkClient.instance.PeerType == PeerType.None ) {
+				if( cNetworkClient.instance.PeerType == PeerType.NONE ) {
 					cNetworkClient.instance.DisconnectP2P();
 					cNetworkClient.instance.send_CancelQuickMatch();
 				} else {
@@ -253,7 +253,7 @@ public partial class cStageButtons : MonoBehaviour {
 			cNetworkClient.instance.m_NetworkIsMyRival = true;
 		}
 		
-		if( cNetworkClient.instance.PeerType == PeerType.Server ) {			
+		if( cNetworkClient.instance.PeerType == PeerType.SERVER ) {			
 			if( cNetworkClient.instance.ClientReady ) {
 				m_LeftReadyAnimation.SetIn();
 			} 
@@ -268,7 +268,7 @@ public partial class cStageButtons : MonoBehaviour {
 					cNetworkClient.instance.send_StartGame();
 				}
 			}
-		} else if( cNetworkClient.instance.PeerType == PeerType.Client ) {
+		} else if( cNetworkClient.instance.PeerType == PeerType.CLIENT ) {
 			if( cNetworkClient.instance.NetworkReady ) {
 				m_LeftReadyAnimation.SetIn();
 			}
@@ -290,7 +290,7 @@ public partial class cStageButtons : MonoBehaviour {
 			m_GameStartDelay = 0.0f;
 		}
 		
-		if( cNetworkClient.instance.PeerType != PeerType.None ) {
+		if( cNetworkClient.instance.PeerType != PeerType.NONE ) {
 			// 둘 다 Ready인 채로 제한 시간이 지나면 종료
 			if( cNetworkClient.instance.NetworkReady && cNetworkClient.instance.ClientReady ) {
 				m_ReadyTimeCnt += Time.deltaTime;
@@ -312,7 +312,7 @@ public partial class cStageButtons : MonoBehaviour {
 				if( m_DummyReadyTimeCnt > m_DummyReadyTimeLimit ) {
 					cWindowManager.instance.CreateOKWindow( "DISCONNECT_P2P", new Rect(240, 160, 310, 140), 
 								cTextManager.instance.GetString( gameString_e.STR_DISCONNECT_P2P ) );
-					// The popup is created before the disconnect. Once PeerType returns to None
+					// The popup is created before the disconnect. Once PeerType returns to NONE
 					// this block stops running, so the popup is raised only once.
 					cNetworkClient.instance.DisconnectP2P();
 				}
@@ -432,7 +432,7 @@ public partial class cStageButtons : MonoBehaviour {
 	private void UpdateLocalMatch()
 	{
 		// 내가 클라이언트일 때
-		if( cNetworkClient.instance.PeerType == PeerType.None ) {
+		if( cNetworkClient.instance.PeerType == PeerType.NONE ) {
 			// 상대편이 들어와 있던 경우 처리
 			if( null != m_CharacterNetwork ) {
 				for( int i = 0; i < cNetworkClient.instance.m_NetworkEquip.Count; ++i ) {
@@ -485,7 +485,7 @@ public partial class cStageButtons : MonoBehaviour {
 					m_ComingGT.gameObject.active = false;	
 					m_GameRoomReadyAnimation.SetIn();
 					m_GameRoomVSAnimation.SetIn();
-					if( cNetworkClient.instance.PeerType == PeerType.Server ) {
+					if( cNetworkClient.instance.PeerType == PeerType.SERVER ) {
 						m_ClientInfo.SetPosition( m_LeftInfoPos );
 						m_NetworkInfo.SetPosition( m_RightInfoPos );
 						m_GameRoomNetworkInfoAnimation.SetIn();
@@ -495,7 +495,7 @@ public partial class cStageButtons : MonoBehaviour {
 						m_CharacterNetwork.transform.position = m_CharacterPositionRight.position;
 						m_CharacterNetwork.transform.rotation = m_CharacterPositionRight.rotation;
 						m_CharacterNetwork.transform.localScale = m_CharacterPositionRight.localScale;
-					} else { // etc. PeerType.Client
+					} else { // etc. PeerType.CLIENT
 						m_ClientInfo.SetPosition( m_RightInfoPos );
 						m_NetworkInfo.SetPosition( m_LeftInfoPos );								
 						m_GameRoomClientInfoAnimation.SetOutEnd();
@@ -557,7 +557,7 @@ public partial class cStageButtons : MonoBehaviour {
 		
 		if( m_GameRoomExitBtn.ButtonDown && m_GameRoomExitBtn.ButtonUp ) {
 			cSoundManager.instance.PlayButtonSound();
-			if( cNetworkClient.instance.PeerType == PeerType.None ) {
+			if( cNetworkClient.instance.PeerType == PeerType.NONE ) {
 				cNetworkClient.instance.send_CancelQuickMatch();
 			} else {
 				cNetworkClient.instance.send_DisconnectP2P();
@@ -577,7 +577,7 @@ public partial class cStageButtons : MonoBehaviour {
 			}
 		}
 		
-		if( cNetworkClient.instance.PeerType == PeerType.Server ) {			
+		if( cNetworkClient.instance.PeerType == PeerType.SERVER ) {			
 			if( cNetworkClient.instance.ClientReady ) {
 				m_LeftReadyAnimation.SetIn();
 			} 
@@ -590,7 +590,7 @@ public partial class cStageButtons : MonoBehaviour {
 					cNetworkClient.instance.send_StartGame();
 				}
 			}
-		} else if( cNetworkClient.instance.PeerType == PeerType.Client ) {
+		} else if( cNetworkClient.instance.PeerType == PeerType.CLIENT ) {
 			if( cNetworkClient.instance.NetworkReady ) {
 				m_LeftReadyAnimation.SetIn();
 			}
@@ -632,9 +632,9 @@ public partial class cStageButtons : MonoBehaviour {
 		// Both devices run the same comparison with the two ids swapped, so exactly one side
 		// becomes Server and the other Client. Equal ids would make both Server.
 		if( 0 < GameKitBinding.getPeerId().CompareTo( peerId ) ) {
-			cNetworkClient.instance.PeerType = PeerType.Client;
+			cNetworkClient.instance.PeerType = PeerType.CLIENT;
 		} else {
-			cNetworkClient.instance.PeerType = PeerType.Server;
+			cNetworkClient.instance.PeerType = PeerType.SERVER;
 		}
 
 		// Profile and mission data go out only once the role is set. UpdateLocalMatch builds the

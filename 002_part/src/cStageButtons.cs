@@ -3,15 +3,6 @@ using System.Collections.Generic;
 
 public partial class cStageButtons : MonoBehaviour
 {
-	public enum uiType_e
-	{
-		game_select = 0,		// 게임시작 UI
-		item_shop,				// 아이템 상점
-		match_up,				// 대전상대 찾기
-		game_room,				// 게임방
-		local_match				// 2P대공전 팝업창
-	}
-
 	private uiType_e					m_Type;				// 현재 UI 타입
 	public cShopCamera					m_ShopCam;
 	public cInputButton					m_BackBtn;
@@ -127,20 +118,6 @@ public partial class cStageButtons : MonoBehaviour
 	private List<cCobButton>			m_ShopButtons=new List<cCobButton>();
 	private List<cCobButton>			m_ShopLobbyButtons=new List<cCobButton>();
 	private bool						m_EnableShopButton = true;
-	public enum shopType_e{
-		baby=0,
-		hair,
-		shirts,
-		pants,
-		shoes,
-		gloves,
-		accessories,
-		medal,
-		package,
-		charge,
-		special,
-		shopTypeNum
-	}
 	private shopType_e					m_ShopType;
 	private int							m_ShopScrollFingerId = -1;
 	private int							m_SelectedBabyIndex=-2;			// 아기캐릭터 중 선택한 부품의 인덱스.

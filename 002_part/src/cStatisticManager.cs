@@ -162,8 +162,8 @@ public class cStatisticManager : MonoBehaviour
 		string stageClearString;
 		// On a win the stage counter has already moved on, so one is subtracted to report the
 		// stage just cleared, e.g. CurStage 4 reports "3".
-		if(cGlobalManager.instance.ClientResult == MatchResult.eWIN_BATTLE 
-				|| cGlobalManager.instance.ClientResult == MatchResult.eLOSE_ALSO_WIN) {
+		if(cGlobalManager.instance.ClientResult == MatchResult.Win 
+				|| cGlobalManager.instance.ClientResult == MatchResult.Perfect) {
 			stageClearString = (cClientInfo.instance.CurStage-1).ToString ();
 		} else {
 			stageClearString = (cClientInfo.instance.CurStage).ToString ();
@@ -198,8 +198,8 @@ public class cStatisticManager : MonoBehaviour
 			modeString = "actual";
 		else 
 			modeString = "exercise";
-		if(cGlobalManager.instance.ClientResult == MatchResult.eWIN_BATTLE 
-				|| cGlobalManager.instance.ClientResult == MatchResult.eLOSE_ALSO_WIN) { 
+		if(cGlobalManager.instance.ClientResult == MatchResult.Win 
+				|| cGlobalManager.instance.ClientResult == MatchResult.Perfect) { 
 			stageClearString = (cGlobalManager.instance.Stage-1).ToString ();
 		} else {
 			stageClearString = (cGlobalManager.instance.Stage).ToString ();
@@ -493,14 +493,14 @@ public class cStatisticManager : MonoBehaviour
 	public static string GetMatchResultString (MatchResult result)
 	{
 		switch (result) {
-		case MatchResult.eLOSE_BATTLE:
+		case MatchResult.Lose:
 			return "lose";
-		case MatchResult.eWIN_BATTLE:
-		case MatchResult.eLOSE_ALSO_WIN:
+		case MatchResult.Win:
+		case MatchResult.Perfect:
 			return "win";
-		case MatchResult.eDRAW:
+		case MatchResult.Draw:
 			return "draw";
-		case MatchResult.eWIN_AT_TIME_OUT:
+		case MatchResult.Walkover:
 			return "win(out)";
 		default:
 			return string.Empty;
@@ -513,23 +513,23 @@ public class cStatisticManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The strings sent differ from some enum names ("cafleo", "zambie"); changing them would split
+	/// The strings sent are the babies' names, not the enum names; changing them would split
 	/// existing analytics data.
 	/// </summary>
 	public static string GetBabyString (babyWho_e baby)
 	{
 		switch (baby) {
-		case babyWho_e.doogie:
+		case babyWho_e.inHouseArcadeBigDigger:
 			return "doogie";
-		case babyWho_e.momoka:
+		case babyWho_e.inHouseArcadeClimber:
 			return "momoka";
-		case babyWho_e.caffreo:
+		case babyWho_e.inHouseArcadeFootFighter:
 			return "cafleo";
-		case babyWho_e.zombie:
+		case babyWho_e.inHouseArcadeJumper:
 			return "zambie";
-		case babyWho_e.donburi:
+		case babyWho_e.inHouseArcadeMonkey:
 			return "donburi";
-		case babyWho_e.panpan:
+		case babyWho_e.inHouseArcadeSkater:
 			return "panpan";
 		default:
 			return string.Empty;
@@ -571,17 +571,17 @@ public class cStatisticManager : MonoBehaviour
 	public static string GetGameIDString(gameID_e gameID)
 	{
 		switch(gameID) {
-		case gameID_e.Olympic_Slapping:
+		case gameID_e.cheek:
 			return "Slapping";
-		case gameID_e.Olympic_100M:
+		case gameID_e.eID_100M:
 			return "100M";
-		case gameID_e.Olympic_JumpRope:
+		case gameID_e.eID_JUMPROPE:
 			return "JumpRope";
-		case gameID_e.Olympic_Rhino:
+		case gameID_e.eID_RHINO:
 			return "Rhino";
-		case gameID_e.Olympic_Octo:
+		case gameID_e.eID_OCTOPUS:
 			return "Octo";
-		case gameID_e.Olympic_Balance:
+		case gameID_e.eID_PARASAIL:
 			return "Balance";
 		default:
 			return string.Empty;

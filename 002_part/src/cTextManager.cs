@@ -37,10 +37,10 @@ public class cTextManager : MonoBehaviour
 		// Only Korean has its own file; every other language falls back to English, e.g.
 		// "string_en.xml".
 		switch (cDeviceManager.Language) {
-		case LanguageType.LAN_KOREAN:
+		case LanguageType.GUK:
 			m_LanguageCode = "ko";
 			break;
-		case LanguageType.LAN_ENGLISH:
+		case LanguageType.English:
 		default:
 			m_LanguageCode = "en";
 			break;

@@ -86,7 +86,7 @@ public class cUIBuyCashpointWindow : cUIYesOrNoWindow
 		
 		
 		GUI.skin.label.alignment = TextAnchor.UpperLeft;
-		if( cDeviceManager.Language == LanguageType.Korea)
+		if( cDeviceManager.Language == LanguageType.GUK)
 		{
 			GUI.Label(new Rect(m_Rect.x - 55,m_Rect.y+38, 120 , 30 ),
 				cTextManager.instance.GetString(gameString_e.strItemPrice));

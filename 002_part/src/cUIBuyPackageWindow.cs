@@ -45,7 +45,7 @@ public class cUIBuyPackageWindow : cUIYesOrNoWindow
 		GUI.skin.label.font = m_PriceFont;
 
 		GUI.skin.label.alignment = TextAnchor.UpperLeft;
-		if( cDeviceManager.Language == LanguageType.Korea)
+		if( cDeviceManager.Language == LanguageType.GUK)
 		{
 			GUI.Label(new Rect(m_Rect.x - 55,m_Rect.y-52, 120 , 30 ),
 				cTextManager.instance.GetString(gameString_e.strItemPrice));

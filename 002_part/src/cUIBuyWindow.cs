@@ -44,7 +44,7 @@ public class cUIBuyWindow : cUIYesOrNoWindow
 		GUI.skin.label.font = m_PriceFont;
 
 		GUI.skin.label.alignment = TextAnchor.UpperLeft;
-		if( cDeviceManager.Language == LanguageType.Korea)
+		if( cDeviceManager.Language == LanguageType.GUK)
 		{
 			GUI.Label(new Rect(m_Rect.x - 55,m_Rect.y-22, 120 , 30 ),
 				cTextManager.instance.GetString(gameString_e.strItemPrice));

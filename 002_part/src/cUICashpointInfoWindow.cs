@@ -70,7 +70,7 @@ public class cUICashpointInfoWindow : cUIOKWindow {
 
 		GUI.skin.label.alignment = TextAnchor.UpperLeft;
 
-		if(cDeviceManager.Language == LanguageType.LT_KOREAN){
+		if(cDeviceManager.Language == LanguageType.GUK){
 			GUI.Label( new Rect(m_Rect.x - 55, m_Rect.y + 53, 120, 30), cTextManager.instance.GetString(gameString_e.GTI_ITEM_PRICE));
 		}
 		else{

@@ -251,7 +251,7 @@ public class cUIRankingOlympicUserWindow : cUIWindow
         {
 			GUI.skin.label.font = m_NoneFont;
             // In English the "none" text is nudged down 2px.
-            if (cDeviceManager.Language == LanguageType.ENGLISH)
+            if (cDeviceManager.Language == LanguageType.English)
                 GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f + 2.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
             else
 			    GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
@@ -279,7 +279,7 @@ public class cUIRankingOlympicUserWindow : cUIWindow
         else
         {
 			GUI.skin.label.font = m_NoneFont;
-            if (cDeviceManager.Language == LanguageType.ENGLISH)
+            if (cDeviceManager.Language == LanguageType.English)
                 GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f + 2.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
             else
 			    GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));

@@ -212,7 +212,7 @@ public class cUIRankingUserWindow : cUIWindow
 		{
 			GUI.skin.label.font = m_NoneFont;
 			// Korean text in the none font is drawn 2 px lower to line up with the number labels.
-			if( cDeviceManager.Language == LanguageType.Korea )
+			if( cDeviceManager.Language == LanguageType.GUK )
 				GUI.Label( new Rect( m_Rect.x + 90 , addY-5+2 , 100 , 20 ) , cTextManager.instance.GetString( gameString_e.GAME_172 ) );
 			else
 				GUI.Label( new Rect( m_Rect.x + 90 , addY-5 , 100 , 20 ) , cTextManager.instance.GetString( gameString_e.GAME_172 ) );
@@ -246,7 +246,7 @@ public class cUIRankingUserWindow : cUIWindow
 		else
 		{
 			GUI.skin.label.font = m_NoneFont;
-			if( cDeviceManager.Language == LanguageType.Korea )
+			if( cDeviceManager.Language == LanguageType.GUK )
 				GUI.Label( new Rect( m_Rect.x + 90 , addY-5+2 , 100 , 20 ) , cTextManager.instance.GetString( gameString_e.GAME_172 ) );
 			else
 				GUI.Label( new Rect( m_Rect.x + 90 , addY-5 , 100 , 20 ) , cTextManager.instance.GetString( gameString_e.GAME_172 ) );
@@ -270,7 +270,7 @@ public class cUIRankingUserWindow : cUIWindow
 		else
 		{
 			GUI.skin.label.font = m_NoneFont;
-			if( cDeviceManager.Language == LanguageType.Korea )
+			if( cDeviceManager.Language == LanguageType.GUK )
 				GUI.Label( new Rect( m_Rect.x + 90 , addY-5+2 , 100 , 20 ) , cTextManager.instance.GetString( gameString_e.GAME_172 ) );
 			else
 				GUI.Label( new Rect( m_Rect.x + 90 , addY-5 , 100 , 20 ) , cTextManager.instance.GetString( gameString_e.GAME_172 ) );

@@ -550,17 +550,17 @@ public class cUserResultInfo : MonoBehaviour
 		{
 				switch( gameID )
 				{
-				case global::gameID_e.HundredMeter:
+				case global::gameID_e.eID_100M:
 						return m_100mTexture;
-				case global::gameID_e.JumpRope:
+				case global::gameID_e.eID_JUMPROPE:
 						return m_JumpRopeTexture;
-				case global::gameID_e.Rhinobeetle:
+				case global::gameID_e.eID_RHINO:
 						return m_RhinoTexture;
-				case global::gameID_e.Octopus:
+				case global::gameID_e.eID_OCTOPUS:
 						return m_OctoTexture;
-				case global::gameID_e.Balance:
+				case global::gameID_e.eID_PARASAIL:
 						return m_BalanceTexture;
-				case global::gameID_e.Cheek:
+				case global::gameID_e.cheek:
 						return m_CheekTexture;
 				}
 				
@@ -571,18 +571,18 @@ public class cUserResultInfo : MonoBehaviour
 		{
 				switch( gameResult )
 				{
-				// First, second and walkover all count as a win; any other result gives null.
-				case MatchResult.FIRST:
-				case MatchResult.SECOND:
-				case MatchResult.WALKOVER:
+				// Win, perfect and walkover all count as a win; any other result gives null.
+				case MatchResult.Win:
+				case MatchResult.Perfect:
+				case MatchResult.Walkover:
 				{
 						return m_WinTexture;
 				}
-				case MatchResult.LOSE:
+				case MatchResult.Lose:
 				{
 						return m_LoseTexture;
 				}
-				case MatchResult.DRAW:
+				case MatchResult.Draw:
 				{
 						return m_DrawTexture;
 				}

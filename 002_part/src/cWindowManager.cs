@@ -8,6 +8,21 @@ using UnityEngine;
 /// </summary>
 public class cWindowManager : MonoBehaviour
 {
+	/// <summary>
+	/// Values of Result: OK is the OK/yes button (1) and CANCEL the no button (2). Windows with more
+	/// choices count on: ABORT 3, APPLY 4, ABORT2 5, IGNORE 6 (for example the training and sports
+	/// select windows set 2 to 5 and 2 to 6).
+	/// </summary>
+	public enum iWindowReturn
+	{
+		WINDOW_RETURN_OK = 1,
+		WINDOW_RETURN_CANCEL = 2,
+		WINDOW_RETURN_ABORT = 3,
+		WINDOW_RETURN_APPLY = 4,
+		WINDOW_RETURN_ABORT2 = 5,
+		WINDOW_RETURN_IGNORE = 6
+	}
+
 	public cWindowManager ()
 	{
 	}
@@ -1289,22 +1304,22 @@ public class cWindowManager : MonoBehaviour
 		
 		switch( gameID )
 		{
-		case gameID_e.e100M:
+		case gameID_e.eID_100M:
 			( ( cUIHelpWindow)( m_CurWindow ) ).AddHelp( cResourcesManager.get100MMidIcon(), cResourcesManager.get100mHelpTexture(), cTextManager.instance.GetString( gameString_e.eSTR_100M_SHORT ), cTextManager.instance.GetString( gameString_e.eSTR_100M_DESCRIPTIONS ) );
 			break;
-		case gameID_e.eJumpRope:
+		case gameID_e.eID_JUMPROPE:
 			( ( cUIHelpWindow)( m_CurWindow ) ).AddHelp( cResourcesManager.getJumpRopeMidIcon(), cResourcesManager.getJumpRopeHelpTexture(), cTextManager.instance.GetString( gameString_e.eSTR_JUMP_ROPE ), cTextManager.instance.GetString( gameString_e.eSTR_JUMP_ROPE_DESCRIPTIONS ) );
 			break;
-		case gameID_e.eRhino:
+		case gameID_e.eID_RHINO:
 			( ( cUIHelpWindow)( m_CurWindow ) ).AddHelp( cResourcesManager.getRhinoMidIcon(), cResourcesManager.getRhinoHelpTexture(), cTextManager.instance.GetString( gameString_e.eSTR_RHINO_RUN ), cTextManager.instance.GetString( gameString_e.eSTR_RHINO_RUN_DESCRIPTIONS ) );
 			break;
-		case gameID_e.eOcto:
+		case gameID_e.eID_OCTOPUS:
 			( ( cUIHelpWindow)( m_CurWindow ) ).AddHelp( cResourcesManager.getOctoMidIcon(), cResourcesManager.getOctoHelpTexture(), cTextManager.instance.GetString( gameString_e.eSTR_OCTO_GRAB ), cTextManager.instance.GetString( gameString_e.eSTR_OCTO_GRAB_DESCRIPTIONS ) );
 			break;
-		case gameID_e.eBalance:
+		case gameID_e.eID_PARASAIL:
 			( ( cUIHelpWindow)( m_CurWindow ) ).AddHelp( cResourcesManager.getBalanceMidIcon(), cResourcesManager.getBalanceHelpTexture(), cTextManager.instance.GetString( gameString_e.eSTR_BALANCING ), cTextManager.instance.GetString( gameString_e.eSTR_BALANCING_DESCRIPTIONS ) );
 			break;
-		case gameID_e.eSlapping:
+		case gameID_e.cheek:
 			( ( cUIHelpWindow)( m_CurWindow ) ).AddHelp( cResourcesManager.getSlappingMidIcon(), cResourcesManager.getSlappingHelpTexture(), cTextManager.instance.GetString( gameString_e.eSTR_SLAPPING ), cTextManager.instance.GetString( gameString_e.eSTR_SLAPPING_DESCRIPTIONS ) );
 			break;
 		}

@@ -109,16 +109,16 @@ public class xr_rPlayerCreator : MonoBehaviour {
 				xPartsObj[i] = cShopItem.instance.GetPartsObject(xBabyWho,xEquip[i]);
 				xPartsHolder[i] = cShopItem.instance.GetPartsBoneHolder(xBabyWho,xEquip[i]);
 				var xparts_type = cShopItem.instance.GetPartsInfo(xBabyWho,xEquip[i]).type;
-				if( xparts_type==partsType_e.head ||
-					xparts_type==partsType_e.helmet ||
-					xparts_type==partsType_e.glasses ||
-					xparts_type==partsType_e.hair ||
-					xparts_type==partsType_e.hairset ){
+				if( xparts_type==partsType_e.FACE ||
+					xparts_type==partsType_e.HAT ||
+					xparts_type==partsType_e.GLASSES ||
+					xparts_type==partsType_e.HAIR ||
+					xparts_type==partsType_e.EYES ){
 					m_LeftPartsHead[i] = xPartsObj[i];
 					m_LeftHolderHead[i] = xPartsHolder[i];
 					// A helmet makes Update skip the expression swap for this side. The head
 					// copies are then destroyed without changing their eyes or mouth.
-					if( xparts_type==partsType_e.helmet ){
+					if( xparts_type==partsType_e.HAT ){
 						m_LeftHasHelmet = true;
 					}
 				}
@@ -137,7 +137,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 			m_Char1.transform.localScale = Vector3.one*80.0f;
 			
 			// The bonus item enlarges the head to 1.5 through the bone controller.
-			if(cGlobalManager.instance.ActiveUserIndex==2 && cClientInfo.instance.isEquippedItem(ItemType.E_BIGHEAD)){
+			if(cGlobalManager.instance.ActiveUserIndex==2 && cClientInfo.instance.isEquippedItem(ItemType.big_head)){
 				m_Char1.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 			}
 				
@@ -167,14 +167,14 @@ public class xr_rPlayerCreator : MonoBehaviour {
 				xPartsObj[i] = cShopItem.instance.GetPartsObject(xBabyWho,xEquip[i]);
 				xPartsHolder[i] = cShopItem.instance.GetPartsBoneHolder(xBabyWho,xEquip[i]);
 				var xparts_type = cShopItem.instance.GetPartsInfo(xBabyWho,xEquip[i]).type;
-				if( xparts_type==partsType_e.head ||
-					xparts_type==partsType_e.helmet ||
-					xparts_type==partsType_e.glasses ||
-					xparts_type==partsType_e.hair ||
-					xparts_type==partsType_e.hairset ){
+				if( xparts_type==partsType_e.FACE ||
+					xparts_type==partsType_e.HAT ||
+					xparts_type==partsType_e.GLASSES ||
+					xparts_type==partsType_e.HAIR ||
+					xparts_type==partsType_e.EYES ){
 					m_LeftPartsHead[i] = xPartsObj[i];
 					m_LeftHolderHead[i] = xPartsHolder[i];
-					if( xparts_type==partsType_e.helmet ){
+					if( xparts_type==partsType_e.HAT ){
 						m_LeftHasHelmet = true;
 					}
 				}
@@ -190,7 +190,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 			
 			m_Char1.GetComponent<xr_rCharControl>().isLeft = isLeft;
 			
-			if(cClientInfo.instance.isEquippedItem(ItemType.E_BIGHEAD)){
+			if(cClientInfo.instance.isEquippedItem(ItemType.big_head)){
 				m_Char1.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 			}
 			
@@ -224,14 +224,14 @@ public class xr_rPlayerCreator : MonoBehaviour {
 				xPartsObj[i] = cShopItem.instance.GetPartsObject(xBabyWho,xEquip[i]);
 				xPartsHolder[i] = cShopItem.instance.GetPartsBoneHolder(xBabyWho,xEquip[i]);
 				var xparts_type = cShopItem.instance.GetPartsInfo(xBabyWho,xEquip[i]).type;
-				if( xparts_type==partsType_e.head ||
-					xparts_type==partsType_e.helmet ||
-					xparts_type==partsType_e.glasses ||
-					xparts_type==partsType_e.hair ||
-					xparts_type==partsType_e.hairset ){
+				if( xparts_type==partsType_e.FACE ||
+					xparts_type==partsType_e.HAT ||
+					xparts_type==partsType_e.GLASSES ||
+					xparts_type==partsType_e.HAIR ||
+					xparts_type==partsType_e.EYES ){
 					m_RightPartsHead[i] = xPartsObj[i];
 					m_RightHolderHead[i] = xPartsHolder[i];
-					if( xparts_type==partsType_e.helmet ){
+					if( xparts_type==partsType_e.HAT ){
 						m_RightHasHelmet = true;
 					}
 				}

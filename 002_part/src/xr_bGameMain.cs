@@ -31,7 +31,7 @@ public class xr_bGameMain : MonoBehaviour
     void Start()
     {
         #region 초기 데이터 셋팅
-        bool bSPItem = cClientInfo.instance.HasItem(ItemType.eITEM_TYPE_SPITEM);
+        bool bSPItem = cClientInfo.instance.HasItem(ItemType.skill_energy_up);
         if (cGlobalManager.instance.ActiveUserIndex != 2)
         {
             int nCount = 0;
@@ -150,22 +150,22 @@ public class xr_bGameMain : MonoBehaviour
 				string countryNPC = string.Empty;
 				switch (cArcadeManager.instance.CpuBabyWho)
 				{
-					case babyWho_e.eBABY_DOGGIE:    countryNPC = "DOOGIE";  break;
-					case babyWho_e.eBABY_MOMOKA:    countryNPC = "MOMOKA";  break;
-					case babyWho_e.eBABY_KABULE:    countryNPC = "CAFLEO";   break;
-					case babyWho_e.eBABY_ZAMBEE:    countryNPC = "ZAMBIE"; break;
-					case babyWho_e.eBABY_PANPAN:    countryNPC = "PANPAN";  break;
-					case babyWho_e.eBABY_DONBURI:   countryNPC = "DONBURI"; break;
+					case babyWho_e.inHouseArcadeBigDigger:    countryNPC = "DOOGIE";  break;
+					case babyWho_e.inHouseArcadeClimber:    countryNPC = "MOMOKA";  break;
+					case babyWho_e.inHouseArcadeFootFighter:    countryNPC = "CAFLEO";   break;
+					case babyWho_e.inHouseArcadeJumper:    countryNPC = "ZAMBIE"; break;
+					case babyWho_e.inHouseArcadeSkater:    countryNPC = "PANPAN";  break;
+					case babyWho_e.inHouseArcadeMonkey:   countryNPC = "DONBURI"; break;
 				}
 
-				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eGAME_CHALLENGE, cClientInfo.instance.UserID, countryNPC, cClientInfo.instance.Country, -1);
+				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_PARASAIL, cClientInfo.instance.UserID, countryNPC, cClientInfo.instance.Country, -1);
 			}
 			else
 			{
 				if (cGlobalManager.instance.ActiveUserIndex == 0)
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eGAME_CHALLENGE, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_PARASAIL, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
 				else
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eGAME_CHALLENGE, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_PARASAIL, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
 			}
 		// =====================================================
 		
@@ -214,15 +214,15 @@ public class xr_bGameMain : MonoBehaviour
         #region MESSAGE WINDOW SETTING
         if (cGlobalManager.instance.MultiPlay)
         {
-            // An empty opponent id means there is no peer, so the player can only leave. A dummy
-            // peer gets a window that goes through the disconnected-result path instead.
+            // An empty opponent id means there is no peer, so the player can only leave. A P2P link
+            // already down (NONE) gets a window that goes through the disconnected-result path instead.
             if (string.Empty == cNetworkClient.instance.m_NetworkId)
             {
                 cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P_OUT",
                         new Rect(240.0f, 160.0f, 100.0f, 100.0f),
                         cTextManager.instance.GetString(gameString_e.eGAME_STR_SEE_RESULT));
             }
-            else if (cNetworkClient.instance.PeerType == PeerType.DUMMY)
+            else if (cNetworkClient.instance.PeerType == PeerType.NONE)
             {
                 cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P",
                         new Rect(240.0f, 160.0f, 100.0f, 100.0f),
@@ -236,12 +236,12 @@ public class xr_bGameMain : MonoBehaviour
     {
         // Records this round as a zero-point disconnected loss before sending the total result.
         // The result array is indexed from 0 while sceneOrderCurr starts at 1.
-        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eGAME_CHALLENGE;
+        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_PARASAIL;
         cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = 0;
-        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = MatchResult.LOSE_DISCONNECTED;
+        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = MatchResult.Walkover;
         cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = 0;
 
-        cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.LOSE_DISCONNECTED,
+        cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.Walkover,
             cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
         cNetworkClient.instance.send_ReqOpponentRank();
 
@@ -932,7 +932,7 @@ public class xr_bGameMain : MonoBehaviour
 
 			int expPoint = 0;
 			int conPoint = 0;
-			MatchResult matchResult = MatchResult.WIN;
+			MatchResult matchResult = MatchResult.Win;
             if (!cGlobalManager.instance.MultiPlay)
             {
                 // QUICK PLAY RESULT...
@@ -961,7 +961,7 @@ public class xr_bGameMain : MonoBehaviour
                     cClientInfo.instance.WriteDataFile();
                     m_ResultOlympic.SetChallenge(cClientInfo.instance.Exp, expPoint, conPoint, cClientInfo.instance.BalanceRank,
                         cClientInfo.instance.BalanceBestTime, xr_GameData.instance.player.time, isNewRecord);
-					cStatisticManager.instance.OlympicChallenge(gameID_e.eGAME_CHALLENGE);
+					cStatisticManager.instance.OlympicChallenge(gameID_e.eID_PARASAIL);
                 }
                 else
                 {
@@ -1007,19 +1007,19 @@ public class xr_bGameMain : MonoBehaviour
             {
 				if (xr_GameData.instance.win == RESULT.sRESULT_DRAW)
 				{
-					matchResult = MatchResult.DRAW;
+					matchResult = MatchResult.Draw;
 					expPoint = 25;
 					conPoint = 7;
 				}
 				else if (xr_GameData.instance.win == RESULT.sRESULT_LOSE)
 				{
-					matchResult = MatchResult.LOSE;
+					matchResult = MatchResult.Lose;
 					expPoint = 10;
 					conPoint = 5;
 				}
 				else if (xr_GameData.instance.win == RESULT.sRESULT_WIN)
 				{
-					matchResult = MatchResult.WIN;
+					matchResult = MatchResult.Win;
 					expPoint = 85;
 					conPoint = 20;
 				}
@@ -1055,15 +1055,15 @@ public class xr_bGameMain : MonoBehaviour
                         {
                             // This is the code for the dummy's final outcome. A player win or a
                             // disconnected loss both map to 0, which is a dummy loss.
-                            case MatchResult.WIN:
-                            case MatchResult.COMPLETE:
-                            case MatchResult.LOSE_DISCONNECTED:
+                            case MatchResult.Win:
+                            case MatchResult.Perfect:
+                            case MatchResult.Walkover:
                                 _result = 0;
                                 break;
-                            case MatchResult.LOSE:
+                            case MatchResult.Lose:
                                 _result = 1;
                                 break;
-                            case MatchResult.DRAW:
+                            case MatchResult.Draw:
                                 _result = 2;
                                 break;
                         }
@@ -1072,7 +1072,7 @@ public class xr_bGameMain : MonoBehaviour
                     }
                 }
 
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eGAME_CHALLENGE;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_PARASAIL;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = expPoint;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = matchResult;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = conPoint;

@@ -127,17 +127,17 @@ public class xr_bPlayerCreator : MonoBehaviour
 
 				partsType_e type = cShopItem.instance.GetPartsInfo(baby,equip[i]).type;
 			
-				// HEADBACK, HEAD, EAR, MOUSTACHE and HAT parts also go into the head set, so each
+				// HAT, HAIR, FACE, EYES and GLASSES parts also go into the head set, so each
 				// portrait model carries the racer's headwear.
-				if(type == partsType_e.HEADBACK	|| type == partsType_e.HEAD
-				   || type == partsType_e.EAR	|| type == partsType_e.MOUSTACHE
-				   || type == partsType_e.HAT)
+				if(type == partsType_e.HAT	|| type == partsType_e.HAIR
+				   || type == partsType_e.GLASSES	|| type == partsType_e.FACE
+				   || type == partsType_e.EYES)
 				{
 					//head
 					m_CenterPartsHead[i]		= parts[i];
 					m_CenterHolderHead[i]	= holderParts[i];
 
-					if(type == partsType_e.HEADBACK)
+					if(type == partsType_e.HAT)
 					{
 						m_CenterHasHelmet = true;
 					}
@@ -157,7 +157,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 			if(cGlobalManager.instance.ActiveUserIndex == 2) 
 			{
 
-				if(cClientInfo.instance.isEquippedItem(ItemType.PET_EQUIP_BIGHEAD)) 
+				if(cClientInfo.instance.isEquippedItem(ItemType.big_head)) 
 				{
 					m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
@@ -227,15 +227,15 @@ public class xr_bPlayerCreator : MonoBehaviour
 
 				partsType_e type = cShopItem.instance.GetPartsInfo(baby,equip[i]).type;
 			
-				if(type == partsType_e.HEADBACK	|| type == partsType_e.HEAD
-				   || type == partsType_e.EAR	|| type == partsType_e.MOUSTACHE
-				   || type == partsType_e.HAT)
+				if(type == partsType_e.HAT	|| type == partsType_e.HAIR
+				   || type == partsType_e.GLASSES	|| type == partsType_e.FACE
+				   || type == partsType_e.EYES)
 				{
 					//head
 					m_LeftPartsHead[i]		= parts[i];
 					m_LeftHolderHead[i]	= holderParts[i];
 
-					if(type == partsType_e.HEADBACK)
+					if(type == partsType_e.HAT)
 					{
 						m_LeftHasHelmet = true;
 					}
@@ -258,7 +258,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 			if(cGlobalManager.instance.ActiveUserIndex == 0) 
 			{
 
-				if(cClientInfo.instance.isEquippedItem(ItemType.PET_EQUIP_BIGHEAD)) 
+				if(cClientInfo.instance.isEquippedItem(ItemType.big_head)) 
 				{
 					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
@@ -329,15 +329,15 @@ public class xr_bPlayerCreator : MonoBehaviour
 
 				partsType_e type = cShopItem.instance.GetPartsInfo(baby,equip[i]).type;
 			
-				if(type == partsType_e.HEADBACK	|| type == partsType_e.HEAD
-				   || type == partsType_e.EAR	|| type == partsType_e.MOUSTACHE
-				   || type == partsType_e.HAT)
+				if(type == partsType_e.HAT	|| type == partsType_e.HAIR
+				   || type == partsType_e.GLASSES	|| type == partsType_e.FACE
+				   || type == partsType_e.EYES)
 				{
 					//head
 					m_RightPartsHead[i]		= parts[i];
 					m_RightHolderHead[i]	= holderParts[i];
 
-					if(type == partsType_e.HEADBACK)
+					if(type == partsType_e.HAT)
 					{
 						m_RightHasHelmet = true;
 					}
@@ -358,7 +358,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 			if(cGlobalManager.instance.ActiveUserIndex == 1) 
 			{
 
-				if(cClientInfo.instance.isEquippedItem(ItemType.PET_EQUIP_BIGHEAD)) 
+				if(cClientInfo.instance.isEquippedItem(ItemType.big_head)) 
 				{
 					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
@@ -711,7 +711,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 		// branch returns every frame and the head models are never removed.
 		if(Screen.width != 480) return;
 
-		// A HEADBACK part counts as a helmet, and for it the face textures are not swapped; the
+		// A HAT part counts as a helmet, and for it the face textures are not swapped; the
 		// heads are only frozen and scheduled for removal.
 		if(m_CenterHasHelmet)
 		{

@@ -41,7 +41,7 @@ public class xr_jGameMain : MonoBehaviour
 	private void Start () 
 	{
 		//special item
-        bool hasItem = cClientInfo.instance.HasItem(ItemType.JumpRopeItem);
+        bool hasItem = cClientInfo.instance.HasItem(ItemType.skill_energy_up);
         if (cGlobalManager.instance.ActiveUserIndex != (int)ePacketUserIndex.ePU_TRAINING)
         {
             bool itemUse = false;
@@ -163,12 +163,12 @@ public class xr_jGameMain : MonoBehaviour
 			{
 				if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_PLAYER1)
 				{
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.GID_JUMP_ROPE, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId,
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_JUMPROPE, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId,
 						cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry); 
 				}
 				else 
 				{
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.GID_JUMP_ROPE, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID,
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_JUMPROPE, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID,
 						cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
 				}	
 			}
@@ -177,26 +177,26 @@ public class xr_jGameMain : MonoBehaviour
 				string cpuBabyName = string.Empty;
 				switch(cArcadeManager.instance.CpuBabyWho)
 				{
-				case babyWho_e.eBABY_DOOGIE:
+				case babyWho_e.inHouseArcadeBigDigger:
 					cpuBabyName = "DOOGIE";
 					break;
-				case babyWho_e.eBABY_CAFLEO:
+				case babyWho_e.inHouseArcadeFootFighter:
 					cpuBabyName = "CAFLEO";
 					break;
-				case babyWho_e.eBABY_ZAMBIE:
+				case babyWho_e.inHouseArcadeJumper:
 					cpuBabyName = "ZAMBIE";
 					break;
-				case babyWho_e.eBABY_DONBURI:
+				case babyWho_e.inHouseArcadeMonkey:
 					cpuBabyName = "DONBURI";
 					break;
-				case babyWho_e.eBABY_MOMOKA:
+				case babyWho_e.inHouseArcadeClimber:
 					cpuBabyName = "MOMOKA";
 					break;
-				case babyWho_e.eBABY_PANPAN:
+				case babyWho_e.inHouseArcadeSkater:
 					cpuBabyName = "PANPAN";
 					break;
 				}
-				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.GID_JUMP_ROPE, cClientInfo.instance.UserID, cpuBabyName,
+				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_JUMPROPE, cClientInfo.instance.UserID, cpuBabyName,
 					cClientInfo.instance.Country, -1);
 			}
 		}		
@@ -237,7 +237,7 @@ public class xr_jGameMain : MonoBehaviour
 			// leaving the match, with no result sent.
 			if( "" == cNetworkClient.instance.m_NetworkId)
 				cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P_OUT", new Rect(240, 160, 100, 100), cTextManager.instance.GetString(gameString_e.eGS_Occur_Error));
-			else if( cNetworkClient.instance.PeerType == PeerType.ePeerClient)
+			else if( cNetworkClient.instance.PeerType == PeerType.NONE)
 				cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P", new Rect(240, 160, 100, 100), cTextManager.instance.GetString(gameString_e.eGS_Occur_Error));
 		}
 	}
@@ -347,11 +347,11 @@ public class xr_jGameMain : MonoBehaviour
 	
 	void SendResultDisconnected()
 	{
-		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.GID_JUMP_ROPE;
+		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_JUMPROPE;
 		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = 0;
-		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = MatchResult.eMR_DISCONNECT;
+		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = MatchResult.Walkover;
 		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = 0;
-		cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.eMR_DISCONNECT,
+		cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.Walkover,
 			cGlobalManager.instance.getSportsMatchPoint(),
 			cGlobalManager.instance.getSportsMatchGotCon());
 		cNetworkClient.instance.send_ReqOpponentRank();
@@ -991,7 +991,7 @@ public class xr_jGameMain : MonoBehaviour
             m_ResultOlympic.ShowUI = true;
 			int exp = 0;
 			int con = 0;
-			MatchResult winResult = MatchResult.eMR_WIN;
+			MatchResult winResult = MatchResult.Win;
 			if (!cGlobalManager.instance.MultiPlay)
 			{
 				if (cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
@@ -1021,7 +1021,7 @@ public class xr_jGameMain : MonoBehaviour
 					cClientInfo.instance.WriteDataFile();
 					m_ResultOlympic.SetChallenge(cClientInfo.instance.Exp, exp, con, cClientInfo.instance.JumpRopeRank, cClientInfo.instance.JumpRopeBestCount, xr_GameData.instance.record, isNewRecord);
 					// 챌린지 기록 보내고 클리어
-					cStatisticManager.instance.OlympicChallenge(gameID_e.GID_JUMP_ROPE);
+					cStatisticManager.instance.OlympicChallenge(gameID_e.eID_JUMPROPE);
 				}
 				else
 				{
@@ -1065,19 +1065,19 @@ public class xr_jGameMain : MonoBehaviour
 			{
 				if (xr_GameData.instance.win == RESULT.sRESULT_DRAW)
 				{
-					winResult = MatchResult.eMR_DRAW;
+					winResult = MatchResult.Draw;
 					exp = 25;
 					con = 7;
 				}
 				else if (xr_GameData.instance.win == RESULT.sRESULT_LOSE)
 				{
-					winResult = MatchResult.eMR_LOSE;
+					winResult = MatchResult.Lose;
 					exp = 10;
 					con = 5;
 				}
 				else if (xr_GameData.instance.win == RESULT.sRESULT_WIN)
 				{
-					winResult = MatchResult.eMR_WIN;
+					winResult = MatchResult.Win;
 					exp = 85;
 					con = 20;
 				}
@@ -1112,15 +1112,15 @@ public class xr_jGameMain : MonoBehaviour
 						int result = 0;
 						switch (cGlobalManager.instance.getSportsMatchResult())
 						{
-							case MatchResult.eMR_WIN:
-							case MatchResult.eMR_COMPLETE:
-							case MatchResult.eMR_DISCONNECT:
+							case MatchResult.Win:
+							case MatchResult.Perfect:
+							case MatchResult.Walkover:
 								result = 0;
 								break;
-							case MatchResult.eMR_LOSE:
+							case MatchResult.Lose:
 								result = 1;
 								break;
-							case MatchResult.eMR_DRAW:
+							case MatchResult.Draw:
 								result = 2;
 								break;
 						}
@@ -1130,7 +1130,7 @@ public class xr_jGameMain : MonoBehaviour
 				}
 				
 				// sceneOrderCurr counts from 1, so the slot used is sceneOrderCurr - 1.
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.GID_JUMP_ROPE;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_JUMPROPE;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = exp;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = winResult;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = con;

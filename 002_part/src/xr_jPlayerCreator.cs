@@ -58,7 +58,7 @@ public class xr_jPlayerCreator : MonoBehaviour
 	public Texture2D[] m_HitMouthTexture;
 
 	public GameObject	SC_GlobalManager;
-	public int	SC_ActiveUserIndex	= (int)GameUserIndexID.PRACTICE;
+	public int	SC_ActiveUserIndex	= (int)ePacketUserIndex.ePU_TRAINING;
 
 	private bool	isLeft;
 
@@ -86,7 +86,7 @@ public class xr_jPlayerCreator : MonoBehaviour
 		// Practice mode fills only the Center fields, and every other mode fills only the Left and
 		// Right ones. Update branches on the same check, so the fields it reads are always the
 		// ones set here.
-		if( cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.PRACTICE )
+		if( cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING )
 		{
 			who = cClientInfo.instance.BabyWho;
 			equipList = cClientInfo.instance.Equip[who];
@@ -107,18 +107,18 @@ public class xr_jPlayerCreator : MonoBehaviour
 
 				// A new head part type must be added in all three copies of this test, or the
 				// portraits will leave it off.
-				if(type == partsType_e.PARTS_NECK_HELMET
-				   || type == partsType_e.PARTS_NECK
-				   || type == partsType_e.PARTS_NECK_GLASS
-				   || type == partsType_e.PARTS_HEAD_BACK
-				   || type == partsType_e.PARTS_HEAD_01
+				if(type == partsType_e.HAT
+				   || type == partsType_e.EYES
+				   || type == partsType_e.GLASSES
+				   || type == partsType_e.FACE
+				   || type == partsType_e.HAIR
 				   )
 				{
 					m_CenterPartsHead[i]	= partsObjects[i];
 					m_CenterHolderHead[i]	= boneHolders[i];
 
 					// A helmet makes Update skip the hit eye and mouth swap for this character.
-					if(type == partsType_e.PARTS_NECK_HELMET)
+					if(type == partsType_e.HAT)
 					{
 						m_CenterHasHelmet	= true;
 					}
@@ -137,8 +137,8 @@ public class xr_jPlayerCreator : MonoBehaviour
 
 			// This repeats the practice test of the enclosing branch, so it holds whenever this
 			// line is reached.
-			if( cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.PRACTICE
-				&& cClientInfo.instance.isEquippedItem( ItemType.ITEMKIND_BIGHEAD ) )
+			if( cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING
+				&& cClientInfo.instance.isEquippedItem( ItemType.big_head ) )
 			{
 				m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
 			}
@@ -153,7 +153,7 @@ public class xr_jPlayerCreator : MonoBehaviour
 		{
 			// The left slot takes the local user's own character when the user is LOCAL1.
 			// Otherwise it takes the network opponent in multiplayer, or the CPU in single play.
-			if(cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.LOCAL1)		// INPUT_GAME_1
+			if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_PLAYER1)		// INPUT_GAME_1
 			{
 				who	= cClientInfo.instance.BabyWho;
 				equipList	= cClientInfo.instance.Equip[who];
@@ -202,17 +202,17 @@ public class xr_jPlayerCreator : MonoBehaviour
 
 				partsType_e	type	= cShopItem.instance.GetPartsInfo(who, equipList[i]).type;
 
-				if(type == partsType_e.PARTS_NECK_HELMET
-				   || type == partsType_e.PARTS_NECK
-				   || type == partsType_e.PARTS_NECK_GLASS
-				   || type == partsType_e.PARTS_HEAD_BACK
-				   || type == partsType_e.PARTS_HEAD_01
+				if(type == partsType_e.HAT
+				   || type == partsType_e.EYES
+				   || type == partsType_e.GLASSES
+				   || type == partsType_e.FACE
+				   || type == partsType_e.HAIR
 				   )
 				{
 					m_LeftPartsHead[i]	= partsObjects[i];
 					m_LeftHolderHead[i]	= boneHolders[i];
 
-					if(type == partsType_e.PARTS_NECK_HELMET)
+					if(type == partsType_e.HAT)
 					{
 						m_LeftHasHelmet		= true;
 					}
@@ -228,9 +228,9 @@ public class xr_jPlayerCreator : MonoBehaviour
 
 			// A big head is scaled up by 1.5 from the local user's own items or from the network
 			// flag. A CPU character never gets a big head here.
-			if( cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.LOCAL1 )
+			if( cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_PLAYER1 )
 			{
-				if( cClientInfo.instance.isEquippedItem( ItemType.ITEMKIND_BIGHEAD )  )
+				if( cClientInfo.instance.isEquippedItem( ItemType.big_head )  )
 				{
 					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
 				}
@@ -244,7 +244,7 @@ public class xr_jPlayerCreator : MonoBehaviour
 
 			// The right slot mirrors the left. It holds the local user only when the user is
 			// LOCAL2, and otherwise the network or CPU character.
-			if(cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.LOCAL2)		// INPUT_GAME_2
+			if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_PLAYER2)		// INPUT_GAME_2
 			{
 				who	= cClientInfo.instance.BabyWho;
 				equipList	= cClientInfo.instance.Equip[who];
@@ -290,17 +290,17 @@ public class xr_jPlayerCreator : MonoBehaviour
 
 				partsType_e	type	= cShopItem.instance.GetPartsInfo(who, equipList[i]).type;
 
-				if(type == partsType_e.PARTS_NECK_HELMET
-				   || type == partsType_e.PARTS_NECK
-				   || type == partsType_e.PARTS_NECK_GLASS
-				   || type == partsType_e.PARTS_HEAD_BACK
-				   || type == partsType_e.PARTS_HEAD_01
+				if(type == partsType_e.HAT
+				   || type == partsType_e.EYES
+				   || type == partsType_e.GLASSES
+				   || type == partsType_e.FACE
+				   || type == partsType_e.HAIR
 				   )
 				{
 					m_RightPartsHead[i]		= partsObjects[i];
 					m_RightHolderHead[i]	= boneHolders[i];
 
-					if(type == partsType_e.PARTS_NECK_HELMET)
+					if(type == partsType_e.HAT)
 					{
 						m_RightHasHelmet	= true;
 					}
@@ -314,9 +314,9 @@ public class xr_jPlayerCreator : MonoBehaviour
 			m_RightChar.transform.localScale = Vector3.one*100.0f;
 			m_RightChar.GetComponent<xr_jCharControl>().isLeft	= isLeft;
 
-			if( cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.LOCAL2 )
+			if( cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_PLAYER2 )
 			{
-				if( cClientInfo.instance.isEquippedItem( ItemType.ITEMKIND_BIGHEAD )  )
+				if( cClientInfo.instance.isEquippedItem( ItemType.big_head )  )
 				{
 					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
 				}
@@ -542,7 +542,7 @@ public class xr_jPlayerCreator : MonoBehaviour
 	{
 		// Each side is handled at most once. After its flag is set, its head copies are scheduled
 		// for destruction, and the textures keep the last frame drawn into them.
-		if(cGlobalManager.instance.ActiveUserIndex == (int)GameUserIndexID.PRACTICE)
+		if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
 		{
 			if(m_CreateHeadImageCenter == true)
 			{

@@ -36,7 +36,7 @@ public class xr_oGameControl : MonoBehaviour {
     private Rect screenRect4;
 
     void Start() {
-		if (cDeviceManager.Language == LanguageType.KOR) {
+		if (cDeviceManager.Language == LanguageType.GUK) {
             m_Button = m_ButtonKR;
         }
 		else {

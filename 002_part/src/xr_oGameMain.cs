@@ -38,7 +38,7 @@ public class xr_oGameMain : MonoBehaviour {
 	}
 	void Start () {
 		//스페셜 아이템
-		bool	hasItem = cClientInfo.instance.HasItem(ItemType.ItemYamaHammer);
+		bool	hasItem = cClientInfo.instance.HasItem(ItemType.skill_auto_touch);
 		if(cGlobalManager.instance.ActiveUserIndex != 2)
 		{
 			m_SPItem.settingItem(1, hasItem, cGlobalManager.instance.MultiPlay ? cNetworkClient.instance.m_NetworkSkillAutoTouchCnt > 0 : false);
@@ -142,23 +142,23 @@ public class xr_oGameMain : MonoBehaviour {
 			if(cGlobalManager.instance.MultiPlay)
 			{
 				if(cGlobalManager.instance.ActiveUserIndex == 0)
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.GAME_ID_OCTO, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_OCTOPUS, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
 				else
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.GAME_ID_OCTO, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_OCTOPUS, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
 			}
 			else
 			{
 				string	cpuName = string.Empty;
 				switch(cArcadeManager.instance.CpuBabyWho)
 				{
-				case babyWho_e.DOOGIE:	cpuName = "DOOGIE";		break;
-				case babyWho_e.MOMOKA:	cpuName = "MOMOKA";		break;
-				case babyWho_e.CAFLEO:	cpuName = "CAFLEO";		break;
-				case babyWho_e.ZAMBIE:	cpuName = "ZAMBIE";		break;
-				case babyWho_e.PANPAN:	cpuName = "PANPAN";		break;
-				case babyWho_e.DONBURI:	cpuName = "DONBURI";	break;
+				case babyWho_e.inHouseArcadeBigDigger:	cpuName = "DOOGIE";		break;
+				case babyWho_e.inHouseArcadeClimber:	cpuName = "MOMOKA";		break;
+				case babyWho_e.inHouseArcadeFootFighter:	cpuName = "CAFLEO";		break;
+				case babyWho_e.inHouseArcadeJumper:	cpuName = "ZAMBIE";		break;
+				case babyWho_e.inHouseArcadeSkater:	cpuName = "PANPAN";		break;
+				case babyWho_e.inHouseArcadeMonkey:	cpuName = "DONBURI";	break;
 				}
-				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.GAME_ID_OCTO, cClientInfo.instance.UserID, cpuName, cClientInfo.instance.Country, -1);
+				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_OCTOPUS, cClientInfo.instance.UserID, cpuName, cClientInfo.instance.Country, -1);
 			}
 		}
 
@@ -199,7 +199,7 @@ public class xr_oGameMain : MonoBehaviour {
 			{				
 				cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P_OUT", new Rect(240,160,100,100), cTextManager.instance.GetString(gameString_e.MGR_DISCONNECT));
 			}
-			else if(cNetworkClient.instance.PeerType == PeerType.None)
+			else if(cNetworkClient.instance.PeerType == PeerType.NONE)
 			{
 				cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P", new Rect(240,160,100,100), cTextManager.instance.GetString(gameString_e.MGR_DISCONNECT));
 			}
@@ -209,12 +209,12 @@ public class xr_oGameMain : MonoBehaviour {
 	{
 		// The slot is sceneOrderCurr - 1, so sceneOrderCurr must be 1-based, from 1 to the number
 		// of events.
-		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID	= gameID_e.GAME_ID_OCTO;
+		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID	= gameID_e.eID_OCTOPUS;
 		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point	= 0;
-		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result	= MatchResult.Disconnected;
+		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result	= MatchResult.Walkover;
 		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon	= 0;
 
-		cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.Disconnected, cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
+		cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.Walkover, cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
 		cNetworkClient.instance.send_ReqOpponentRank();
 
 		cStatisticManager.instance.OlympicMatchup();
@@ -986,7 +986,7 @@ public class xr_oGameMain : MonoBehaviour {
 					cClientInfo.instance.WriteDataFile();
 					m_ResultOlympic.SetChallenge(cClientInfo.instance.Exp, addExp, addMedal, cClientInfo.instance.OctoRank, cClientInfo.instance.OctoBestCount, xr_GameData.instance.record, isNewRecord);
 
-					cStatisticManager.instance.OlympicChallenge(gameID_e.GAME_ID_OCTO);
+					cStatisticManager.instance.OlympicChallenge(gameID_e.eID_OCTOPUS);
 				}
 				else
 				{
@@ -1044,9 +1044,9 @@ public class xr_oGameMain : MonoBehaviour {
 						int	tmpResult = 0;
 						switch(cGlobalManager.instance.getSportsMatchResult())
 						{
-						// For the final tally, disconnect results count as wins for the dummy
+						// For the final tally, walkover and perfect results count as wins for the dummy
 						// report, sent as code 0.
-						case MatchResult.Win:	case MatchResult.Disconnected:	case MatchResult.OpponentDisconnected:	tmpResult = 0;break;
+						case MatchResult.Win:	case MatchResult.Walkover:	case MatchResult.Perfect:	tmpResult = 0;break;
 						case MatchResult.Lose:	tmpResult = 1;	break;
 						case MatchResult.Draw:	tmpResult = 2;	break;
 						}
@@ -1054,7 +1054,7 @@ public class xr_oGameMain : MonoBehaviour {
 					}
 				}
 
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID	= gameID_e.GAME_ID_OCTO;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID	= gameID_e.eID_OCTOPUS;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point	= addExp;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result	= matchResult;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon	= addMedal;

@@ -172,15 +172,15 @@ cArcadeManager.instance.StartLastGameSetting();
 
 						partsType_e type = cShopItem.instance.GetPartsInfo( babyWho, equip[partsIndex] ).type;
 
-						if( type == partsType_e.HELMET 
-						|| type == partsType_e.HAT
-						|| type == partsType_e.ATTACHED2HEAD
-						|| type == partsType_e.FACEACCESSORY
-						|| type == partsType_e.EAR ){
+						if( type == partsType_e.HAT 
+						|| type == partsType_e.HAIR
+						|| type == partsType_e.FACE
+						|| type == partsType_e.GLASSES
+						|| type == partsType_e.EYES ){
 							m_CenterPartsHead[partsIndex]	= objects[partsIndex];
 							m_CenterHolderHead[partsIndex]	= holders[partsIndex];
 
-							if(  type == partsType_e.HELMET ){
+							if(  type == partsType_e.HAT ){
 								m_CenterHasHelmet = true;
 							}
 						}
@@ -197,7 +197,7 @@ cArcadeManager.instance.StartLastGameSetting();
 
 					// A HEADMINI item enlarges the head to 1.5 times its size.
 					if(   cGlobalManager.instance.ActiveUserIndex == 2 
-					   && cClientInfo.instance.isEquippedItem( ItemType.HEADMINI ) ){
+					   && cClientInfo.instance.isEquippedItem( ItemType.big_head ) ){
 						m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 					}
 
@@ -259,15 +259,15 @@ cArcadeManager.instance.StartLastGameSetting();
 
 						partsType_e type = cShopItem.instance.GetPartsInfo( babyWho, equip[partsIndex] ).type;
 
-						if( type == partsType_e.HELMET 
-						|| type == partsType_e.HAT
-						|| type == partsType_e.ATTACHED2HEAD
-						|| type == partsType_e.FACEACCESSORY
-						|| type == partsType_e.EAR ){
+						if( type == partsType_e.HAT 
+						|| type == partsType_e.HAIR
+						|| type == partsType_e.FACE
+						|| type == partsType_e.GLASSES
+						|| type == partsType_e.EYES ){
 							m_LeftPartsHead[partsIndex]	= objects[partsIndex];
 							m_LeftHolderHead[partsIndex]	= holders[partsIndex];
 
-							if(  type == partsType_e.HELMET ){
+							if(  type == partsType_e.HAT ){
 								m_LeftHasHelmet = true;
 							}
 						}
@@ -284,7 +284,7 @@ cArcadeManager.instance.StartLastGameSetting();
 			// The big head comes from the local HEADMINI item when the local user is on the left.
 			// Otherwise it comes from the network flag. A CPU opponent never gets a big head.
 			if( 0 == cGlobalManager.instance.ActiveUserIndex ){
-				if( cClientInfo.instance.isEquippedItem( ItemType.HEADMINI ) ){
+				if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ){
 					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
 			}else{
@@ -339,15 +339,15 @@ cArcadeManager.instance.StartLastGameSetting();
 
 						partsType_e type = cShopItem.instance.GetPartsInfo( babyWho, equip[partsIndex] ).type;
 
-						if( type == partsType_e.HELMET 
-						|| type == partsType_e.HAT
-						|| type == partsType_e.ATTACHED2HEAD
-						|| type == partsType_e.FACEACCESSORY
-						|| type == partsType_e.EAR ){
+						if( type == partsType_e.HAT 
+						|| type == partsType_e.HAIR
+						|| type == partsType_e.FACE
+						|| type == partsType_e.GLASSES
+						|| type == partsType_e.EYES ){
 							m_RightPartsHead[partsIndex]	= objects[partsIndex];
 							m_RightHolderHead[partsIndex]	= holders[partsIndex];
 
-							if(  type == partsType_e.HELMET ){
+							if(  type == partsType_e.HAT ){
 								m_RightHasHelmet = true;
 							}
 						}
@@ -363,7 +363,7 @@ cArcadeManager.instance.StartLastGameSetting();
 					
 			// The same big-head rule as the left side, keyed on index 1.
 			if( 1 == cGlobalManager.instance.ActiveUserIndex ){
-				if( cClientInfo.instance.isEquippedItem( ItemType.HEADMINI ) ){
+				if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ){
 					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
 			}else{

@@ -40,7 +40,7 @@ public class xr_rGameControl : MonoBehaviour
 
     void Start()
     {
-        if (cDeviceManager.Language == LanguageType.kLanguage_KR)
+        if (cDeviceManager.Language == LanguageType.GUK)
         {
             m_waiting = m_waitingKR;
             m_Button = m_ButtonKR;

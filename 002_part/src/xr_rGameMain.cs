@@ -25,7 +25,7 @@ public class xr_rGameMain : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        bool flag = cClientInfo.instance.HasItem(ItemType.skillAutoTouch);
+        bool flag = cClientInfo.instance.HasItem(ItemType.skill_auto_touch);
         if (cGlobalManager.instance.ActiveUserIndex != 2)
         {
             bool flag2 = false;
@@ -116,11 +116,11 @@ public class xr_rGameMain : MonoBehaviour
             {
                 if (cGlobalManager.instance.ActiveUserIndex == 0)
                 {
-                    this.m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.rhino, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
+                    this.m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_RHINO, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
                 }
                 else
                 {
-                    this.m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.rhino, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
+                    this.m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_RHINO, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
                 }
             }
             else
@@ -131,27 +131,27 @@ public class xr_rGameMain : MonoBehaviour
 
 				switch (cArcadeManager.instance.CpuBabyWho)
 				{
-				case babyWho_e.doogyChouChou:
+				case babyWho_e.inHouseArcadeBigDigger:
 					empty = "DOOGIE";
 					break;
-				case babyWho_e.donPang:
+				case babyWho_e.inHouseArcadeMonkey:
 					empty = "DONBURI";
 					break;
-				case babyWho_e.ye:
+				case babyWho_e.inHouseArcadeClimber:
 					empty = "MOMOKA";
 					break;
-				case babyWho_e.ee:
+				case babyWho_e.inHouseArcadeFootFighter:
 					empty = "CAFLEO";
 					break;
-				case babyWho_e.zamBi:
+				case babyWho_e.inHouseArcadeJumper:
 					empty = "ZAMBIE";
 					break;
-				case babyWho_e.panot:
+				case babyWho_e.inHouseArcadeSkater:
 					empty = "PANPAN";
 					break;
 				}
 
-                this.m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.rhino, cClientInfo.instance.UserID, empty, cClientInfo.instance.Country, -1);
+                this.m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_RHINO, cClientInfo.instance.UserID, empty, cClientInfo.instance.Country, -1);
             }
         }
         xr_GameData.instance.mainTimer = 0f;
@@ -202,12 +202,12 @@ public class xr_rGameMain : MonoBehaviour
         if (cGlobalManager.instance.MultiPlay)
         {
             // An empty opponent id means the opponent was already gone before the match started.
-            // Only the initiator peer is shown the plain disconnect notice.
+            // A P2P link already down (NONE) gets the plain disconnect notice.
             if (string.Empty == cNetworkClient.instance.m_NetworkId)
             {
                 cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P_OUT", new Rect(240f, 160f, 100f, 100f), cTextManager.instance.GetString(gameString_e.GAME_P2P_STRING0));
             }
-            else if (cNetworkClient.instance.PeerType == PeerType.PeerType_Initiator)
+            else if (cNetworkClient.instance.PeerType == PeerType.NONE)
             {
                 cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P", new Rect(240f, 160f, 100f, 100f), cTextManager.instance.GetString(gameString_e.GAME_P2P_STRING0));
             }
@@ -319,11 +319,11 @@ public class xr_rGameMain : MonoBehaviour
     private void SendResultDisconnected()
     {
         // sceneOrderCurr counts from 1, so the slot index is one less than it.
-        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.rhino;
+        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_RHINO;
         cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = 0;
-        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = MatchResult.MatchResult_OpponentLeave;
+        cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = MatchResult.Walkover;
         cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = 0;
-        cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.MatchResult_OpponentLeave, cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
+        cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.Walkover, cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
         cNetworkClient.instance.send_ReqOpponentRank();
         cStatisticManager.instance.OlympicMatchup();
     }
@@ -559,7 +559,7 @@ public class xr_rGameMain : MonoBehaviour
             // around 300 steps to cover 25 degrees, until it passes the limit. Past the limit,
             // slideChar lets the active side slide.
             xr_GameData.instance.floorAngle = 360f - this.floor.localEulerAngles.y;
-            if (this.state < RHINSTATE.sRHIN_WINSTAND)
+            if (this.state < RHINSTATE.sRHIN_SHOOT)
             {
                 // The comparison with 0 lets the very first step through, when the angle is still
                 // exactly zero after a reset.
@@ -686,7 +686,7 @@ public class xr_rGameMain : MonoBehaviour
     {
         if (xr_GameData.instance.playerOrder == 0)
         {
-            if (xr_GameData.instance.player.rState < RHINSTATE.sRHIN_WINSTAND)
+            if (xr_GameData.instance.player.rState < RHINSTATE.sRHIN_SHOOT)
             {
                 this.m_SPItem.setReadyP(true);
                 if (this.m_SPItem.getHitItemP())
@@ -717,7 +717,7 @@ public class xr_rGameMain : MonoBehaviour
             }
             else
             {
-                if (xr_GameData.instance.npc.rState < RHINSTATE.sRHIN_WINSTAND && ((xr_GameData.instance.floorAngle > 5f && UnityEngine.Random.Range(0, 700) == 0) || xr_GameData.instance.npc.autoPlay))
+                if (xr_GameData.instance.npc.rState < RHINSTATE.sRHIN_SHOOT && ((xr_GameData.instance.floorAngle > 5f && UnityEngine.Random.Range(0, 700) == 0) || xr_GameData.instance.npc.autoPlay))
                 {
                     this.m_SPItem.useItemNPC();
                 }
@@ -762,7 +762,7 @@ public class xr_rGameMain : MonoBehaviour
                 if (this.sendCnt % 10 == 0)
                 {
                     this.slideChar = true;
-                    if (xr_GameData.instance.player.rState < RHINSTATE.sRHIN_WINSTAND)
+                    if (xr_GameData.instance.player.rState < RHINSTATE.sRHIN_SHOOT)
                     {
                         xr_GameData.instance.sendFData[0] = xr_GameData.instance.player.powerRate;
                     }
@@ -1099,7 +1099,7 @@ public class xr_rGameMain : MonoBehaviour
             this.m_ResultOlympic.ShowUI = true;
             int exp = 0;
             int con = 0;
-            MatchResult result = MatchResult.MatchResult_Win;
+            MatchResult result = MatchResult.Win;
             if (!cGlobalManager.instance.MultiPlay)
             {
                 if (cGlobalManager.instance.ActiveUserIndex == 2)
@@ -1124,7 +1124,7 @@ public class xr_rGameMain : MonoBehaviour
                     cClientInfo.instance.Con += con;
                     cClientInfo.instance.WriteDataFile();
                     this.m_ResultOlympic.SetChallenge(cClientInfo.instance.Exp, exp, con, cClientInfo.instance.RhinoRank, cClientInfo.instance.RhinoBestDistance, Mathf.Max(xr_GameData.instance.rhinoRecord), this.isNewRecord);
-                    cStatisticManager.instance.OlympicChallenge(gameID_e.rhino);
+                    cStatisticManager.instance.OlympicChallenge(gameID_e.eID_RHINO);
                 }
                 else
                 {
@@ -1161,19 +1161,19 @@ public class xr_rGameMain : MonoBehaviour
             {
                 if (xr_GameData.instance.win == RESULT.sRESULT_DRAW)
                 {
-                    result = MatchResult.MatchResult_Draw;
+                    result = MatchResult.Draw;
                     exp = 25;
                     con = 7;
                 }
                 else if (xr_GameData.instance.win == RESULT.sRESULT_LOSE)
                 {
-                    result = MatchResult.MatchResult_Lost;
+                    result = MatchResult.Lose;
                     exp = 10;
                     con = 5;
                 }
                 else if (xr_GameData.instance.win == RESULT.sRESULT_WIN)
                 {
-                    result = MatchResult.MatchResult_Win;
+                    result = MatchResult.Win;
                     exp = 85;
                     con = 20;
                 }
@@ -1205,12 +1205,12 @@ public class xr_rGameMain : MonoBehaviour
                         int state = 0;
                         switch (cGlobalManager.instance.getSportsMatchResult())
                         {
-                            case MatchResult.MatchResult_Lost:
+                            case MatchResult.Lose:
                                 {
                                     state = 1;
                                     break;
                                 }
-                            case MatchResult.MatchResult_Draw:
+                            case MatchResult.Draw:
                                 {
                                     state = 2;
                                     break;
@@ -1224,7 +1224,7 @@ public class xr_rGameMain : MonoBehaviour
                         cNetworkClient.instance.send_ReqDummyResut(state, cDummyManager.instance.getSportsMatchPoint());
                     }
                 }
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.rhino;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_RHINO;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = exp;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = result;
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = con;

@@ -320,7 +320,7 @@ public class  xr_sGameControl : MonoBehaviour
 			
 			// In coach mode the opponent keeps its speed correction but gets no power gain or
 			// level changes.
-			if(cGlobalManager.instance.ActiveUserIndex == cGlobalManager.UserIndexes.COACH)
+			if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
 			{
 				return;
 			}

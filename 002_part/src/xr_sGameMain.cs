@@ -38,7 +38,7 @@ public class xr_sGameMain : MonoBehaviour {
 
 	private void OnGUI()
 	{
-		if (xr_GameData.instance.mainState != xr_GameData.MAINSTATE.sMAIN_INTRO)
+		if (xr_GameData.instance.mainState != MAINSTATE.sMAIN_INTRO)
 			return ;
 
 		m_IntroUI.renderGUI ();
@@ -48,7 +48,7 @@ public class xr_sGameMain : MonoBehaviour {
 	private void Start () {
 		// ActiveUserIndex 2 skips the intro, keeps a personal best time and pays challenge
 		// rewards. Modes 0 and 1 show the intro with the two players in host/guest order.
-		bool useAutoPlay = cClientInfo.instance.HasItem(ItemType.AUTO_TOUCHSKILL);
+		bool useAutoPlay = cClientInfo.instance.HasItem(ItemType.skill_auto_touch);
 		if (cGlobalManager.instance.ActiveUserIndex != 2) {
 			bool useWithoutCon = false;
 			if (cGlobalManager.instance.MultiPlay)
@@ -149,10 +149,10 @@ public class xr_sGameMain : MonoBehaviour {
 				// Index 0 lists the local player first. Otherwise the opponent is listed first, so
 				// both devices show the same left/right order.
 				if (cGlobalManager.instance.ActiveUserIndex == 0) {
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.RUN, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_100M, cClientInfo.instance.UserID, cNetworkClient.instance.m_NetworkId
 						, cClientInfo.instance.Country, cNetworkClient.instance.m_NetworkCountry);
 				} else {
-					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.RUN, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID
+					m_IntroUI.Init(true, xr_OlympicOrder.instance.sceneOrderCurr, gameID_e.eID_100M, cNetworkClient.instance.m_NetworkId, cClientInfo.instance.UserID
 						, cNetworkClient.instance.m_NetworkCountry, cClientInfo.instance.Country);
 				}
 
@@ -160,27 +160,27 @@ public class xr_sGameMain : MonoBehaviour {
 				// A rival not listed here leaves the name empty.
 				string nextId = String.Empty;
 				switch (cArcadeManager.instance.CpuBabyWho) {
-				case babyWho_e.IDLE_DOOGIE : 
+				case babyWho_e.inHouseArcadeBigDigger : 
 					nextId = "DOOGIE"; 
 					break;
-				case babyWho_e.IDLE_MOMOKA : 
+				case babyWho_e.inHouseArcadeClimber : 
 					nextId = "MOMOKA"; 
 					break;
-				case babyWho_e.IDLE_CAFLEO : 
+				case babyWho_e.inHouseArcadeFootFighter : 
 					nextId = "CAFLEO"; 
 					break;
-				case babyWho_e.IDLE_ZAMBIE : 
+				case babyWho_e.inHouseArcadeJumper : 
 					nextId = "ZAMBIE"; 
 					break;
-				case babyWho_e.IDLE_PANPAN : 
+				case babyWho_e.inHouseArcadeSkater : 
 					nextId = "PANPAN"; 
 					break;
-				case babyWho_e.IDLE_DONBURI : 
+				case babyWho_e.inHouseArcadeMonkey : 
 					nextId = "DONBURI"; 
 					break;
 				}
 
-				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.RUN, cClientInfo.instance.UserID, nextId
+				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_100M, cClientInfo.instance.UserID, nextId
 					, cClientInfo.instance.Country, -1);
 			}
 		}
@@ -209,23 +209,23 @@ public class xr_sGameMain : MonoBehaviour {
 		if (cGlobalManager.instance.ActiveUserIndex == 2) {
 			m_IntroUI.Destroy ();
 
-			xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_START;
+			xr_GameData.instance.mainState = MAINSTATE.sMAIN_START;
 			xr_GameData.instance.resultPos = new Vector3 (-3.0f, 0.0f, 0.0f);
 
 			cSoundManager.instance.playPeopleWinSound();
 		} else {
-			xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_INTRO;
+			xr_GameData.instance.mainState = MAINSTATE.sMAIN_INTRO;
 		}
 
 		cSoundManager.instance.playBGM (bgmSource, true);
 
 		if (cGlobalManager.instance.MultiPlay) {
 			// An empty opponent id means the peer was already gone on load, so the only choice is
-			// to leave. Only the host shows the second notice.
+			// to leave. A P2P link already down (NONE) shows the second notice.
 			if (cNetworkClient.instance.m_NetworkId == string.Empty) {
 				cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P_OUT", new Rect(240,160,100,100), cTextManager.instance.GetString(gameString_e.LOST_CONNECTION_MSG));
 			} else {
-				if (cNetworkClient.instance.PeerType == PeerType.HOST)
+				if (cNetworkClient.instance.PeerType == PeerType.NONE)
 					cWindowManager.instance.CreateOKWindow("DISCONNECT_P2P", new Rect(240,160,100,100), cTextManager.instance.GetString(gameString_e.LOST_CONNECTION_MSG));
 			}
 		}
@@ -237,12 +237,12 @@ public class xr_sGameMain : MonoBehaviour {
 	/// </summary>
 	private void SendResultDisconnected()
 	{
-		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.RUN;
+		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.eID_100M;
 		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point = 0;
-		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = MatchResult.WIN_FORCE;
+		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = MatchResult.Walkover;
 		cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon = 0;
 
-		cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.WIN_FORCE, cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
+		cNetworkClient.instance.send_ReqOlympicGameResult(MatchResult.Walkover, cGlobalManager.instance.getSportsMatchPoint(), cGlobalManager.instance.getSportsMatchGotCon());
 		cNetworkClient.instance.send_ReqOpponentRank();
 
 		cStatisticManager.instance.OlympicMatchup();
@@ -257,7 +257,7 @@ public class xr_sGameMain : MonoBehaviour {
         // window first so the handler does not fire again on the next frame.
         if ("DISCONNECT_P2P" == cWindowManager.instance.Name)
         {
-            if (cWindowManager.instance.Result == cWindowManager.WINDOWRESULT.OK)
+            if (cWindowManager.instance.Result == (int)cWindowManager.iWindowReturn.WINDOW_RETURN_OK)
             {
                 cWindowManager.instance.DestroyCurWindow();
                 // While the server connection is still up, the match is closed on the server as a
@@ -272,7 +272,7 @@ public class xr_sGameMain : MonoBehaviour {
         }
         else if ("DISCONNECT_P2P_OUT" == cWindowManager.instance.Name)
         {
-            if (cWindowManager.instance.Result == cWindowManager.WINDOWRESULT.OK)
+            if (cWindowManager.instance.Result == (int)cWindowManager.iWindowReturn.WINDOW_RETURN_OK)
             {
                 cWindowManager.instance.DestroyCurWindow();
 				cNetworkClient.instance.DisconnectP2P(); 
@@ -281,7 +281,7 @@ public class xr_sGameMain : MonoBehaviour {
         }
         else if ("LOST_CONNECTION" == cWindowManager.instance.Name)
         {
-            if (cWindowManager.instance.Result == cWindowManager.WINDOWRESULT.OK)
+            if (cWindowManager.instance.Result == (int)cWindowManager.iWindowReturn.WINDOW_RETURN_OK)
             {
                 cWindowManager.instance.DestroyCurWindow();
                 cNetworkClient.instance.ResetNetworkInfo();
@@ -292,7 +292,7 @@ public class xr_sGameMain : MonoBehaviour {
         }
         else if ("WAITING_RESPONSE" == cWindowManager.instance.Name)
         {
-            if (cWindowManager.instance.Result == cWindowManager.WINDOWRESULT.OK)
+            if (cWindowManager.instance.Result == (int)cWindowManager.iWindowReturn.WINDOW_RETURN_OK)
             {
                 cWindowManager.instance.DestroyCurWindow();
                 if (cNetworkClient.instance.Connected) {
@@ -308,7 +308,7 @@ public class xr_sGameMain : MonoBehaviour {
         }
 		else if ("WAITING_SUSPEND" == cWindowManager.instance.Name)
 		{
-			if (cWindowManager.instance.Result == cWindowManager.WINDOWRESULT.OK)
+			if (cWindowManager.instance.Result == (int)cWindowManager.iWindowReturn.WINDOW_RETURN_OK)
 			{
 				cWindowManager.instance.DestroyCurWindow();
 				if (cNetworkClient.instance.Connected) 
@@ -324,7 +324,7 @@ public class xr_sGameMain : MonoBehaviour {
 		}
         else if ("LEVEL_UP" == cWindowManager.instance.Name)
         {
-            if (cWindowManager.instance.Result == cWindowManager.WINDOWRESULT.OK)
+            if (cWindowManager.instance.Result == (int)cWindowManager.iWindowReturn.WINDOW_RETURN_OK)
             {
                 cWindowManager.instance.DestroyCurWindow();
             }
@@ -422,22 +422,22 @@ public class xr_sGameMain : MonoBehaviour {
 		}
 
 		switch (xr_GameData.instance.mainState) {
-		case xr_GameData.MAINSTATE.sMAIN_INTRO: 
+		case MAINSTATE.sMAIN_INTRO: 
 			mainIntro();
 			break;
-		case xr_GameData.MAINSTATE.sMAIN_START: 
+		case MAINSTATE.sMAIN_START: 
 			mainStart();
 			break;
-		case xr_GameData.MAINSTATE.sMAIN_READY:
+		case MAINSTATE.sMAIN_READY:
 			mainReady();
 			break;
-		case xr_GameData.MAINSTATE.sMAIN_PLAY: 
+		case MAINSTATE.sMAIN_PLAY: 
 			mainPlay(); 
 			break;
-		case xr_GameData.MAINSTATE.sMAIN_RESULT:
+		case MAINSTATE.sMAIN_RESULT:
 			mainResult();
 			break;
-		case xr_GameData.MAINSTATE.sMAIN_END:
+		case MAINSTATE.sMAIN_END:
 			mainEnd();
 			break;
 		}
@@ -455,7 +455,7 @@ public class xr_sGameMain : MonoBehaviour {
 		   pauseUI.active = true;
 		   xr_GameData.instance.pause = false;
 
-		   xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_START;
+		   xr_GameData.instance.mainState = MAINSTATE.sMAIN_START;
 
 			cSoundManager.instance.playPeopleWinSound();
 		}
@@ -488,13 +488,13 @@ public class xr_sGameMain : MonoBehaviour {
 			if (cGlobalManager.instance.MultiPlay) {
 				xr_Network.instance.send_Ready();
 				if (cGlobalManager.instance.AllReady || cNetworkClient.instance.m_NetworkIsDummy) {
-					xr_GameData.instance.ready = xr_GameData.UISTATE.sUI_PROCESS;
-					xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_READY;
+					xr_GameData.instance.ready = UISTATE.sUI_PROCESS;
+					xr_GameData.instance.mainState = MAINSTATE.sMAIN_READY;
 					currTime = 0.0f;
 				}
 			} else {
-				xr_GameData.instance.ready = xr_GameData.UISTATE.sUI_PROCESS;
-				xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_READY;
+				xr_GameData.instance.ready = UISTATE.sUI_PROCESS;
+				xr_GameData.instance.mainState = MAINSTATE.sMAIN_READY;
 				currTime = 0.0f;
 			}
 		}
@@ -515,14 +515,14 @@ public class xr_sGameMain : MonoBehaviour {
 			// The thresholds are hysteretic. Running starts at powerRate 0.8 or above and stops
 			// only below 0.7, which keeps the runner from flickering near one threshold.
 			if (xr_GameData.instance.player.powerRate < 0.7f) {
-				xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_WALK;
+				xr_GameData.instance.player.state = SPRISTATE.sSPRI_WALK;
 				xr_GameData.instance.readyRun = false;
 			}
 		} else {
 			if (xr_GameData.instance.player.powerRate < 0.1f) {
-				xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_IDLE;
+				xr_GameData.instance.player.state = SPRISTATE.sSPRI_IDLE;
 			} else if (xr_GameData.instance.player.powerRate < 0.8f) {
-				xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_WALK;
+				xr_GameData.instance.player.state = SPRISTATE.sSPRI_WALK;
 			} else {
 				xr_GameData.instance.readyRun = true;
 			}
@@ -530,11 +530,11 @@ public class xr_sGameMain : MonoBehaviour {
 
 		// NPC 조작 방식
 		if (xr_GameData.instance.npc.powerRate < 0.1f) {
-			xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_IDLE;
+			xr_GameData.instance.npc.state = SPRISTATE.sSPRI_IDLE;
 		} else if (xr_GameData.instance.npc.powerRate < 0.8f) {
-			xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_WALK;
+			xr_GameData.instance.npc.state = SPRISTATE.sSPRI_WALK;
 		} else if (cGlobalManager.instance.MultiPlay == false || cNetworkClient.instance.m_NetworkIsDummy) {
-			xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_RUN;
+			xr_GameData.instance.npc.state = SPRISTATE.sSPRI_RUN;
 		}
 			
 		setResult ();
@@ -608,7 +608,7 @@ public class xr_sGameMain : MonoBehaviour {
 			if (sendCnt % 4 == 0) {
 				xr_GameData.instance.sendFData[0] = xr_GameData.instance.player.powerRate;
 			
-				if (xr_GameData.instance.player.state == xr_GameData.SPRISTATE.sSPRI_RUN)
+				if (xr_GameData.instance.player.state == SPRISTATE.sSPRI_RUN)
 					xr_GameData.instance.sendFData[0] += 3.0f;
 			
 				if (xr_GameData.instance.player.time != 0.0f)
@@ -621,10 +621,10 @@ public class xr_sGameMain : MonoBehaviour {
 			if (xr_GameData.instance.receiveFData[0] > 5.0f) {
 				xr_GameData.instance.npc.time = xr_GameData.instance.receiveFData[0];
 			} else if (xr_GameData.instance.receiveFData[0] > 3.0f) {
-				xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_RUN;
+				xr_GameData.instance.npc.state = SPRISTATE.sSPRI_RUN;
 				xr_GameData.instance.npc.powerRate = xr_GameData.instance.receiveFData[0] - 3.0f;
 			} else {
-				xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_WALK;
+				xr_GameData.instance.npc.state = SPRISTATE.sSPRI_WALK;
 				xr_GameData.instance.npc.powerRate = xr_GameData.instance.receiveFData[0];
 			}
 
@@ -667,8 +667,8 @@ public class xr_sGameMain : MonoBehaviour {
 				cSoundManager.instance.playPeopleWinSound ();
 			}
 
-			if (xr_GameData.instance.player.state == xr_GameData.SPRISTATE.sSPRI_RUN)
-				xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_BREATH;
+			if (xr_GameData.instance.player.state == SPRISTATE.sSPRI_RUN)
+				xr_GameData.instance.player.state = SPRISTATE.sSPRI_BREATH;
 		}
 		
 		if (xr_GameData.instance.npc.time != xr_GameData.instance.mainTimerMax &&
@@ -679,51 +679,51 @@ public class xr_sGameMain : MonoBehaviour {
 				xr_GameData.instance.npc.powerRate *= 0.8f;
 			}
 
-			if (xr_GameData.instance.npc.state == xr_GameData.SPRISTATE.sSPRI_RUN)
-				xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_BREATH;
+			if (xr_GameData.instance.npc.state == SPRISTATE.sSPRI_RUN)
+				xr_GameData.instance.npc.state = SPRISTATE.sSPRI_BREATH;
 		}		
 		
 		// This runs when time is up while at least one runner has not crossed. A runner not
 		// already breathing gets time = mainTimerMax, which is the "did not finish" mark.
 		if (xr_GameData.instance.mainTimerMax == xr_GameData.instance.mainTimer && (!breakSpeed1 || !breakSpeed2)) {
-			if (xr_GameData.instance.player.state != xr_GameData.SPRISTATE.sSPRI_BREATH) {
+			if (xr_GameData.instance.player.state != SPRISTATE.sSPRI_BREATH) {
 				xr_GameData.instance.player.time = xr_GameData.instance.mainTimerMax;
 			}
 
-			if (xr_GameData.instance.npc.state != xr_GameData.SPRISTATE.sSPRI_BREATH) {
+			if (xr_GameData.instance.npc.state != SPRISTATE.sSPRI_BREATH) {
 				xr_GameData.instance.npc.time = xr_GameData.instance.mainTimerMax;
 			}
 
 			// The result is decided only after the time-over UI has moved from PROCESS to DONE.
-			if (xr_GameData.instance.timeOver == xr_GameData.UISTATE.sUI_NONE) {
-				xr_GameData.instance.timeOver = xr_GameData.UISTATE.sUI_PROCESS;
+			if (xr_GameData.instance.timeOver == UISTATE.sUI_WAIT) {
+				xr_GameData.instance.timeOver = UISTATE.sUI_PROCESS;
 			}
 
-			if (xr_GameData.instance.timeOver == xr_GameData.UISTATE.sUI_DONE) {
+			if (xr_GameData.instance.timeOver == UISTATE.sUI_DONE) {
 				xr_GameData.instance.cameraType = 8;
-				xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_RESULT;
+				xr_GameData.instance.mainState = MAINSTATE.sMAIN_RESULT;
 
 				if (cGlobalManager.instance.MultiPlay) {
 					// This uses exact equality, so two runners who both did not finish draw at
 					// mainTimerMax.
 					if (xr_GameData.instance.player.time == xr_GameData.instance.npc.time) {
-						xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_DRAW;
-						xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
-						xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
+						xr_GameData.instance.win = RESULT.sRESULT_DRAW;
+						xr_GameData.instance.player.state = SPRISTATE.sSPRI_LOSE;
+						xr_GameData.instance.npc.state = SPRISTATE.sSPRI_LOSE;
 
 						cSoundManager.instance.SetBGMOn(false);
 						cSoundManager.instance.playPeopleLoseSoundLoop();
 					} else if (xr_GameData.instance.player.time > xr_GameData.instance.npc.time) {
-						xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_LOSE;
-						xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
-						xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_WIN;
+						xr_GameData.instance.win = RESULT.sRESULT_LOSE;
+						xr_GameData.instance.player.state = SPRISTATE.sSPRI_LOSE;
+						xr_GameData.instance.npc.state = SPRISTATE.sSPRI_WIN;
 
 						cSoundManager.instance.SetBGMOn(false);
 						cSoundManager.instance.playPeopleLoseSoundLoop();
 					} else if (xr_GameData.instance.player.time < xr_GameData.instance.npc.time) {
-						xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_WIN;
-						xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_WIN;
-						xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
+						xr_GameData.instance.win = RESULT.sRESULT_WIN;
+						xr_GameData.instance.player.state = SPRISTATE.sSPRI_WIN;
+						xr_GameData.instance.npc.state = SPRISTATE.sSPRI_LOSE;
 						
 						cSoundManager.instance.SetBGMOn(false);
 						cSoundManager.instance.playPeopleWinSoundLoop();
@@ -734,14 +734,14 @@ public class xr_sGameMain : MonoBehaviour {
 					// In single play only the player's own finish decides complete or failed. The
 					// rival's outcome only picks its pose.
 					if (xr_GameData.instance.player.time == xr_GameData.instance.mainTimerMax) {
-						xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_FAILED;
-						xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
+						xr_GameData.instance.win = RESULT.sRESULT_FAILED;
+						xr_GameData.instance.player.state = SPRISTATE.sSPRI_LOSE;
 
 						cSoundManager.instance.SetBGMOn(false);
 						cSoundManager.instance.playPeopleLoseSoundLoop();
 					} else {
-						xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_COMPLETED;
-						xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_WIN;
+						xr_GameData.instance.win = RESULT.sRESULT_COMPLETED;
+						xr_GameData.instance.player.state = SPRISTATE.sSPRI_WIN;
 						
 						cSoundManager.instance.SetBGMOn(false);
 						cSoundManager.instance.playPeopleWinSoundLoop();
@@ -750,9 +750,9 @@ public class xr_sGameMain : MonoBehaviour {
 					}
 
 					if (xr_GameData.instance.npc.time == xr_GameData.instance.mainTimerMax) {
-						xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
+						xr_GameData.instance.npc.state = SPRISTATE.sSPRI_LOSE;
 					} else {
-						xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_WIN;
+						xr_GameData.instance.npc.state = SPRISTATE.sSPRI_WIN;
 					}	
 				}
 			}
@@ -760,37 +760,37 @@ public class xr_sGameMain : MonoBehaviour {
 			// Both finished; for ActiveUserIndex 2 only the player needs to have finished. The
 			// extra 1 s lets the run-out play. Inside FixedUpdate, Time.deltaTime returns the
 			// fixed step.
-			if (xr_GameData.instance.player.state == xr_GameData.SPRISTATE.sSPRI_BREATH && 
-				(cGlobalManager.instance.ActiveUserIndex == 2 || xr_GameData.instance.npc.state == xr_GameData.SPRISTATE.sSPRI_BREATH)) {
+			if (xr_GameData.instance.player.state == SPRISTATE.sSPRI_BREATH && 
+				(cGlobalManager.instance.ActiveUserIndex == 2 || xr_GameData.instance.npc.state == SPRISTATE.sSPRI_BREATH)) {
 				frameCnt1 += Time.deltaTime;
 
 				if (frameCnt1 > 1.0f) {
 					frameCnt1 = 0.0f;
 					xr_GameData.instance.cameraType = 8;
 					xr_GameData.instance.cameraSpeed = 0.04f;
-					xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_RESULT;
+					xr_GameData.instance.mainState = MAINSTATE.sMAIN_RESULT;
 
 					if (cGlobalManager.instance.MultiPlay) {
 						// Times are compared in ceiling hundredths. 10.231 and 10.239 both become
 						// 1024 and count as a draw. Win and loss still use the raw times.
 						if (Mathf.CeilToInt(xr_GameData.instance.player.time * 100) == Mathf.CeilToInt(xr_GameData.instance.npc.time * 100)) {
-							xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_DRAW;
-							xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
-							xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
+							xr_GameData.instance.win = RESULT.sRESULT_DRAW;
+							xr_GameData.instance.player.state = SPRISTATE.sSPRI_LOSE;
+							xr_GameData.instance.npc.state = SPRISTATE.sSPRI_LOSE;
 
 							cSoundManager.instance.SetBGMOn(false);
 							cSoundManager.instance.playPeopleLoseSoundLoop();
 						} else if (xr_GameData.instance.player.time > xr_GameData.instance.npc.time) {
-							xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_LOSE;
-							xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
-							xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_WIN;
+							xr_GameData.instance.win = RESULT.sRESULT_LOSE;
+							xr_GameData.instance.player.state = SPRISTATE.sSPRI_LOSE;
+							xr_GameData.instance.npc.state = SPRISTATE.sSPRI_WIN;
 
 							cSoundManager.instance.SetBGMOn(false);
 							cSoundManager.instance.playPeopleLoseSoundLoop();
 						} else if (xr_GameData.instance.player.time < xr_GameData.instance.npc.time) {
-							xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_WIN;
-							xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_WIN;
-							xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_LOSE;
+							xr_GameData.instance.win = RESULT.sRESULT_WIN;
+							xr_GameData.instance.player.state = SPRISTATE.sSPRI_WIN;
+							xr_GameData.instance.npc.state = SPRISTATE.sSPRI_LOSE;
 							
 							cSoundManager.instance.SetBGMOn(false);
 							cSoundManager.instance.playPeopleWinSoundLoop();
@@ -799,9 +799,9 @@ public class xr_sGameMain : MonoBehaviour {
 					} else {
 						// In single play a finish always counts as completed, whoever crossed
 						// first.
-						xr_GameData.instance.win = xr_GameData.RESULT.sRESULT_COMPLETED;
-						xr_GameData.instance.player.state = xr_GameData.SPRISTATE.sSPRI_WIN;
-						xr_GameData.instance.npc.state = xr_GameData.SPRISTATE.sSPRI_WIN;
+						xr_GameData.instance.win = RESULT.sRESULT_COMPLETED;
+						xr_GameData.instance.player.state = SPRISTATE.sSPRI_WIN;
+						xr_GameData.instance.npc.state = SPRISTATE.sSPRI_WIN;
 						
 						cSoundManager.instance.SetBGMOn(false);
 						cSoundManager.instance.playPeopleWinSoundLoop();
@@ -822,16 +822,16 @@ public class xr_sGameMain : MonoBehaviour {
 		// UI state change
 		switch (xr_GameData.instance.win)
 		{
-		case xr_GameData.RESULT.sRESULT_COMPLETED:  
-			xr_GameData.instance.completed = xr_GameData.UISTATE.sUI_PROCESS;
+		case RESULT.sRESULT_COMPLETED:  
+			xr_GameData.instance.completed = UISTATE.sUI_PROCESS;
 			break;
-		case xr_GameData.RESULT.sRESULT_FAILED:  
-			xr_GameData.instance.failed = xr_GameData.UISTATE.sUI_PROCESS;
+		case RESULT.sRESULT_FAILED:  
+			xr_GameData.instance.failed = UISTATE.sUI_PROCESS;
 			break;
-		case xr_GameData.RESULT.sRESULT_WIN:  
-		case xr_GameData.RESULT.sRESULT_LOSE:  
-		case xr_GameData.RESULT.sRESULT_DRAW:  
-			xr_GameData.instance.result = xr_GameData.UISTATE.sUI_PROCESS;
+		case RESULT.sRESULT_WIN:  
+		case RESULT.sRESULT_LOSE:  
+		case RESULT.sRESULT_DRAW:  
+			xr_GameData.instance.result = UISTATE.sUI_PROCESS;
 			break;
 		}
 
@@ -843,7 +843,7 @@ public class xr_sGameMain : MonoBehaviour {
 		// rewards.
 		float resultDelay = 2.5f;
 
-		if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_COMPLETED)
+		if (xr_GameData.instance.win == RESULT.sRESULT_COMPLETED)
 			resultDelay = 3.5f;
 		if (frameCnt1 > resultDelay) {
 			frameCnt1 = 0.0f;
@@ -887,10 +887,10 @@ public class xr_sGameMain : MonoBehaviour {
 			int getExp = 0;
 			int getCon = 0;
 		
-			MatchResult mr = MatchResult.WIN;
+			MatchResult mr = MatchResult.Win;
 			if (cGlobalManager.instance.MultiPlay == false) {
 				if (cGlobalManager.instance.ActiveUserIndex == 2) {
-					if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_COMPLETED) {
+					if (xr_GameData.instance.win == RESULT.sRESULT_COMPLETED) {
 						// The reward scales linearly with time under 13 s. challengeMin 13 and
 						// challengeMax 8 give a span of 5, and 20/5 = 4 exp per second. The gap is
 						// clamped from 1 to 5, so exp ranges from 4 to 20. Example: 10.2 s gives a
@@ -913,9 +913,9 @@ public class xr_sGameMain : MonoBehaviour {
 					m_ResultOlympic.SetChallenge(cClientInfo.instance.Exp, getExp, getCon, 
 					                             cClientInfo.instance.RunRank, cClientInfo.instance.RunBestTime, xr_GameData.instance.player.time, isNewRecord);
 
-					cStatisticManager.instance.OlympicChallenge(gameID_e.RUN);
+					cStatisticManager.instance.OlympicChallenge(gameID_e.eID_100M);
 				} else {
-					if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_COMPLETED) {
+					if (xr_GameData.instance.win == RESULT.sRESULT_COMPLETED) {
 						// Example for stage 20: floor(19 × 0.2631) = 4, plus 1 is 5. Clamped to
 						// the range 1 to 30, 5 + 65 = 70, and 70 × 0.6666 gives 46 exp.
 						getExp = Mathf.FloorToInt((Mathf.Clamp(Mathf.FloorToInt((cClientInfo.instance.SportsCurStage - 1) * 0.2631f) + 1, 1, 30) + 65) * 0.6666f);
@@ -951,16 +951,16 @@ public class xr_sGameMain : MonoBehaviour {
 				}
 				cMissionManager.instance.CheckMissionComplete();
 			} else {
-				if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_DRAW) {
-					mr = MatchResult.DRAW;
+				if (xr_GameData.instance.win == RESULT.sRESULT_DRAW) {
+					mr = MatchResult.Draw;
 					getCon = 7;
 					getExp = 25;
-				} else if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_LOSE) {
-					mr = MatchResult.LOSE;
+				} else if (xr_GameData.instance.win == RESULT.sRESULT_LOSE) {
+					mr = MatchResult.Lose;
 					getCon = 5;
 					getExp = 10;
-				} else if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_WIN) {
-					mr = MatchResult.WIN;
+				} else if (xr_GameData.instance.win == RESULT.sRESULT_WIN) {
+					mr = MatchResult.Win;
 					getCon = 20;
 					getExp = 85;
 				}
@@ -971,13 +971,13 @@ public class xr_sGameMain : MonoBehaviour {
 				if (cNetworkClient.instance.m_NetworkIsDummy) {
 					// The dummy's side is credited with the reverse reward, so a player loss gives
 					// the dummy the win values 20 and 85.
-					if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_DRAW) {
+					if (xr_GameData.instance.win == RESULT.sRESULT_DRAW) {
 						cDummyManager.instance.GotCon += 7;
 						cDummyManager.instance.GotPoint[xr_OlympicOrder.instance.sceneOrderCurr-1] = 25;
-					} else if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_LOSE) {
+					} else if (xr_GameData.instance.win == RESULT.sRESULT_LOSE) {
 						cDummyManager.instance.GotCon += 20;
 						cDummyManager.instance.GotPoint[xr_OlympicOrder.instance.sceneOrderCurr-1] = 85;
-					} else if (xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_WIN) {
+					} else if (xr_GameData.instance.win == RESULT.sRESULT_WIN) {
 						cDummyManager.instance.GotCon += 5;
 						cDummyManager.instance.GotPoint[xr_OlympicOrder.instance.sceneOrderCurr-1] = 10;
 					}
@@ -986,15 +986,15 @@ public class xr_sGameMain : MonoBehaviour {
 					if (xr_OlympicOrder.instance.sceneOrderCurr == 3) {
 						int dummyResult = 0;
 						switch(cGlobalManager.instance.getSportsMatchResult()) {
-						case MatchResult.WIN:
-						case MatchResult.WIN_FORCE:
-						case MatchResult.DISCONNECT:
+						case MatchResult.Win:
+						case MatchResult.Walkover:
+						case MatchResult.Perfect:
 							dummyResult = 0; //IWin
 							break;
-						case MatchResult.LOSE:
+						case MatchResult.Lose:
 							dummyResult = 1; //IDummyWin
 							break;
-						case MatchResult.DRAW:
+						case MatchResult.Draw:
 							dummyResult = 2; //Draw
 							break;
 						}
@@ -1004,7 +1004,7 @@ public class xr_sGameMain : MonoBehaviour {
 				
 				// SportsResult is indexed by sceneOrderCurr-1, so the event order runs from 1 to
 				// 3.
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.RUN;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.eID_100M;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point = getExp;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = mr;
 				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon = getCon;
@@ -1030,12 +1030,12 @@ public class xr_sGameMain : MonoBehaviour {
 			}
 			
 			if (cGlobalManager.instance.MultiPlay == false && cGlobalManager.instance.ActiveUserIndex != 2 && 
-				xr_GameData.instance.win == xr_GameData.RESULT.sRESULT_FAILED) {
+				xr_GameData.instance.win == RESULT.sRESULT_FAILED) {
 				cSoundManager.instance.playSound (cResourcesManager.getVoiceGameOver ());
 			}
 			
 			sendCnt = 0;
-			xr_GameData.instance.mainState = xr_GameData.MAINSTATE.sMAIN_END;
+			xr_GameData.instance.mainState = MAINSTATE.sMAIN_END;
 		}
 	}
 

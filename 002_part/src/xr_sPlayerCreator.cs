@@ -127,16 +127,16 @@ public class xr_sPlayerCreator : MonoBehaviour {
 				holder_01[c] = cShopItem.instance.GetPartsBoneHolder(num_01, equip_01[c]);
 				// Hair and head-cover parts are the ones copied for the face-only helper model.
 				if ( 
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHair)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHead)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairSide)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairBack)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairFront) 
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAIR)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAT)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.FACE)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.EYES)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.GLASSES) 
 					){
 						m_CenterPartsHead[c]  = parts_01[c];
 						m_CenterHolderHead[c] = holder_01[c];
 						
-						if( cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHead ){
+						if( cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAT ){
 							m_CenterHasHelmet = true;
 						}
 					}
@@ -153,7 +153,7 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			// big head logic
 			if (cGlobalManager.instance.ActiveUserIndex == 2) {
 				// Only the local user's shop state decides the 1.5 head scale here.
-				if ( cClientInfo.instance.isEquippedItem( ItemType.head_big ) ) {
+				if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
 					m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
 			}
@@ -216,16 +216,16 @@ public class xr_sPlayerCreator : MonoBehaviour {
 				parts_01[c] = cShopItem.instance.GetPartsObject(num_01, equip_01[c]);
 				holder_01[c] = cShopItem.instance.GetPartsBoneHolder(num_01, equip_01[c]);
 				if(
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHair)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHead)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairSide)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairBack)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairFront) 
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAIR)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAT)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.FACE)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.EYES)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.GLASSES) 
 					){
 						m_LeftPartsHead[c]  = parts_01[c];
 						m_LeftHolderHead[c] = holder_01[c];
 						
-						if( cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHead ){
+						if( cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAT ){
 							m_LeftHasHelmet = true;
 						}
 					}
@@ -244,7 +244,7 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			
 			// big head logic
 			if (cGlobalManager.instance.ActiveUserIndex == 0) {
-				if ( cClientInfo.instance.isEquippedItem( ItemType.head_big ) ) {
+				if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
 					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
 			}else{
@@ -299,16 +299,16 @@ public class xr_sPlayerCreator : MonoBehaviour {
 				parts_01[c] = cShopItem.instance.GetPartsObject(num_01, equip_01[c]);
 				holder_01[c] = cShopItem.instance.GetPartsBoneHolder(num_01, equip_01[c]);
 				if(
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHair)   ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHead)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairSide)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairBack)  ||
-					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeHairFront) 
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAIR)   ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAT)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.FACE)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.EYES)  ||
+					(cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.GLASSES) 
 					){
 						m_RightPartsHead[c]  = parts_01[c];
 						m_RightHolderHead[c] = holder_01[c];
 						
-						if( cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.partsTypeCoverHead ){
+						if( cShopItem.instance.GetPartsInfo(num_01,equip_01[c]).type == partsType_e.HAT ){
 							m_RightHasHelmet = true;
 						}
 					}
@@ -325,7 +325,7 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			
 			// big head logic
 			if (cGlobalManager.instance.ActiveUserIndex == 1) {
-				if ( cClientInfo.instance.isEquippedItem( ItemType.head_big ) ) {
+				if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
 					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
 				}
 			}else{

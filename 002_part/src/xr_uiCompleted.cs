@@ -41,7 +41,7 @@ public class xr_uiCompleted : MonoBehaviour
 		}
 		// While nothing is completed, keep resetting the animation so the next completion starts
 		// from scratch. G4_Rhino shows the banner at once, and other scenes wait first.
-		if(xr_GameData.instance.completed == UISTATE.sUI_NONE){
+		if(xr_GameData.instance.completed == UISTATE.sUI_WAIT){
 			if (Application.loadedLevelName == "G4_Rhino"){
 				waitTime = 0;
 			}

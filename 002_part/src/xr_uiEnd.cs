@@ -53,9 +53,9 @@ public class xr_uiEnd : MonoBehaviour
 			return;
 		}
 		
-		// NONE or COMPLETED counts as success and gets the Next button. Any other result gets
+		// WIN or COMPLETED counts as success and gets the Next button. Any other result gets
 		// Retry and plays the game-over sound once.
-		if(xr_GameData.instance.win == RESULT.sRESULT_NONE || xr_GameData.instance.win == RESULT.sRESULT_COMPLETED){
+		if(xr_GameData.instance.win == RESULT.sRESULT_WIN || xr_GameData.instance.win == RESULT.sRESULT_COMPLETED){
 			m_Button = m_Next;			
 		}else{
 			m_Button = m_Retry;
@@ -110,12 +110,12 @@ public class xr_uiEnd : MonoBehaviour
 					if(Input.mousePosition.x < 285f + x){
 						if(Input.mousePosition.y > 60){
 							if(Input.mousePosition.y < 150){
-								if(cGlobalManager.instance.ActiveUserIndex == cGlobalManager.USING_USER_INDEX_SPORTS_MIXED){
+								if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING){
 									// 로드한 레벨 다시 로드
 									cSceneManager.instance.LoadLevel(Application.loadedLevelName);	
 								}
 								else {
-									if(xr_GameData.instance.win == RESULT.sRESULT_NONE || xr_GameData.instance.win == RESULT.sRESULT_COMPLETED){
+									if(xr_GameData.instance.win == RESULT.sRESULT_WIN || xr_GameData.instance.win == RESULT.sRESULT_COMPLETED){
 										// Next - 다음 올림픽 종목으로 이동
 										cClientInfo.instance.SportsCurStage++;
 										if (cClientInfo.instance.SportsMaxRound < cClientInfo.instance.SportsCurStage)
@@ -191,7 +191,7 @@ public class xr_uiEnd : MonoBehaviour
 		
 		if(cGlobalManager.instance.MultiPlay) return;
 			
-		if(xr_GameData.instance.win != RESULT.sRESULT_NONE && xr_GameData.instance.win != RESULT.sRESULT_COMPLETED){
+		if(xr_GameData.instance.win != RESULT.sRESULT_WIN && xr_GameData.instance.win != RESULT.sRESULT_COMPLETED){
 			
 			Graphics.DrawTexture(screenRect1, m_GameOver);
 			

@@ -39,12 +39,12 @@ public class xr_uiFaceBalance : MonoBehaviour
 		// mixed-sports mode, the left side uses the centre character.
 		if(null == m_CharFace){
 			if(m_isLeft){
-				if(cGlobalManager.instance.ActiveUserIndex == cGlobalManager.USING_USER_INDEX_SPORTS_MIXED)
+				if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
 					m_CharFace = m_Creator.m_CenterTexture;
 				else
 					m_CharFace = m_Creator.m_LeftTexture;
 		
-				if(cGlobalManager.instance.ActiveUserIndex == cGlobalManager.USING_USER_INDEX_SPORTS_MIXED)
+				if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
 					m_BabyWho = m_Creator.m_CenterBabyWho;
 				else
 					m_BabyWho = m_Creator.m_LeftBabyWho;
@@ -60,7 +60,7 @@ public class xr_uiFaceBalance : MonoBehaviour
 		
 		if(null == m_CharFaceRun){
 			if(m_isLeft){
-				if(cGlobalManager.instance.ActiveUserIndex == cGlobalManager.USING_USER_INDEX_SPORTS_MIXED)
+				if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
 					m_CharFaceRun = m_Creator.m_CenterTextureRun;
 				else
 					m_CharFaceRun = m_Creator.m_LeftTextureRun;
@@ -71,7 +71,7 @@ public class xr_uiFaceBalance : MonoBehaviour
 		
 		if(null == m_CharFaceFall){
 			if(m_isLeft){
-				if(cGlobalManager.instance.ActiveUserIndex == cGlobalManager.USING_USER_INDEX_SPORTS_MIXED)
+				if(cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING)
 					m_CharFaceFall = m_Creator.m_CenterTextureFall;
 				else
 					m_CharFaceFall = m_Creator.m_LeftTextureFall;
@@ -173,7 +173,7 @@ public class xr_uiFaceBalance : MonoBehaviour
 				}
 			}
 			// The player ID label is not drawn in the mixed-sports mode.
-			if(cGlobalManager.instance.ActiveUserIndex != cGlobalManager.USING_USER_INDEX_SPORTS_MIXED){
+			if(cGlobalManager.instance.ActiveUserIndex != (int)ePacketUserIndex.ePU_TRAINING){
 				m_PlayerID.ShowLeft = true;
 				m_PlayerID.ShowRight = false;
 				m_PlayerID.renderGUI();
@@ -206,7 +206,7 @@ public class xr_uiFaceBalance : MonoBehaviour
 					break;
 				}
 			}
-			if(cGlobalManager.instance.ActiveUserIndex != cGlobalManager.USING_USER_INDEX_SPORTS_MIXED){
+			if(cGlobalManager.instance.ActiveUserIndex != (int)ePacketUserIndex.ePU_TRAINING){
 				m_PlayerID.ShowLeft = false;
 				m_PlayerID.ShowRight = true;
 				m_PlayerID.renderGUI();

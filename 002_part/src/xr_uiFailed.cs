@@ -46,7 +46,7 @@ public class xr_uiFailed : MonoBehaviour
 		
 		// While the banner is off, every fixed step resets the animation, so it starts fresh each
 		// time failed becomes active.
-		if( xr_GameData.instance.failed == UISTATE.sUI_OFF )
+		if( xr_GameData.instance.failed == UISTATE.sUI_WAIT )
 		{
 			if( Application.loadedLevelName == "G4_Rhino" )
 			{			

@@ -90,7 +90,7 @@ public class xr_uiJumpArrow : MonoBehaviour {
 		screenRect4 = new Rect(rightTouchOffset.x, rightTouchOffset.y, m_Arrow34Size.x, m_Arrow34Size.y);
 
 		// arrow interface
-		if (xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_READY && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMP && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMPROLL) {
+		if (xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_IDLE && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMP && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMPROLL) {
 			m_ArrowHeight = 0;
 			if (m_ArrowColor.a > 0.0f)	m_ArrowColor.a -= 0.02f;
 		} else {
@@ -130,7 +130,7 @@ public class xr_uiJumpArrow : MonoBehaviour {
 		screenRect2 = new Rect(screenOffset.x, screenOffset.y, m_Arrow2Size.x, m_Arrow2Size.y);
 
 		// arrow interface
-		if (xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_READY && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMP && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMPROLL) {
+		if (xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_IDLE && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMP && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMPROLL) {
 			m_ArrowLeft = m_Arrow3;
 			m_ArrowRight = m_Arrow3;
 		}
@@ -149,7 +149,7 @@ public class xr_uiJumpArrow : MonoBehaviour {
 		Graphics.DrawTexture (screenRect4, m_ArrowRight);
 
 		// main render - arrow
-		if (xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_READY && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMP && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMPROLL)	return;
+		if (xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_IDLE && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMP && xr_GameData.instance.player.jState != JUMPSTATE.sJUMP_JUMPROLL)	return;
 		// The UV height of m_ArrowHeight / 79 shows only as much of the arrow texture as the drag
 		// has raised it, so it is not stretched.
 		Graphics.DrawTexture (screenRect1, m_Arrow1, new Rect(0, 0, 1, m_ArrowHeight/79), 0, 0, 0, 0, m_ArrowColor);

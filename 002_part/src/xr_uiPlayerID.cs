@@ -57,12 +57,12 @@ public class xr_uiPlayerID : MonoBehaviour
 				// plate.
 				switch(cArcadeManager.instance.CpuBabyWho)
 				{
-				case babyWho_e.DOOGIE:		m_RightID = "DOOGIE";		break;
-				case babyWho_e.MOMOKA:		m_RightID = "MOMOKA";		break;
-				case babyWho_e.CAFLEO:		m_RightID = "CAFLEO";		break;
-				case babyWho_e.ZAMBIE:		m_RightID = "ZAMBIE";		break;
-				case babyWho_e.PANPAN:		m_RightID = "PANPAN";		break;
-				case babyWho_e.DONBURI:		m_RightID = "DONBURI";		break;
+				case babyWho_e.inHouseArcadeBigDigger:		m_RightID = "DOOGIE";		break;
+				case babyWho_e.inHouseArcadeClimber:		m_RightID = "MOMOKA";		break;
+				case babyWho_e.inHouseArcadeFootFighter:		m_RightID = "CAFLEO";		break;
+				case babyWho_e.inHouseArcadeJumper:		m_RightID = "ZAMBIE";		break;
+				case babyWho_e.inHouseArcadeSkater:		m_RightID = "PANPAN";		break;
+				case babyWho_e.inHouseArcadeMonkey:		m_RightID = "DONBURI";		break;
 				}
 			}
 		}

@@ -22,8 +22,9 @@ public class xr_uiReady : MonoBehaviour
 	{
 		if (xr_GameData.instance.pause)	return;
 
-		// A clear request resets every animation field so the intro can replay.
-		if (xr_GameData.instance.ready == UISTATE.sUI_READY_CLEAR)
+		// While ready waits (until the intro starts, and again when a round resets it), every
+		// animation field is reset so the intro can replay.
+		if (xr_GameData.instance.ready == UISTATE.sUI_WAIT)
 		{
 			m_ScaleRatio = 0;
 			m_CurSize = new Vector2(0, 0);

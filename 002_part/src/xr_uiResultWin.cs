@@ -102,7 +102,7 @@ public class xr_uiResultWin : MonoBehaviour
 		// also lifts the currency row 30 px instead of 20.
 		if(cGlobalManager.instance.ActiveUserIndex == 2)
 		{
-			if(cDeviceManager.Language == LanguageType.KnL)
+			if(cDeviceManager.Language == LanguageType.GUK)
 			{
 				m_Update.texture = m_Update1;
 				m_UpdateBtn.m_UpTexture = m_Update1;

@@ -34,7 +34,7 @@ public class xr_uiShootButton : MonoBehaviour
         // out.
         btnLEffect = Mathf.Clamp(btnLEffect += 0.15f, 0.0f, 500.0f);
 
-        if (xr_GameData.instance.player.rState >= RHINSTATE.sRHI_FIN_1)
+        if (xr_GameData.instance.player.rState >= RHINSTATE.sRHIN_SHOOT)
             return;
         if (xr_GameData.instance.player.powerRate > 0.0f)
         {
@@ -89,7 +89,7 @@ public class xr_uiShootButton : MonoBehaviour
             }
         }
 
-        if (xr_GameData.instance.player.rState >= RHINSTATE.sRHI_FIN_1)
+        if (xr_GameData.instance.player.rState >= RHINSTATE.sRHIN_SHOOT)
         {
             btnLOffset.y = 360;
             return;

@@ -232,11 +232,11 @@ public class xr_uiSpecialItem : MonoBehaviour
                     {
                         if (m_Mode == 0)
                         {
-                            cClientInfo.instance.UseItem(ItemType.SPLIT);       // 냉동 열회복 아이템.
+                            cClientInfo.instance.UseItem(ItemType.skill_energy_up);       // 냉동 열회복 아이템.
                         }
                         else
                         {
-                            cClientInfo.instance.UseItem(ItemType.PIKWIP);      // 송곳니 터치 아이템.
+                            cClientInfo.instance.UseItem(ItemType.skill_auto_touch);      // 송곳니 터치 아이템.
                         }
                     }
                     m_HitP = true;

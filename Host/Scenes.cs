@@ -1,0 +1,299 @@
+// The scene table: what each scene the game loads by name holds (its root objects with the game's
+// components, and the values only a scene file would give them). No scene files or art exist, so
+// every reference a scene would fill in the inspector gets a blank placeholder (see Placeholders.cs).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class SceneTable
+{
+	static readonly Dictionary<string, Action<SceneBuild>> s_Scenes = new Dictionary<string, Action<SceneBuild>>();
+
+	/// <summary>Every scene in the table, the first build scene first.</summary>
+	public static IEnumerable<string> Names { get { return s_Scenes.Keys; } }
+
+	static SceneTable()
+	{
+		// What the game's scripts GetComponent on their own object (cf. RequireComponent).
+		Type[] gt = { typeof(GUITexture) };
+		Type[] button = { typeof(GUITexture), typeof(cInputButton) };
+		foreach (Type t in new[] { typeof(cInputButton), typeof(cInputButtonMulti), typeof(cClientInfoUI), typeof(cGUIBlinkAnimation),
+			typeof(cGUITextureAnimation), typeof(cItemInfoUI), typeof(cPauseUI), typeof(cTrainingTextureChange), typeof(cUIBlinkAnimation),
+			typeof(cUIOpacityAnimation), typeof(cUIScaleAnimation), typeof(GUITextureToGUI) })
+		{
+			SceneBuild.Needs[t] = gt;
+		}
+		foreach (Type t in new[] { typeof(cButtonAnimation), typeof(cButtonDownTextureAni), typeof(cButtonTextureAnimation),
+			typeof(cFreePaidDiffButton), typeof(cLocalizedButton), typeof(cOptionUI), typeof(cOptionUIInGame), typeof(cToggleButton) })
+		{
+			SceneBuild.Needs[t] = button;
+		}
+		SceneBuild.Needs[typeof(cLocalizedButtonTextureAnimation)] = new[] { typeof(GUITexture), typeof(cInputButton), typeof(cButtonTextureAnimation) };
+		SceneBuild.Needs[typeof(SetGUITextFont)] = new[] { typeof(GUIText) };
+		SceneBuild.Needs[typeof(cSoundController)] = new[] { typeof(AudioSource) };
+		SceneBuild.Needs[typeof(cSoundManager)] = new[] { typeof(AudioSource) };
+		SceneBuild.Needs[typeof(PlaySound)] = new[] { typeof(AudioSource) };
+		SceneBuild.Needs[typeof(cRenderCharacter)] = new[] { typeof(Camera) };
+		SceneBuild.Needs[typeof(cCheekCpuController)] = new[] { typeof(cCheekPlayer) };
+		foreach (Type t in new[] { typeof(cAutoStopEmit), typeof(cEffectBombParticle), typeof(cEffectSpark) })
+		{
+			SceneBuild.Needs[t] = new[] { typeof(ParticleEmitter) };
+		}
+		foreach (Type t in new[] { typeof(cEffectOpacityAnimation), typeof(cOpacityAnimation), typeof(cSequenceAnimation), typeof(cUVScrollAnimation), typeof(xr_ShadowControl) })
+		{
+			SceneBuild.Needs[t] = new[] { typeof(MeshRenderer) };
+		}
+		foreach (Type t in new[] { typeof(cAnimationSpeedControl), typeof(cCheekPlayerAnimation), typeof(cPunchPlayerAnimation), typeof(cShopPlayerAnimation),
+			typeof(cPunchObjectBomb), typeof(cPunchObjectNormal), typeof(cPunchObjectPunch), typeof(cPunchObjectPunch2),
+			typeof(xr_bCharControl), typeof(xr_bGorillaControl), typeof(xr_jCharControl), typeof(xr_oCharControl), typeof(xr_rCharControl),
+			typeof(xr_rRhinoControl), typeof(xr_sCharControl) })
+		{
+			SceneBuild.Needs[t] = new[] { typeof(Animation) };
+		}
+
+		s_Scenes[HostRunner.FirstScene] = StartScene;
+		s_Scenes["StartMenu2"] = StartMenu2;
+		s_Scenes["emptyScene"] = EmptyScene;
+	}
+
+	/// <summary>
+	/// Engine.SceneBuilder: makes the named scene's root objects and returns false for a name that is
+	/// not in the table.
+	/// </summary>
+	public static bool Build(string name)
+	{
+		Action<SceneBuild> build;
+		if (!s_Scenes.TryGetValue(name, out build)) return false;
+		SceneBuild b = new SceneBuild(name);
+		build(b);
+		b.Finish();
+		return true;
+	}
+
+	// ---- pieces every scene uses ----
+
+	/// <summary>"Main Camera": the camera GUITextures draw through, with the star fade cSceneManager drives.</summary>
+	static Camera MainCamera(SceneBuild b)
+	{
+		GameObject go = b.Root("Main Camera");
+		Camera cam = b.Add<Camera>(go);
+		b.Add<GUILayer>(go);
+		b.Add<cCameraCommonScript>(go);
+		return cam;
+	}
+
+	/// <summary>A GUITexture object at a given pixel inset.</summary>
+	static GUITexture Texture(SceneBuild b, GameObject parent, string name, Rect inset)
+	{
+		GameObject go = null == parent ? b.Root(name) : b.Child(parent, name);
+		GUITexture gt = b.Add<GUITexture>(go);
+		gt.pixelInset = inset;
+		return gt;
+	}
+
+	static readonly Rect FullScreen = new Rect(0, 0, 480, 320);
+
+	static void Out(params cGUIAnimation[] animations)
+	{
+		foreach (cGUIAnimation a in animations) a.m_State = cGUIAnimation.aniState_e.as_outEnd;
+	}
+
+	static void Under(SceneBuild b, string parentField, params string[] fields)
+	{
+		foreach (string f in fields) b.Parent[f] = parentField;
+	}
+
+	// ---- the first build scene: the splash ----
+
+	/// <summary>
+	/// The splash: StartSceneScript with its logo and white background, and the objects that live for
+	/// the whole run (their scripts call DontDestroyOnLoad): the global manager's object, which also
+	/// holds the scene manager and the network client so they survive every load, and the sound manager.
+	/// </summary>
+	static void StartScene(SceneBuild b)
+	{
+		MainCamera(b);
+
+		GameObject global = b.Root("GlobalManager");
+		b.Add<cGlobalManager>(global);
+		cSceneManager scenes = b.Add<cSceneManager>(global);
+		b.Add<cNetworkClient>(global);
+		// The loading picture emptyScene shows, and the turn-the-device prompt.
+		scenes.m_LoadingUIPrefab = b.Prefab("LoadingUI", typeof(GUITexture));
+		scenes.m_LoadingUIPrefab.GetComponent<GUITexture>().pixelInset = new Rect(180, 130, 120, 60);
+		scenes.m_OrientationUIPrefab = b.Prefab("OrientationUI", typeof(cOrientationUI));
+
+		GameObject sound = b.Root("cSoundManager");
+		cSoundManager sm = b.Add<cSoundManager>(sound);
+		sm.m_PlaySoundPrefab = b.Prefab("PlaySound", typeof(AudioSource), typeof(PlaySound));
+
+		StartSceneScript splash = b.Place<StartSceneScript>("StartScene");
+		splash.m_WhiteBG = Texture(b, splash.gameObject, "WhiteBG", FullScreen);
+		splash.m_Logo = Texture(b, splash.gameObject, "Logo", new Rect(140, 85, 200, 150));
+		splash.m_Lorbedor = Placeholders.Texture("Lorbedor");
+	}
+
+	/// <summary>The transit scene cSceneManager loads between two scenes; it holds only a camera.</summary>
+	static void EmptyScene(SceneBuild b)
+	{
+		GameObject go = b.Root("Main Camera");
+		b.Add<Camera>(go);
+		b.Add<GUILayer>(go);
+	}
+
+	// ---- StartMenu2: the main menu ----
+
+	static void StartMenu2(SceneBuild b)
+	{
+		MainCamera(b);
+		MissionManager(b);
+		CreateCharacter(b, "MakeCharCamera");
+
+		b.Length["cMainButtons.m_BabyTexture"] = 6;
+		b.Length["cToggleButton.m_Textures"] = 2;			// off / on, indexed by cClientInfo.BGM etc.
+		b.Length["cRankUIOlympic.m_Select"] = 5;				// one per sports event
+		b.Length["cMissionUI.m_Lines"] = 4;
+		b.Length["cItemInfoUI.m_WhiteText"] = 13;			// digits, then signs at 10-12
+		b.Length["cItemInfoUI.m_YellowText"] = 11;
+		b.Length["cItemInfoUI.m_BlueText"] = 11;
+		b.Length["cItemInfoUI.m_ConText"] = 11;
+		b.Length["cItemInfoUI.m_CashpointNumText"] = 10;
+		b.Length["cItemInfoUI.m_DisableInMedal"] = 2;
+
+		// The panels the menu slides in and out, and what sits on each.
+		Under(b, "m_StartSceneUp", "cMainButtons.m_RankBtn", "cMainButtons.m_MissionBtn");
+		Under(b, "m_StartSceneDown", "cMainButtons.m_CreditBtn", "cMainButtons.m_SyncBtn");
+		Under(b, "m_StartSceneLeftDown", "cMainButtons.m_BgmBtn", "cMainButtons.m_EffectBtn", "cMainButtons.m_VibrationBtn");
+		Under(b, "m_BackBtnAnimation", "cMainButtons.m_BackBtn");
+		Under(b, "m_MakeCharUpAnimation", "cMainButtons.m_ItemInfoUI");
+		Under(b, "m_MakeCharRightAnimation", "cMainButtons.m_SelectBaby");
+		Under(b, "m_MakeCharDownAnimation", "cMainButtons.m_BabyOkBtn");
+		Under(b, "m_MakeCharDescriotipnAnimation", "cMainButtons.m_BabyDescriptionUp", "cMainButtons.m_BabyDescriptionDown");
+		Under(b, "m_RankAnimation", "cMainButtons.m_RankUI", "cMainButtons.m_MatchupBtn", "cMainButtons.m_ArcadeBtn", "cMainButtons.m_TrainingBtn");
+		Under(b, "m_RankOlympicAnimation", "cMainButtons.m_RankUIOlympic", "cMainButtons.m_MatchupOlympicBtn", "cMainButtons.m_ArcadeOlympicBtn", "cMainButtons.m_ChallengeOlympicBtn");
+		Under(b, "m_MissionAnimation", "cMainButtons.m_MissionUI", "cMainButtons.m_CommonBtn", "cMainButtons.m_SlappingBtn", "cMainButtons.m_SportsBtn");
+		Under(b, "m_CreditAnimation", "cMainButtons.m_CreditUI");
+		Under(b, "m_DetailAni", "cRankUI.m_DetailBtn", "cRankUIOlympic.m_DetailBtn", "cMissionUI.m_DetailBtn");
+		// The agreement pages are never shown (JOBS §2.3) and the dark cover only behind panels.
+		foreach (string f in new[] { "m_AgreeBg", "m_AgreePage1", "m_AgreePage2", "m_AgreeBtn", "m_AgreeLeftBtn", "m_AgreeRightBtn", "m_Black" })
+		{
+			b.Inactive.Add("cMainButtons." + f);
+		}
+		// The buttons of character creation, clear of the six baby buttons the menu draws at
+		// GUI (245,120)-(462,300).
+		b.Inset["cMainButtons.m_BackBtn"] = new Rect(5, 280, 60, 34);
+		b.Inset["cMainButtons.m_BabyOkBtn"] = new Rect(150, 5, 80, 34);
+		b.Inset["cMainButtons.m_StartBtn"] = new Rect(180, 40, 120, 40);
+		b.Inset["cMainButtons.m_Logo"] = new Rect(90, 150, 300, 120);
+		b.Inset["cMainButtons.m_Black"] = FullScreen;
+		b.With["cOptionUI.m_VibrationGT"] = b.With["cOptionUI.m_BGMGT"] = b.With["cOptionUI.m_EffectGT"] = b.With["cOptionUI.m_CreditGT"] =
+			new[] { typeof(cInputButton), typeof(cButtonAnimation) };
+
+		cMainButtons main = b.Place<cMainButtons>("MainButtons");
+		b.Fill(main);
+		Out(main.m_RankAnimation, main.m_RankOlympicAnimation, main.m_MissionAnimation, main.m_CreditAnimation,
+			main.m_MakeCharUpAnimation, main.m_MakeCharRightAnimation, main.m_MakeCharDownAnimation, main.m_MakeCharDescriotipnAnimation,
+			main.m_DetailMissionAnimation, main.m_DetailRankAnimation, main.m_FacebookPostAnimation);
+		// One detail panel each for the rankings and the missions.
+		main.m_RankUI.m_DetailAni = main.m_DetailRankAnimation;
+		main.m_RankUIOlympic.m_DetailAni = main.m_DetailRankAnimation;
+		main.m_MissionUI.m_DetailAni = main.m_DetailMissionAnimation;
+	}
+
+	// ---- managers and helpers a scene places ----
+
+	/// <summary>
+	/// The preview of a dressed character (make_char, shop, profile): its camera renders into a
+	/// texture the menu draws.
+	/// </summary>
+	static cCreateCharacter CreateCharacter(SceneBuild b, string cameraName)
+	{
+		cCreateCharacter cc = b.Place<cCreateCharacter>("cCreateCharacter");
+		cc.m_CharPosition = b.Child(cc.gameObject, "CharPosition").transform;
+		cc.m_Camera = b.Add<Camera>(b.Child(cc.gameObject, cameraName));
+		cc.m_CharacterPrefabs = Babies(b, "Baby", typeof(cCharacterBoneController));
+		return cc;
+	}
+
+	/// <summary>
+	/// The six babies' models (babyWho_e order): a prefab with the skeleton bones the game looks up by
+	/// name, an Animation, and the scripts the scene's code finds on it.
+	/// </summary>
+	static GameObject[] Babies(SceneBuild b, string name, params Type[] scripts)
+	{
+		GameObject[] babies = new GameObject[6];
+		for (int i = 0; i < babies.Length; i++)
+		{
+			GameObject baby = b.Prefab(name + i);
+			b.Add<Animation>(baby);
+			GameObject root = b.Child(baby, "Bip01");
+			GameObject spine = b.Child(root, "Bip01 Spine");
+			b.Child(spine, "Bip01 Head");
+			b.Child(spine, "Bip01 L Hand");
+			b.Child(spine, "Bip01 R Hand");
+			foreach (Type t in scripts) b.Add(baby, t);
+			babies[i] = baby;
+		}
+		return babies;
+	}
+
+	/// <summary>
+	/// The mission manager with the scene's mission definitions: one mission for each condition type
+	/// (missionType_e order), with plain targets; the rewards are medals, or -1/-2/-3 for unlocking
+	/// dash, dash attack and taunt.
+	/// </summary>
+	static cMissionManager MissionManager(SceneBuild b)
+	{
+		cMissionManager mm = b.Place<cMissionManager>("cMissionManager");
+		int[,] missions =
+		{
+			// type (missionType_e), condition, reward
+			{ (int)cMissionManager.missionType_e.matchup,				10,		300 },
+			{ (int)cMissionManager.missionType_e.matchupwin,			5,		500 },
+			{ (int)cMissionManager.missionType_e.perfectwin,			3,		-3 },	// taunt
+			{ (int)cMissionManager.missionType_e.attack,				100,	-1 },	// dash
+			{ (int)cMissionManager.missionType_e.dodge,				100,	-2 },	// dash attack
+			{ (int)cMissionManager.missionType_e.training_clear,		3,		300 },
+			{ (int)cMissionManager.missionType_e.arcade_clear,		5,		500 },
+			{ (int)cMissionManager.missionType_e.level,				5,		500 },
+			{ (int)cMissionManager.missionType_e.rivals,				3,		300 },
+			{ (int)cMissionManager.missionType_e.time,				7,		500 },	// a win within 7 s
+			{ (int)cMissionManager.missionType_e.baby,				2,		500 },
+			{ (int)cMissionManager.missionType_e.completion,			50,		1000 },	// percent of all missions
+			{ (int)cMissionManager.missionType_e.unlock_training,		1,		300 },
+			{ (int)cMissionManager.missionType_e.pass_training,		1,		300 },
+			{ (int)cMissionManager.missionType_e.perfect_training,	5,		500 },
+			{ (int)cMissionManager.missionType_e.matchup_olympic,		10,		300 },
+			{ (int)cMissionManager.missionType_e.arcade_clear_olympic,	5,		500 },
+			{ (int)cMissionManager.missionType_e.run_goal_count,		10,		300 },
+			{ (int)cMissionManager.missionType_e.run_distance_sum,	1000,	300 },	// metres
+			{ (int)cMissionManager.missionType_e.run_high_score,		12,		500 },	// seconds, at most
+			{ (int)cMissionManager.missionType_e.jumprope_count_sum,	500,	300 },
+			{ (int)cMissionManager.missionType_e.jumprope_perfect,	3,		500 },
+			{ (int)cMissionManager.missionType_e.jumprope_high_score,	100,	500 },
+			{ (int)cMissionManager.missionType_e.rhino_distance_sum,	1000,	300 },
+			{ (int)cMissionManager.missionType_e.rhino_perfect,		3,		500 },
+			{ (int)cMissionManager.missionType_e.rhino_high_score,	300,	500 },
+			{ (int)cMissionManager.missionType_e.octo_count_sum,		50,		300 },
+			{ (int)cMissionManager.missionType_e.octo_perfect,		3,		500 },
+			{ (int)cMissionManager.missionType_e.octo_high_score,		10,		500 },
+			{ (int)cMissionManager.missionType_e.balance_win_count,	10,		300 },
+			{ (int)cMissionManager.missionType_e.balance_perfect,		3,		500 },
+			{ (int)cMissionManager.missionType_e.balance_high_score,	40,		500 },	// seconds, at least
+		};
+		mm.m_Mission = new cMissionManager.Mission[missions.GetLength(0)];
+		for (int i = 0; i < mm.m_Mission.Length; i++)
+		{
+			mm.m_Mission[i] = new cMissionManager.Mission();
+			mm.m_Mission[i].Type = (cMissionManager.missionType_e)missions[i, 0];
+			mm.m_Mission[i].Condition = missions[i, 1];
+			mm.m_Mission[i].Reward = missions[i, 2];
+		}
+		// The mission window's three tabs.
+		mm.m_MissionCommonOrder = new[] { 7, 10, 8, 11 };
+		mm.m_MissionSlappingOrder = new[] { 0, 1, 2, 3, 4, 9, 6, 5, 12, 13, 14 };
+		mm.m_MissionSportsOrder = new[] { 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31 };
+		mm.m_NewClearMission = new List<int>();
+		return mm;
+	}
+}
