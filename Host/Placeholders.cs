@@ -77,6 +77,9 @@ public class SceneBuild
 	/// <summary>Values built by hand for these fields.</summary>
 	public readonly Dictionary<string, Func<SceneBuild, object>> Value = new Dictionary<string, Func<SceneBuild, object>>();
 
+	/// <summary>Run once every field is filled, before the scene is activated.</summary>
+	public readonly List<Action> AfterFill = new List<Action>();
+
 	/// <summary>Components every instance of a class needs beside it (what its code GetComponent's on its own object).</summary>
 	public static readonly Dictionary<Type, Type[]> Needs = new Dictionary<Type, Type[]>();
 
@@ -176,6 +179,16 @@ public class SceneBuild
 	}
 
 	/// <summary>Adds a component (after the components it needs beside it) and queues it to be filled.</summary>
+	/// <summary>Every component of a type this build has added.</summary>
+	public List<T> All<T>() where T : Component
+	{
+		List<T> list = new List<T>();
+		foreach (Component c in m_Added) if (c is T) list.Add((T)c);
+		return list;
+	}
+
+	readonly List<Component> m_Added = new List<Component>();
+
 	public Component Add(GameObject go, Type type)
 	{
 		Component existing = go.GetComponent(type);
@@ -189,6 +202,7 @@ public class SceneBuild
 			}
 		}
 		Component c = go.AddComponent(type);
+		m_Added.Add(c);
 		Init(c, go.transform.name);
 		if (c is MonoBehaviour) m_ToFill.Enqueue(c);
 		return c;
@@ -242,6 +256,7 @@ public class SceneBuild
 	public void Finish()
 	{
 		FillAll();
+		foreach (Action a in AfterFill) a();
 		foreach (GameObject go in m_Objects)
 		{
 			if (null == go || m_Prefabs.Contains(go) || m_StartInactive.Contains(go)) continue;

@@ -53,6 +53,15 @@ public static class SceneTable
 
 		s_Scenes[HostRunner.FirstScene] = StartScene;
 		s_Scenes["StartMenu2"] = StartMenu2;
+		s_Scenes["stageScene"] = StageScene;
+		s_Scenes["cheekStadium"] = CheekStadium;
+		s_Scenes["punchScene"] = PunchScene;
+		s_Scenes["G1_Sprint"] = b => Sports(b, typeof(xr_sGameMain), typeof(xr_sGameControl), typeof(xr_sPlayerCreator), typeof(xr_sCharControl), typeof(xr_uiFaceSprint), typeof(xr_uiRecordTimer));
+		s_Scenes["G2_JumpRope"] = b => Sports(b, typeof(xr_jGameMain), typeof(xr_jRopeControl), typeof(xr_jPlayerCreator), typeof(xr_jCharControl), typeof(xr_uiFaceJumpRope), typeof(xr_uiJumpArrow), typeof(xr_uiRecordRope));
+		s_Scenes["G3_Octopus"] = b => Sports(b, typeof(xr_oGameMain), typeof(xr_oGameControl), typeof(xr_oPlayerCreator), typeof(xr_oCharControl), typeof(xr_uiFaceOcto), typeof(xr_uiGameCount), typeof(xr_uiRecordTimer));
+		s_Scenes["G4_Rhino"] = b => Sports(b, typeof(xr_rGameMain), typeof(xr_rGameControl), typeof(xr_rPlayerCreator), typeof(xr_rCharControl), typeof(xr_uiFaceRhino), typeof(xr_uiDistance), typeof(xr_uiShootButton), typeof(xr_uiGameCount));
+		s_Scenes["G5_Balance"] = b => Sports(b, typeof(xr_bGameMain), typeof(xr_bGameControl), typeof(xr_bPlayerCreator), typeof(xr_bCharControl), typeof(xr_uiFaceBalance), typeof(xr_uiRecordTimer));
+		s_Scenes["matchupResult"] = MatchupResult;
 		s_Scenes["emptyScene"] = EmptyScene;
 	}
 
@@ -65,12 +74,70 @@ public static class SceneTable
 		Action<SceneBuild> build;
 		if (!s_Scenes.TryGetValue(name, out build)) return false;
 		SceneBuild b = new SceneBuild(name);
+		CommonSpecs(b);
 		build(b);
 		b.Finish();
 		return true;
 	}
 
 	// ---- pieces every scene uses ----
+
+	/// <summary>
+	/// Array lengths the code indexes, for fields that mean the same in every scene: one entry per
+	/// baby (babyWho 0-5), per stage (StageID_e 0-4), per digit, per letter, or per frame.
+	/// </summary>
+	static void CommonSpecs(SceneBuild b)
+	{
+		foreach (string f in new[] { "m_CobChar", "m_CharacterPrefab", "m_CharacterPrefabs", "m_CharPrefab", "m_BabyPrefab", "m_BabyTexture",
+			"m_HitEyeTexture", "m_HitMouthTexture", "m_TauntTexture", "m_RunTexture", "m_RunTextureEye", "m_RunTextureMouth",
+			"m_FallTextureEye", "m_FallTextureMouth", "m_StuckTextureEye", "m_StuckTextureMouth", "m_WinTextureEye", "m_WinTextureMouth",
+			"m_MoveTextureEye", "m_MoveTextureMouth", "m_PullTexture",
+			"cShopCamera.m_DefaultPos", "cShopCamera.m_HeadPos", "cShopCamera.m_ShirtsPos", "cShopCamera.m_PantsPos",
+			"cShopCamera.m_GlovesPos", "cShopCamera.m_ShoesPos", "cShopCamera.m_AccesPos", "cGameIntroUI.m_GameImageTexture" })
+		{
+			b.Length[f] = 6;
+		}
+		foreach (string f in new[] { "m_StagePrefab", "m_StageObject", "m_SkyboxTexture", "m_LightIntensity", "m_LightAmbient", "m_LightOrientation", "m_CameraNear" })
+		{
+			b.Length[f] = 5;
+		}
+		foreach (string f in new[] { "m_NumTex", "m_NumTextures", "m_NumberTexture", "m_Numbers", "m_CashPointNumTex", "cClientInfoUI.m_WhiteText",
+			"cPopTimeUI.m_Textures", "cItemInfoUI.m_CashpointNumText" })
+		{
+			b.Length[f] = 10;
+		}
+		b.Length["cItemInfoUI.m_WhiteText"] = 13;			// digits, then signs at 10-12
+		b.Length["cItemInfoUI.m_YellowText"] = 11;
+		b.Length["cItemInfoUI.m_BlueText"] = 11;
+		b.Length["cItemInfoUI.m_ConText"] = 11;
+		b.Length["cItemInfoUI.m_DisableInMedal"] = 2;
+		b.Length["m_LowerCase"] = 26;
+		b.Length["m_UpperCase"] = 26;
+		b.Length["cWinCountUI.m_WinCountTextures"] = 3;		// no win, one, two
+		b.Length["cToggleButton.m_Textures"] = 2;			// off / on, indexed by cClientInfo.BGM etc.
+		b.Length["cRankUIOlympic.m_Select"] = 5;				// one per sports event
+		b.Length["cMissionUI.m_Lines"] = 4;
+		b.Length["xr_oCharControl.materialOcto"] = 4;
+		b.Length["xr_uiTurboAir.m_TurboImg"] = 2;
+		b.Length["cPunchObjectManager.m_PunchObjectPrefabsBall"] = b.Length["cPunchObjectManager.m_PunchObjectPrefabsChick"] =
+			b.Length["cPunchObjectManager.m_PunchObjectPrefabsOcto"] = b.Length["cPunchObjectManager.m_PunchObjectPrefabsRhino"] =
+			b.Length["cPunchObjectManager.m_PunchObjectPrefabsGorilla"] = 4;	// one per PunchType_e
+		// Animations: two frames each, shown for ten steps.
+		foreach (string f in new[] { "m_Texture", "m_EnTexture", "m_KoTexture", "m_Scale", "m_DoubleTextures", "m_NewRecordTextures",
+			"m_BossTexture", "m_BossStageTextures", "xr_uiEnd.m_Next", "xr_uiEnd.m_Retry" })
+		{
+			b.Length[f] = 2;
+		}
+		b.Value["m_Frame"] = _ => new[] { 10, 10 };
+		b.Value["m_LightIntensity"] = _ => new[] { 1f, 1f, 1f, 1f, 1f };
+		b.Value["m_CameraNear"] = _ => new[] { 0.3f, 0.3f, 0.3f, 0.3f, 0.3f };
+		b.Value["m_LightAmbient"] = _ => new[] { Ambient, Ambient, Ambient, Ambient, Ambient };
+		// Fields named as prefabs: assets the code instantiates.
+		foreach (string f in new[] { "SC_GlobalManager", "m_SnowEffect", "m_SparkParticle", "m_MatchupHelpMessage", "m_ArcadeHelpMessage" })
+		{
+			b.Prefabs.Add(f);
+		}
+	}
 
 	/// <summary>"Main Camera": the camera GUITextures draw through, with the star fade cSceneManager drives.</summary>
 	static Camera MainCamera(SceneBuild b)
@@ -92,6 +159,7 @@ public static class SceneTable
 	}
 
 	static readonly Rect FullScreen = new Rect(0, 0, 480, 320);
+	static readonly Color Ambient = new Color(0.5f, 0.5f, 0.5f, 1f);
 
 	static void Out(params cGUIAnimation[] animations)
 	{
@@ -198,6 +266,208 @@ public static class SceneTable
 		main.m_RankUI.m_DetailAni = main.m_DetailRankAnimation;
 		main.m_RankUIOlympic.m_DetailAni = main.m_DetailRankAnimation;
 		main.m_MissionUI.m_DetailAni = main.m_DetailMissionAnimation;
+	}
+
+	// ---- stageScene: the lobby (game select, shop, match-up, game room) ----
+
+	static void StageScene(SceneBuild b)
+	{
+		Camera cam = MainCamera(b);
+		MissionManager(b);
+		CreateCharacter(b, "ShopCharacterCamera");
+
+		b.Prefabs.Add("cStageButtons.m_CharacterPrefab");
+		b.With["cStageButtons.m_Skybox"] = new[] { typeof(MeshRenderer) };
+		b.With["cStageButtons.m_Light"] = new[] { typeof(Light) };
+		b.Inactive.Add("cStageButtons.m_StageObject");
+		b.With["cStageButtons.m_MatchupHelpMessage"] = new[] { typeof(GUITexture), typeof(cHelpMessageUI) };
+		b.Inactive.Add("cStageButtons.m_MatchupHelpMessage");
+		b.With["cUserInfoUI.m_AddRival"] = new[] { typeof(cInputButton), typeof(cButtonAnimation) };
+		b.With["cStageButtons.m_LinkState"] = new[] { typeof(cGUIBlinkAnimation) };
+		b.With["cProfileUI.m_MakeNameHelpMessage"] = b.With["cProfileUI.m_ShowInfoHelpMessage"] = new[] { typeof(GUITexture), typeof(cHelpMessageUI) };
+		b.Inset["cStageButtons.m_SceneMask"] = FullScreen;
+
+		cStageButtons lobby = b.Place<cStageButtons>("StageButtons");
+		lobby.m_MainCamera = cam;
+		lobby.m_CharacterPrefab = Babies(b, "LobbyBaby", typeof(cCharacterBoneController), typeof(cShopPlayerAnimation));
+		b.Fill(lobby);
+		HelpMessages(b);
+	}
+
+	// ---- cheekStadium: the slap duel ----
+
+	static void CheekStadium(SceneBuild b)
+	{
+		Camera cam = MainCamera(b);
+		MissionManager(b);
+
+		// The two fighters' anchors: the creator hangs each built character under one.
+		GameObject left = b.Root("LeftPlayer");
+		GameObject right = b.Root("RightPlayer");
+		cCheekPlayer leftPlayer = b.Add<cCheekPlayer>(left);
+		cCheekPlayer rightPlayer = b.Add<cCheekPlayer>(right);
+		foreach (GameObject p in new[] { left, right })
+		{
+			b.Add<cCheekPlayerController>(p).enabled = false;
+			b.Add<cCheekCpuController>(p).enabled = false;
+		}
+		leftPlayer.m_isLeft = true;
+		leftPlayer.m_EnemyPlayer = rightPlayer;
+		rightPlayer.m_EnemyPlayer = leftPlayer;
+		leftPlayer.m_xPosition = -1.0f;
+		rightPlayer.m_xPosition = 1.0f;
+
+		// Stage and fighters first: the stage is made in Awake, the fighters in Start, before the
+		// loop's Start looks at them.
+		cCheekStageCreator stage = b.Place<cCheekStageCreator>("StageCreator");
+		stage.m_Skybox = Skybox(b, stage.gameObject);
+		stage.m_Light = SceneLight(b, stage.gameObject);
+		b.Prefabs.Add("cCheekStageCreator.m_SnowEffect");
+
+		cCheekPlayerCreator creator = b.Place<cCheekPlayerCreator>("PlayerCreator");
+		creator.m_LeftPlayer = left;
+		creator.m_RightPlayer = right;
+		creator.m_CobChar = Babies(b, "CheekBaby", typeof(cCharacterBoneController), typeof(cCheekPlayerAnimation), typeof(cCommonAnimationEvents));
+
+		b.Place<xr_uiSpecialItem>("SpecialItem");
+		b.Place<cTimerUI>("TimerUI");
+		cCheekUIManager ui = b.Place<cCheekUIManager>("UIManager");
+		cCheekLoop loop = b.Place<cCheekLoop>("CheekLoop");
+		loop.m_LeftPlayer = leftPlayer;
+		loop.m_RightPlayer = rightPlayer;
+		loop.m_GameCamera = cam.transform;
+		loop.m_Light = stage.m_Light.transform;
+
+		// Lockstep input for a network match, between the two fighters' controllers.
+		cCheekNetworkManager net = b.Place<cCheekNetworkManager>("CheekNetworkManager");
+		net.m_LeftController = left.GetComponent<cCheekPlayerController>();
+		net.m_RightController = right.GetComponent<cCheekPlayerController>();
+
+		b.Skip.Add("cCheekHealthBar.m_TargetPlayer");
+		b.Skip.Add("cPunchControlUI.m_Player");
+		b.Fill(ui);
+		ui.m_HealthBarLeft.m_TargetPlayer = leftPlayer;
+		ui.m_HealthBarRight.m_TargetPlayer = rightPlayer;
+		HelpMessages(b);
+	}
+
+	// ---- punchScene: training ----
+
+	static void PunchScene(SceneBuild b)
+	{
+		Camera cam = MainCamera(b);
+		MissionManager(b);
+		b.Place<cPunchDifficulty>("PunchDifficulty");
+
+		GameObject anchor = b.Root("Player");
+		cPunchPlayer player = b.Add<cPunchPlayer>(anchor);
+
+		cPunchStageCreator stage = b.Place<cPunchStageCreator>("StageCreator");
+		stage.m_Skybox = Skybox(b, stage.gameObject);
+		stage.m_Light = SceneLight(b, stage.gameObject);
+		b.Prefabs.Add("cPunchStageCreator.m_SnowEffect");
+
+		cPunchPlayerCreator creator = b.Place<cPunchPlayerCreator>("PlayerCreator");
+		creator.m_LeftPlayer = anchor;
+		creator.m_CobChar = Babies(b, "PunchBaby", typeof(cCharacterBoneController), typeof(cPunchPlayerAnimation), typeof(cCommonAnimationEvents));
+
+		b.Share(player);
+		b.Place<cPunchObjectManager>("PunchObjectManager");
+		b.Place<cPunchUIManager>("UIManager");
+		cPunchLoop loop = b.Place<cPunchLoop>("PunchLoop");
+		loop.m_GameCamera = cam.transform;
+		HelpMessages(b);
+	}
+
+	// ---- G1-G5: the sports events ----
+
+	/// <summary>
+	/// A sports event: the shared game data, the event's driver, input and character builder, its
+	/// characters (models with the event's character script), and the banners and faces it shows.
+	/// </summary>
+	static void Sports(SceneBuild b, Type main, Type control, Type creator, Type charControl, params Type[] ui)
+	{
+		Camera cam = MainCamera(b);
+		MissionManager(b);
+		b.Place<xr_GameData>("GameData");
+		b.Place<xr_uiSpecialItem>("SpecialItem");
+
+		b.With["pauseUI"] = new[] { typeof(GUITexture), typeof(cPauseUI) };
+		b.Inset["pauseUI"] = new Rect(440, 280, 36, 36);
+
+		MonoBehaviour builder = (MonoBehaviour)b.Add(b.Root("PlayerCreator"), creator);
+		b.Share(builder);
+		System.Reflection.FieldInfo cob = creator.GetField("m_CobChar");
+		cob.SetValue(builder, Babies(b, creator.Name.Substring(3, 1).ToUpper() + "Baby", typeof(cCharacterBoneController), charControl, typeof(cCommonAnimationEvents)));
+
+		MonoBehaviour driver = (MonoBehaviour)b.Add(b.Root(main.Name.Substring(3)), main);
+		b.Share(driver);
+		System.Reflection.FieldInfo camField = main.GetField("mainCamera");
+		if (null != camField) camField.SetValue(driver, cam);
+
+		if (null != control && control != main) b.Share(b.Add(b.Root(control.Name.Substring(3)), control));
+		foreach (Type t in new[] { typeof(xr_uiReady), typeof(xr_uiCompleted), typeof(xr_uiFailed), typeof(xr_uiTimeOver), typeof(xr_uiResult),
+			typeof(xr_uiMainTimer), typeof(xr_uiHealthBar), typeof(xr_uiQualify) })
+		{
+			b.Share(b.Add(b.Root(t.Name.Substring(3)), t));
+		}
+		foreach (Type t in ui)
+		{
+			b.Share(b.Add(b.Root(t.Name.Substring(3)), t));
+		}
+		HelpMessages(b);
+	}
+
+	// ---- matchupResult: after a network match ----
+
+	static void MatchupResult(SceneBuild b)
+	{
+		MainCamera(b);
+		MissionManager(b);
+		b.Prefabs.Add("cMatchUpResult.m_CharPrefab");
+		b.Skip.Add("cMatchUpResult.m_LeftChar");
+		b.Skip.Add("cMatchUpResult.m_RightChar");
+		cMatchUpResult result = b.Place<cMatchUpResult>("MatchUpResult");
+		result.m_CharPrefab = Babies(b, "ResultBaby", typeof(cCharacterBoneController), typeof(cShopPlayerAnimation));
+		HelpMessages(b);
+	}
+
+	/// <summary>The help hints, each hidden for good once the PlayerPrefs flag its code sets is 1.</summary>
+	static void HelpMessages(SceneBuild b)
+	{
+		Dictionary<string, string> flags = new Dictionary<string, string>
+		{
+			{ "ArcadeHelpMessage", "HELP_ARCADE_PAUSE" }, { "MatchupHelpMessage", "HELP_MATCHUP_PAUSE" },
+			{ "LeftTeaseHelp", "HELP_TEASE" }, { "RightTeaseHelp", "HELP_TEASE" },
+			{ "MakeNameHelpMessage", "HELP_NICKNAME" }, { "ShowInfoHelpMessage", "HELP_SHOWINFO" },
+		};
+		b.With["m_ArcadeHelpMessage"] = b.With["m_MatchupHelpMessage"] = new[] { typeof(GUITexture), typeof(cHelpMessageUI) };
+		b.Inactive.Add("m_ArcadeHelpMessage");
+		b.Inactive.Add("m_MatchupHelpMessage");
+		b.Inactive.Add("m_LeftTeaseHelp");
+		b.Inactive.Add("m_RightTeaseHelp");
+		b.AfterFill.Add(() =>
+		{
+			foreach (cHelpMessageUI help in b.All<cHelpMessageUI>())
+			{
+				string flag;
+				if (flags.TryGetValue(help.transform.name, out flag)) help.m_HidePrefsName = flag;
+			}
+		});
+	}
+
+	static GameObject Skybox(SceneBuild b, GameObject parent)
+	{
+		GameObject sky = b.Child(parent, "Skybox");
+		b.Add<MeshRenderer>(sky);
+		return sky;
+	}
+
+	static GameObject SceneLight(SceneBuild b, GameObject parent)
+	{
+		GameObject light = b.Child(parent, "Light");
+		b.Add<Light>(light);
+		return light;
 	}
 
 	// ---- managers and helpers a scene places ----

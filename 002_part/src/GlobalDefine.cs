@@ -5,9 +5,9 @@
 public static class GlobalDefine
 {
 	// false: cNetworkClient.Awake uses the live server name, never the fixed test address.
-	public static bool USE_TEST_SERVER		= false;
-	// true: cash purchases go through StoreKitManager billing.
-	public static bool USE_IN_APP_PURCHASE	= true;
+	public static readonly bool USE_TEST_SERVER		= false;
+	// true: cash purchases go through StoreKitManager billing (false would grant them unpaid).
+	public static readonly bool USE_IN_APP_PURCHASE	= true;
 
 	public const int PACKET_ID_CONNECT_REQ			= 1000;
 	public const int PACKET_ID_CONNECT_RES			= 1001;

@@ -516,7 +516,7 @@ public class cNetworkClient : MonoBehaviour {
     {
         if (m_ConnectionThread.IsAlive)
         {
-            m_ConnectionThread.Abort();
+            m_ConnectionThread.Join(); // .NET has no Thread.Abort: the pending connect ends on its own first
         }
         
         m_Writer = null;

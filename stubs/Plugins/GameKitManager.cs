@@ -1,5 +1,7 @@
 // Stand-in for the GameKit plug-in's event manager (iOS peer-to-peer, native, not part of this
 // build). No peer ever connects, so its events never fire.
+// The events are only subscribed to and cleared, never raised (CS0414).
+#pragma warning disable 0414
 public static class GameKitManager
 {
 	public delegate void PeerChangeEventHandler(string peerId);
@@ -17,3 +19,4 @@ public static class GameKitManager
 		peerPickerCancelled	= null;
 	}
 }
+#pragma warning restore 0414
