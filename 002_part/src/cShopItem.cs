@@ -326,7 +326,7 @@ public class cShopItem : MonoBehaviour {
 		case babyWho_e.inHouseArcadeJumper:
 			return new int[]{1003, 3003, 4003, 5003, 6003,7006, 10003, 11003 };
 		case babyWho_e.inHouseArcadeMonkey:
-			return new int[]{1004, 3004, 3007, 4004, 5005, 6004, 10004, 11004 };
+			return new int[]{1004, 3004, 3007, 4004, 5004, 6004, 10004, 11004 };
 		case babyWho_e.inHouseArcadeSkater:
 			return new int[]{1005, 3005, 4005, 5005, 6005, 10005, 11005 };
 		default:

@@ -83,7 +83,13 @@ namespace UnityEngine
 			if (s_Cache.TryGetValue(key, out o) && !Object.IsNull(o)) return o;
 			Type t = systemTypeInstance;
 			if (t == typeof(Texture) || t == typeof(Texture2D)) o = new Texture2D(64, 64);
-			else if (t == typeof(GameObject)) o = new GameObject(path, true);
+			else if (t == typeof(GameObject))
+			{
+				// A model prefab (the game loads only part models this way): a blank skinned mesh.
+				GameObject go = new GameObject(path, true);
+				go.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh();
+				o = go;
+			}
 			else if (typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject go = new GameObject(path, true);
