@@ -176,7 +176,8 @@ public static class SceneTable
 	/// <summary>
 	/// The splash: StartSceneScript with its logo and white background, and the objects that live for
 	/// the whole run (their scripts call DontDestroyOnLoad): the global manager's object, which also
-	/// holds the scene manager and the network client so they survive every load, and the sound manager.
+	/// holds the scene manager, the network client and the tutorial manager so they survive every load,
+	/// and the sound manager.
 	/// </summary>
 	static void StartScene(SceneBuild b)
 	{
@@ -186,10 +187,18 @@ public static class SceneTable
 		b.Add<cGlobalManager>(global);
 		cSceneManager scenes = b.Add<cSceneManager>(global);
 		b.Add<cNetworkClient>(global);
+		// The tutorial's mode and step live for the whole run: only a start with the mode still on
+		// counts as an interrupted tutorial (cTutorialManager.Awake).
+		b.Add<cTutorialManager>(global);
+		// Keeps the loaded scene's driver in s_CurLoop for the network client (OnLevelWasLoaded).
+		b.Add<cGameLoopManager>(global);
 		// The loading picture emptyScene shows, and the turn-the-device prompt.
 		scenes.m_LoadingUIPrefab = b.Prefab("LoadingUI", typeof(GUITexture));
 		scenes.m_LoadingUIPrefab.GetComponent<GUITexture>().pixelInset = new Rect(180, 130, 120, 60);
 		scenes.m_OrientationUIPrefab = b.Prefab("OrientationUI", typeof(cOrientationUI));
+
+		// The arcade's boss list and CPU costume, made in its Start, kept from here on.
+		b.Place<cArcadeManager>("ArcadeManager");
 
 		GameObject sound = b.Root("cSoundManager");
 		cSoundManager sm = b.Add<cSoundManager>(sound);
@@ -286,11 +295,57 @@ public static class SceneTable
 		b.With["cStageButtons.m_LinkState"] = new[] { typeof(cGUIBlinkAnimation) };
 		b.With["cProfileUI.m_MakeNameHelpMessage"] = b.With["cProfileUI.m_ShowInfoHelpMessage"] = new[] { typeof(GUITexture), typeof(cHelpMessageUI) };
 		b.Inset["cStageButtons.m_SceneMask"] = FullScreen;
+		// The panels the lobby slides in and out, and what sits on each.
+		Under(b, "m_GameSelectAnimation", "cStageButtons.m_ArcadeBtn", "cStageButtons.m_TrainingBtn", "cStageButtons.m_ChallengeBtn",
+			"cStageButtons.m_OnlineBtn", "cStageButtons.m_OnlineSlapBtn", "cStageButtons.m_OlympicBtn", "cStageButtons.m_SlappingBtn",
+			"cStageButtons.m_ModeChangeBtn", "cStageButtons.m_GameModeBtn");
+		Under(b, "m_ItemAnimation", "cStageButtons.m_ItemBtn");
+		Under(b, "m_SceneAnimation", "cStageButtons.m_SceneBtn");
+		Under(b, "m_SceneMatchupAnimation", "cStageButtons.m_SceneMatchupBtn");
+		Under(b, "m_BackBtnAnimation", "cStageButtons.m_BackBtn");
+		Under(b, "m_HelpAnimation", "cStageButtons.m_HelpBtn");
+		Under(b, "m_FreeMedalSlappingAnimation", "cStageButtons.m_FreeMedalSlappingBtn");
+		Under(b, "m_FreeMedalSportsAnimation", "cStageButtons.m_FreeMedalSportsBtn");
+		Under(b, "m_ConInfoAnimation", "cStageButtons.m_ConUI");
+		Under(b, "m_ConBuyBtnAnimation", "cStageButtons.m_ConBuyBtn");
+		Under(b, "m_ProfileAnimation", "cStageButtons.m_ProfileUI");
+		Under(b, "m_ShopPartsAnimation", "cStageButtons.m_PartsNameGT");
+		Under(b, "m_ShopItemInfoAnimation", "cStageButtons.m_ItemInfoUI", "cStageButtons.m_ItemInfoGT");
+		Under(b, "m_RestoreAnimation", "cStageButtons.m_RestoreBtn");
+		Under(b, "m_OnlineUpAnimation", "cStageButtons.m_ChannelBtn", "cStageButtons.m_RivalBtn", "cStageButtons.m_InternalMatchBtn", "cStageButtons.m_WorldMatchBtn");
+		Under(b, "m_FriendListAnimation", "cStageButtons.m_FriendListBg");
+		Under(b, "m_GameRoomClientInfoAnimation", "cStageButtons.m_ClientInfo");
+		Under(b, "m_GameRoomNetworkInfoAnimation", "cStageButtons.m_NetworkInfo", "cStageButtons.m_GameRoomAddRivalBtn");
+		Under(b, "m_GameRoomVSAnimation", "cStageButtons.m_LinkGT", "cStageButtons.m_LinkState");
+		Under(b, "m_GameRoomReadyAnimation", "cStageButtons.m_GameRoomReadyBtn");
+		Under(b, "m_GameRoomExitAnimation", "cStageButtons.m_GameRoomExitBtn");
+		Under(b, "m_LeftChatAnimation", "cStageButtons.m_LeftChatUI", "cStageButtons.m_ChatMessageLeft");
+		Under(b, "m_RightChatAnimation", "cStageButtons.m_RightChatUI", "cStageButtons.m_ChatMessageRight");
+		b.Inactive.Add("cStageButtons.m_WaitingGT");
+		b.Inactive.Add("cStageButtons.m_ComingGT");
+		// The profile's records, shown only while it is open: the common ones, then slap's and sports'.
+		Under(b, "m_OnOpenObjs", "cProfileUI.m_Level", "cProfileUI.m_Point", "cProfileUI.m_NeedPoint", "cProfileUI.m_LevelInfoIcon",
+			"cProfileUI.m_LevelInfoText", "cProfileUI.m_LevelLeftBtn", "cProfileUI.m_LevelRightBtn", "cProfileUI.m_EditName",
+			"cProfileUI.m_MatchUpRanking", "cProfileUI.m_MatchupRankingNone", "cProfileUI.m_Win", "cProfileUI.m_WinRatio",
+			"cProfileUI.m_ArcadeRank", "cProfileUI.m_ArcadeRankNone", "cProfileUI.m_Stage");
+		Under(b, "m_OnOpenObjsSlap", "cProfileUI.m_TrainingRank", "cProfileUI.m_TrainingRankNone", "cProfileUI.m_TrainingStage");
+		Under(b, "m_OnOpenObjsSports", "cProfileUI.m_GameModeBtn", "cProfileUI.m_CountGT", "cProfileUI.m_DistanceGT", "cProfileUI.m_TimeGT",
+			"cProfileUI.m_GameModeIcon", "cProfileUI.m_GameModeRank", "cProfileUI.m_GameModeRankNone", "cProfileUI.m_GameModeResult");
+		// The buttons the tutorial lifts above its black overlay: drawn again through GUI only then.
+		b.With["cStageButtons.m_ArcadeBtn"] = b.With["cStageButtons.m_ItemBtn"] = b.With["cStageButtons.m_BackBtn"] =
+			new[] { typeof(GUITextureToGUI), typeof(cButtonAnimation) };
+		b.AfterFill.Add(() => { foreach (GUITextureToGUI g in b.All<GUITextureToGUI>()) g.enabled = false; });
 
 		cStageButtons lobby = b.Place<cStageButtons>("StageButtons");
 		lobby.m_MainCamera = cam;
 		lobby.m_CharacterPrefab = Babies(b, "LobbyBaby", typeof(cCharacterBoneController), typeof(cShopPlayerAnimation));
+		// A baby model's root has no renderer: cCharacterGenerator adds the one made of the worn parts.
+		foreach (GameObject baby in lobby.m_CharacterPrefab) UnityEngine.Object.DestroyImmediate(baby.GetComponent<SkinnedMeshRenderer>());
 		b.Fill(lobby);
+		// The panels the lobby's Start does not slide out itself start out.
+		Out(lobby.m_ShopPartsAnimation, lobby.m_ShopItemInfoAnimation, lobby.m_RestoreAnimation, lobby.m_LocalMatchAnimation);
+		// The chosen baby's name and stats, on the panel the game select slides in.
+		b.Add<cClientInfoUI>(b.Child(lobby.m_ClientInfoAnimation.gameObject, "ClientInfoUI")).GetComponent<GUITexture>().pixelInset = new Rect(10, 250, 170, 60);
 		HelpMessages(b);
 	}
 
@@ -301,9 +356,21 @@ public static class SceneTable
 		Camera cam = MainCamera(b);
 		MissionManager(b);
 
-		// The two fighters' anchors: the creator hangs each built character under one.
+		// Stage, then the builder of the fighters, then the fighters' anchors: the stage is made in
+		// Awake and the fighters in the builder's Start, before the fighters' and the loop's Start
+		// look for them.
+		cCheekStageCreator stage = b.Place<cCheekStageCreator>("StageCreator");
+		stage.m_Skybox = Skybox(b, stage.gameObject);
+		stage.m_Light = SceneLight(b, stage.gameObject);
+		b.Prefabs.Add("cCheekStageCreator.m_SnowEffect");
+
+		cCheekPlayerCreator creator = b.Place<cCheekPlayerCreator>("PlayerCreator");
+		creator.m_CobChar = Babies(b, "CheekBaby", typeof(cCharacterBoneController), typeof(cCheekPlayerAnimation), typeof(cCommonAnimationEvents));
+
 		GameObject left = b.Root("LeftPlayer");
 		GameObject right = b.Root("RightPlayer");
+		creator.m_LeftPlayer = left;
+		creator.m_RightPlayer = right;
 		cCheekPlayer leftPlayer = b.Add<cCheekPlayer>(left);
 		cCheekPlayer rightPlayer = b.Add<cCheekPlayer>(right);
 		foreach (GameObject p in new[] { left, right })
@@ -314,20 +381,9 @@ public static class SceneTable
 		leftPlayer.m_isLeft = true;
 		leftPlayer.m_EnemyPlayer = rightPlayer;
 		rightPlayer.m_EnemyPlayer = leftPlayer;
-		leftPlayer.m_xPosition = -1.0f;
-		rightPlayer.m_xPosition = 1.0f;
-
-		// Stage and fighters first: the stage is made in Awake, the fighters in Start, before the
-		// loop's Start looks at them.
-		cCheekStageCreator stage = b.Place<cCheekStageCreator>("StageCreator");
-		stage.m_Skybox = Skybox(b, stage.gameObject);
-		stage.m_Light = SceneLight(b, stage.gameObject);
-		b.Prefabs.Add("cCheekStageCreator.m_SnowEffect");
-
-		cCheekPlayerCreator creator = b.Place<cCheekPlayerCreator>("PlayerCreator");
-		creator.m_LeftPlayer = left;
-		creator.m_RightPlayer = right;
-		creator.m_CobChar = Babies(b, "CheekBaby", typeof(cCharacterBoneController), typeof(cCheekPlayerAnimation), typeof(cCommonAnimationEvents));
+		left.transform.position = new Vector3(-1.0f, 0f, 0f);
+		right.transform.position = new Vector3(1.0f, 0f, 0f);
+		right.transform.eulerAngles = new Vector3(0f, 180f, 0f);
 
 		b.Place<xr_uiSpecialItem>("SpecialItem");
 		b.Place<cTimerUI>("TimerUI");
@@ -337,18 +393,32 @@ public static class SceneTable
 		loop.m_RightPlayer = rightPlayer;
 		loop.m_GameCamera = cam.transform;
 		loop.m_Light = stage.m_Light.transform;
+		loop.m_DoorPrefab = b.Prefab("Door", typeof(MeshRenderer));
 
 		// Lockstep input for a network match, between the two fighters' controllers.
 		cCheekNetworkManager net = b.Place<cCheekNetworkManager>("CheekNetworkManager");
 		net.m_LeftController = left.GetComponent<cCheekPlayerController>();
 		net.m_RightController = right.GetComponent<cCheekPlayerController>();
 
+		// The banners the UI manager instantiates.
+		b.With["cCheekUIManager.m_ReadyUIPrefab"] = new[] { typeof(cReadyUI) };
+		b.With["cCheekUIManager.m_ResultUIPrefab"] = new[] { typeof(cResultUI) };
+		b.With["cCheekUIManager.m_StageUIPrefab"] = new[] { typeof(cStageUI) };
+		b.With["cCheekUIManager.m_TimeOverUIPrefab"] = new[] { typeof(cUIScaleAnimation) };
+		b.With["cCheekUIManager.m_PerfectUIPrefab"] = new[] { typeof(cUIBlinkAnimation) };
+		b.With["cCheekUIManager.m_HurryUpUIPrefab"] = new[] { typeof(cUIBlinkAnimation) };
+		IntroCharacters(b);
 		b.Skip.Add("cCheekHealthBar.m_TargetPlayer");
-		b.Skip.Add("cPunchControlUI.m_Player");
 		b.Fill(ui);
 		ui.m_HealthBarLeft.m_TargetPlayer = leftPlayer;
 		ui.m_HealthBarRight.m_TargetPlayer = rightPlayer;
 		HelpMessages(b);
+	}
+
+	/// <summary>The models cIntroUI shows the two contestants with before a round.</summary>
+	static void IntroCharacters(SceneBuild b)
+	{
+		b.Value["cIntroUI.m_CharacterPrefab"] = x => Babies(x, "IntroBaby", typeof(cCharacterBoneController), typeof(cCommonAnimationEvents), typeof(cShopPlayerAnimation));
 	}
 
 	// ---- punchScene: training ----
@@ -359,24 +429,57 @@ public static class SceneTable
 		MissionManager(b);
 		b.Place<cPunchDifficulty>("PunchDifficulty");
 
-		GameObject anchor = b.Root("Player");
-		cPunchPlayer player = b.Add<cPunchPlayer>(anchor);
-
 		cPunchStageCreator stage = b.Place<cPunchStageCreator>("StageCreator");
 		stage.m_Skybox = Skybox(b, stage.gameObject);
 		stage.m_Light = SceneLight(b, stage.gameObject);
 		b.Prefabs.Add("cPunchStageCreator.m_SnowEffect");
 
 		cPunchPlayerCreator creator = b.Place<cPunchPlayerCreator>("PlayerCreator");
-		creator.m_LeftPlayer = anchor;
 		creator.m_CobChar = Babies(b, "PunchBaby", typeof(cCharacterBoneController), typeof(cPunchPlayerAnimation), typeof(cCommonAnimationEvents));
+		cPunchPlayer player = b.Place<cPunchPlayer>("Player");
+		creator.m_LeftPlayer = player.gameObject;
 
-		b.Share(player);
+		// The targets (one prefab per PunchType_e, for each of the five kinds) and effects.
+		foreach (string kind in new[] { "Ball", "Chick", "Octo", "Rhino", "Gorilla" })
+		{
+			b.With["cPunchObjectManager.m_PunchObjectPrefabs" + kind] = new[] { typeof(Animation) };
+		}
 		b.Place<cPunchObjectManager>("PunchObjectManager");
-		b.Place<cPunchUIManager>("UIManager");
+		b.With["cPunchUIManager.m_ReadyUIPrefab"] = new[] { typeof(cReadyUI) };
+		b.With["cPunchUIManager.m_StageUIPrefab"] = b.With["cPunchUIManager.m_LevelUIPrefab"] = new[] { typeof(cStageUI) };
+		b.With["cPunchUIManager.m_PopMessagePrefab"] = new[] { typeof(cPopMessageUI) };
+		b.With["cPunchUIManager.m_PopTimePrefab"] = new[] { typeof(cPopTimeUI) };
+		b.With["cPunchUIManager.m_PerfectUIPrefab"] = new[] { typeof(cUIBlinkAnimation) };
+		b.Length["cPopTimeUI.m_Textures"] = 12;				// digits, then the point and the unit
+		// One life counter, read by the loop (through the UI manager) and by the object manager.
+		b.Place<cPunchScoreUI>("ScoreUI");
+		// The portrait screen (320x480): the two pads at the bottom, the banners in the middle.
+		b.Inset["cPunchControlUI.m_AvoidBtn"] = new Rect(10, 10, 120, 120);
+		b.Inset["cPunchControlUI.m_AttackBtn"] = new Rect(190, 10, 120, 120);
+		b.Inset["cPunchUIManager.m_CompletedUI"] = b.Inset["cPunchUIManager.m_GameOverUI"] = new Rect(60, 280, 200, 80);
+		// The result panel: each part slides in from out of sight when the result is known.
+		Under(b, "m_NextAnimation", "cMiniGameResultUI.m_NextBtn");
+		Under(b, "m_RetryAnimation", "cMiniGameResultUI.m_RetryBtn");
+		Under(b, "m_ExitAnimation", "cMiniGameResultUI.m_ExitBtn");
+		Under(b, "m_FacebookAnimation", "cMiniGameResultUI.m_FacebookBtn");
+		Under(b, "m_WinAnimation", "cMiniGameResultUI.m_WinResult");
+		Under(b, "m_LoseAnimation", "cMiniGameResultUI.m_LoseResult", "cMiniGameResultUI.m_ItemBtn");
+		b.Inset["cMiniGameResultUI.m_NextBtn"] = b.Inset["cMiniGameResultUI.m_RetryBtn"] = new Rect(210, 40, 90, 40);
+		b.Inset["cMiniGameResultUI.m_ExitBtn"] = new Rect(20, 40, 90, 40);
+		b.Inset["cMiniGameResultUI.m_FacebookBtn"] = new Rect(115, 40, 90, 40);
+		b.Inset["cMiniGameResultUI.m_ItemBtn"] = new Rect(115, 90, 90, 40);
+		PauseMenu(b, new Rect(280, 440, 36, 36), 480);
+		cPunchUIManager ui = b.Place<cPunchUIManager>("UIManager");
 		cPunchLoop loop = b.Place<cPunchLoop>("PunchLoop");
 		loop.m_GameCamera = cam.transform;
 		HelpMessages(b);
+		b.AfterFill.Add(() =>
+		{
+			ui.m_CompletedUI.enabled = false;
+			ui.m_GameOverUI.enabled = false;
+			cMiniGameResultUI result = ui.m_MiniGameResultUI;
+			Out(result.m_NextAnimation, result.m_RetryAnimation, result.m_ExitAnimation, result.m_FacebookAnimation, result.m_WinAnimation, result.m_LoseAnimation);
+		});
 	}
 
 	// ---- G1-G5: the sports events ----
@@ -388,8 +491,11 @@ public static class SceneTable
 	static void Sports(SceneBuild b, Type main, Type control, Type creator, Type charControl, params Type[] ui)
 	{
 		Camera cam = MainCamera(b);
+		IntroCharacters(b);
 		MissionManager(b);
 		b.Place<xr_GameData>("GameData");
+		// Set only by a slap duel's loop (cCheekLoop.Start); null tells the item bar it is a sports event.
+		b.Skip.Add("xr_uiSpecialItem.m_CheekLoop");
 		b.Place<xr_uiSpecialItem>("SpecialItem");
 
 		b.With["pauseUI"] = new[] { typeof(GUITexture), typeof(cPauseUI) };
@@ -452,6 +558,31 @@ public static class SceneTable
 			{
 				string flag;
 				if (flags.TryGetValue(help.transform.name, out flag)) help.m_HidePrefsName = flag;
+			}
+		});
+	}
+
+	/// <summary>
+	/// The pause button (cPauseUI hit-tests m_ButtonRect, GUI pixels from the top left) at a pixel
+	/// inset, and the option panel its menu slides in: it starts out of sight, and its sound, effect
+	/// and vibration toggles, in a row left of the button, answer while the menu window is open.
+	/// </summary>
+	static void PauseMenu(SceneBuild b, Rect inset, float screenHeight)
+	{
+		Under(b, "m_OptionAnimation", "cPauseUI.m_BGM", "cPauseUI.m_Effect", "cPauseUI.m_Vibration");
+		b.AfterFill.Add(() =>
+		{
+			foreach (cPauseUI pause in b.All<cPauseUI>())
+			{
+				pause.guiTexture.pixelInset = inset;
+				pause.m_ButtonRect = new Rect(inset.x, screenHeight - inset.yMax, inset.width, inset.height);
+				Out(pause.m_OptionAnimation);
+				cToggleButton[] toggles = { pause.m_BGM, pause.m_Effect, pause.m_Vibration };
+				for (int i = 0; i < toggles.Length; i++)
+				{
+					toggles[i].guiTexture.pixelInset = new Rect(inset.x - 150 + i * 50, inset.y, 40, inset.height);
+					toggles[i].GetComponent<cInputButton>().m_AbleWhenWindowOn = true;
+				}
 			}
 		});
 	}

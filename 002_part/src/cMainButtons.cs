@@ -956,6 +956,9 @@ public class cMainButtons : MonoBehaviour {
 			cClientInfo.instance.BuyParts(n);
 		}
 		
+		if( cClientInfo.instance.HaveFreeBaby() ) {
+			cClientInfo.instance.UseCon( cShopItem.instance.getBabyConPrice((int)m_CurBaby) );
+		}
 		cClientInfo.instance.BuyBaby( (int)m_CurBaby );
 		cClientInfo.instance.SetBaby( (int)m_CurBaby );
 		cClientInfo.instance.FinishShop();
@@ -1022,6 +1025,8 @@ public class cMainButtons : MonoBehaviour {
 							string str = cTextManager.instance.GetString( gameString_e.cash_item_need_charge );
 							cWindowManager.instance.CreateOKWindowWithOKTexture( "REQ_BUY_BABY_KOREA", new Rect( 240, 160, 100, 100 ), str );
 						}
+					} else if( cClientInfo.instance.HaveFreeBaby() && cShopItem.instance.getBabyConPrice((int)m_CurBaby) > cClientInfo.instance.Con ) {
+						cWindowManager.instance.CreateOKWindow( "NOT_ENOUGH_CON", new Rect( 240, 160, 240, 100 ), cTextManager.instance.GetString( gameString_e.not_enough_con ) );
 					} else {
 						BuyBaby();
 					}
@@ -1068,6 +1073,7 @@ public class cMainButtons : MonoBehaviour {
 				}
 			} else if( "LOST_CONNECTION" == cWindowManager.instance.Name 
 					|| "BUY_RESULT" == cWindowManager.instance.Name 
+					|| "NOT_ENOUGH_CON" == cWindowManager.instance.Name 
 					|| "CONNECT_FAILED" == cWindowManager.instance.Name ) {
 				if( cWindowManager.instance.Result == 1 ){
 					cWindowManager.instance.DestroyCurWindow();

@@ -5206,7 +5206,8 @@ public class cNetworkClient : MonoBehaviour {
             }
             catch (Exception err)
             {
-                CobDebug.Log(err.ToString());
+                // Close() after Interrupt() lands here with the interrupt still pending; it must not escape the thread.
+                try { CobDebug.Log(err.ToString()); } catch (ThreadInterruptedException) {}
                 break;
             }
         }

@@ -697,6 +697,7 @@ public partial class cStageButtons : MonoBehaviour {
 				m_ScrollView = true;
 				m_ScrollBarAlpha = 1.0f;
 				m_ShopScrollFingerId = scrollInput.FingerId;
+				scrollMoveInput = scrollInput;	// read before the finger was known, it missed this press
 				m_ScrollSpeed = Vector2.zero;
 			}			
 			else if( m_ScrollView == true && scrollMoveInput.State == true && m_ShopMaxPage > 1 ) {

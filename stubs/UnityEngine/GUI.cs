@@ -125,7 +125,7 @@ namespace UnityEngine
 		}
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
-			s_Scroll.Add(new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y));
+			s_Scroll.Add(new Vector2(position.x - scrollPosition.x - viewRect.x, position.y - scrollPosition.y - viewRect.y));	// viewRect's corner sits at position's
 			return scrollPosition;
 		}
 		public static void EndScrollView() { if (s_Scroll.Count > 0) s_Scroll.RemoveAt(s_Scroll.Count - 1); }
