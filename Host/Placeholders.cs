@@ -77,6 +77,8 @@ public class SceneBuild
 	/// <summary>Values built by hand for these fields.</summary>
 	public readonly Dictionary<string, Func<SceneBuild, object>> Value = new Dictionary<string, Func<SceneBuild, object>>();
 
+	/// <summary>A component field taken from the object made for another field of the same component (one object, two views of it).</summary>
+	public readonly Dictionary<string, string> Same = new Dictionary<string, string>();
 	/// <summary>Run once every field is filled, before the scene is activated.</summary>
 	public readonly List<Action> AfterFill = new List<Action>();
 
@@ -131,6 +133,9 @@ public class SceneBuild
 			// scripts do not run, and Instantiate makes the live, active copies.
 			go = (GameObject)Resources.Load("Host/" + Name + "/" + (s_Serial++) + "/" + name, typeof(GameObject));
 			go.name = name;
+			// Resources gives a loaded model a blank skinned mesh; this prefab holds only what is added here.
+			SkinnedMeshRenderer mesh = go.GetComponent<SkinnedMeshRenderer>();
+			if (null != mesh) UnityEngine.Object.DestroyImmediate(mesh);
 			m_Prefabs.Add(go);
 		}
 		else
@@ -188,6 +193,7 @@ public class SceneBuild
 	}
 
 	readonly List<Component> m_Added = new List<Component>();
+	readonly Dictionary<Component, Component> m_MadeFor = new Dictionary<Component, Component>();
 
 	public Component Add(GameObject go, Type type)
 	{
@@ -257,11 +263,35 @@ public class SceneBuild
 	{
 		FillAll();
 		foreach (Action a in AfterFill) a();
+		// Each root after the roots made before it (managers first), and within a root the
+		// children before their parent, so a script that calls into its parts in Awake finds them
+		// awake.
+		HashSet<GameObject> mine = new HashSet<GameObject>(m_Objects);
 		foreach (GameObject go in m_Objects)
 		{
-			if (null == go || m_Prefabs.Contains(go) || m_StartInactive.Contains(go)) continue;
-			go.active = true;
+			if (null == go || null != go.transform.parent && mine.Contains(go.transform.parent.gameObject)) continue;
+			Activate(go, mine);
 		}
+	}
+
+	void Activate(GameObject go, HashSet<GameObject> mine)
+	{
+		foreach (GameObject child in Children(go))
+		{
+			if (mine.Contains(child)) Activate(child, mine);
+		}
+		if (null == go || m_Prefabs.Contains(go) || m_StartInactive.Contains(go)) return;
+		go.active = true;
+	}
+
+	List<GameObject> Children(GameObject go)
+	{
+		List<GameObject> list = new List<GameObject>();
+		foreach (GameObject o in m_Objects)
+		{
+			if (null != o && null != o.transform.parent && o.transform.parent.gameObject == go) list.Add(o);
+		}
+		return list;
 	}
 
 	public void FillAll()
@@ -343,6 +373,18 @@ public class SceneBuild
 		if (typeof(UnityEngine.Object).IsAssignableFrom(ft))
 		{
 			if (IsSet(value)) return;
+			string same;
+			if (typeof(Component).IsAssignableFrom(ft) && Lookup(Same, owner, f, out same))
+			{
+				FieldInfo sf = owner.GetType().GetField(same, BindingFlags.Instance | BindingFlags.Public);
+				FillField(owner, sf);
+				Component other = sf.GetValue(owner) as Component;
+				if (null != other)
+				{
+					f.SetValue(owner, Add(other.gameObject, ft));
+					return;
+				}
+			}
 			GameObject parent = ParentFor(owner, f, home);
 			f.SetValue(owner, Reference(ft, Placeholders.NameOf(f.Name), parent, owner, f, home));
 			return;
@@ -482,9 +524,18 @@ public class SceneBuild
 		}
 		if (typeof(Component).IsAssignableFrom(type))
 		{
+			// A reference back to the component (or one of those) whose filling made this one is
+			// that component: no endless chain of new objects.
+			int depth = 0;
+			for (Component up = owner as Component; null != up; m_MadeFor.TryGetValue(up, out up), depth++)
+			{
+				if (type.IsInstanceOfType(up)) return up;
+				if (depth > 8) return null;
+			}
 			GameObject go = prefab ? Prefab(name) : Child(parent, name);
 			if (null != with) foreach (Type t in with) Add(go, t);
 			Component c = Add(go, type);
+			if (owner is Component) m_MadeFor[c] = (Component)owner;
 			Rect inset;
 			GUITexture gt = go.GetComponent<GUITexture>();
 			if (null != gt && Lookup(Inset, owner, f, out inset)) gt.pixelInset = inset;

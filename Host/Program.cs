@@ -58,7 +58,7 @@ public static class Program
 	static int Usage()
 	{
 		Console.Error.WriteLine("usage: Host [script-file] [--save DIR] [--assets DIR] [--fast]");
-		Console.Error.WriteLine("commands: wait SECONDS | tap X Y | tap NAME | hold X Y SECONDS | key KEYCODE | type TEXT | screen | quit");
+		Console.Error.WriteLine("commands: wait SECONDS | tap X Y | tap NAME | hold X Y SECONDS | drag X1 Y1 X2 Y2 [X Y ...] SECONDS | key KEYCODE | type TEXT | screen | quit");
 		return 2;
 	}
 }
@@ -95,6 +95,9 @@ public class HostRunner
 	/// </summary>
 	public void Boot(string saveDir, string assetsDir)
 	{
+		// A clean engine (no objects, inputs, prefs cache or pending loads from an earlier boot in
+		// this process).
+		Engine.Reset();
 		Directory.CreateDirectory(saveDir);
 		Engine.PersistentDataPath = Path.GetFullPath(saveDir);
 		Engine.AssetsPath = null == assetsDir ? null : Path.GetFullPath(assetsDir);
@@ -197,13 +200,25 @@ public class HostRunner
 			if (3 != args.Length || !TryFloat(args[0], out x) || !TryFloat(args[1], out y) || !TryFloat(args[2], out seconds))
 				return Bad("hold X Y SECONDS");
 			Engine.Hold(x, y, seconds);
-			Step(Frames(seconds) + 1);
+			Step(Frames(seconds) + InputFrames - 1);
+			return true;
+		case "drag":
+			// drag X1 Y1 X2 Y2 [X3 Y3 ...] SECONDS: one touch whose finger moves through the points.
+			if (args.Length < 5 || 0 == args.Length % 2 || !TryFloat(args[args.Length - 1], out seconds)) return Bad("drag X1 Y1 X2 Y2 [X Y ...] SECONDS");
+			Vector2[] path = new Vector2[(args.Length - 1) / 2];
+			for (int i = 0; i < path.Length; i++)
+			{
+				if (!TryFloat(args[2 * i], out x) || !TryFloat(args[2 * i + 1], out y)) return Bad("drag X1 Y1 X2 Y2 [X Y ...] SECONDS");
+				path[i] = new Vector2(x, y);
+			}
+			Engine.Drag(path, seconds);
+			Step(Frames(seconds) + InputFrames - 1);
 			return true;
 		case "key":
 			KeyCode key;
 			if (1 != args.Length || !Enum.TryParse(args[0], true, out key)) return Bad("key KEYCODE (a KeyCode name, e.g. Escape)");
 			Engine.Key(key);
-			Step(2);
+			Step(InputFrames);
 			return true;
 		case "type":
 			Engine.Type(rest);
@@ -217,7 +232,7 @@ public class HostRunner
 			Quitting = true;
 			return true;
 		default:
-			return Bad("unknown command; use wait, tap, hold, key, type, screen or quit");
+			return Bad("unknown command; use wait, tap, hold, drag, key, type, screen or quit");
 		}
 	}
 
@@ -243,11 +258,18 @@ public class HostRunner
 		Step(Frames(seconds));
 	}
 
+	/// <summary>
+	/// Frames an input command runs: the press and the release, then two more, since the game's
+	/// input manager takes its snapshot of the touches after the buttons have read the previous one,
+	/// and the scene's driver reads a button after the button has updated.
+	/// </summary>
+	public const int InputFrames = 4;
+
 	/// <summary>A touch at screen pixels (origin bottom-left) that begins on the next frame and ends on the one after.</summary>
 	public void Tap(float x, float y)
 	{
 		Engine.Tap(x, y);
-		Step(2);
+		Step(InputFrames);
 	}
 
 	/// <summary>Taps the centre of the named active object's GUITexture.</summary>
@@ -326,7 +348,8 @@ public class HostRunner
 	/// <summary>The scene's name and what is on screen now.</summary>
 	public string Screenshot()
 	{
-		return "[screen] " + Application.loadedLevelName + Environment.NewLine + Engine.DescribeScreen().TrimEnd();
+		return "[screen] " + Application.loadedLevelName + "   (GUITexture insets count from the bottom left, as tap does; GUI.* and Graphics.* rects from the top left: tap y = " + Screen.height + " - y)"
+			+ Environment.NewLine + Engine.DescribeScreen().TrimEnd();
 	}
 
 	/// <summary>
@@ -340,10 +363,16 @@ public class HostRunner
 			try
 			{
 				Engine.Step();
+				if (Engine.QuitRequested) Quitting = true;	// Application.Quit ends the program
 			}
 			catch (Exception e)
 			{
 				Print("[exception] " + e);
+			}
+			if (Engine.QuitRequested)
+			{
+				Print("[host] the game quit (Application.Quit)");
+				Quitting = true;
 			}
 			if (!m_Fast)
 			{

@@ -56,11 +56,11 @@ public static class SceneTable
 		s_Scenes["stageScene"] = StageScene;
 		s_Scenes["cheekStadium"] = CheekStadium;
 		s_Scenes["punchScene"] = PunchScene;
-		s_Scenes["G1_Sprint"] = b => Sports(b, typeof(xr_sGameMain), typeof(xr_sGameControl), typeof(xr_sPlayerCreator), typeof(xr_sCharControl), typeof(xr_uiFaceSprint), typeof(xr_uiRecordTimer));
-		s_Scenes["G2_JumpRope"] = b => Sports(b, typeof(xr_jGameMain), typeof(xr_jRopeControl), typeof(xr_jPlayerCreator), typeof(xr_jCharControl), typeof(xr_uiFaceJumpRope), typeof(xr_uiJumpArrow), typeof(xr_uiRecordRope));
+		s_Scenes["G1_Sprint"] = b => { Sports(b, typeof(xr_sGameMain), typeof(xr_sGameControl), typeof(xr_sPlayerCreator), typeof(xr_sCharControl), typeof(xr_uiFaceSprint), typeof(xr_uiRecordTimer)); Sprint(b); };
+		s_Scenes["G2_JumpRope"] = b => { JumpRope(b); Sports(b, typeof(xr_jGameMain), typeof(xr_jRopeControl), typeof(xr_jPlayerCreator), typeof(xr_jCharControl), typeof(xr_uiFaceJumpRope), typeof(xr_uiJumpArrow), typeof(xr_uiRecordRope)); JumpRopers(b); };
 		s_Scenes["G3_Octopus"] = b => Sports(b, typeof(xr_oGameMain), typeof(xr_oGameControl), typeof(xr_oPlayerCreator), typeof(xr_oCharControl), typeof(xr_uiFaceOcto), typeof(xr_uiGameCount), typeof(xr_uiRecordTimer));
 		s_Scenes["G4_Rhino"] = b => Sports(b, typeof(xr_rGameMain), typeof(xr_rGameControl), typeof(xr_rPlayerCreator), typeof(xr_rCharControl), typeof(xr_uiFaceRhino), typeof(xr_uiDistance), typeof(xr_uiShootButton), typeof(xr_uiGameCount));
-		s_Scenes["G5_Balance"] = b => Sports(b, typeof(xr_bGameMain), typeof(xr_bGameControl), typeof(xr_bPlayerCreator), typeof(xr_bCharControl), typeof(xr_uiFaceBalance), typeof(xr_uiRecordTimer));
+		s_Scenes["G5_Balance"] = b => Sports(b, typeof(xr_bGameMain), typeof(xr_bGameControl), typeof(xr_bPlayerCreator), typeof(xr_bCharControl), typeof(xr_uiFaceBalance), typeof(xr_uiRecordTimer), typeof(xr_bGorillaControl));
 		s_Scenes["matchupResult"] = MatchupResult;
 		s_Scenes["emptyScene"] = EmptyScene;
 	}
@@ -132,6 +132,18 @@ public static class SceneTable
 		b.Value["m_LightIntensity"] = _ => new[] { 1f, 1f, 1f, 1f, 1f };
 		b.Value["m_CameraNear"] = _ => new[] { 0.3f, 0.3f, 0.3f, 0.3f, 0.3f };
 		b.Value["m_LightAmbient"] = _ => new[] { Ambient, Ambient, Ambient, Ambient, Ambient };
+		// Objects whose component the code reaches through the field.
+		b.With["xr_oCharControl.octoSkin"] = new[] { typeof(Animation) };
+		b.With["xr_bCharControl.shadow"] = new[] { typeof(MeshRenderer) };
+		b.With["xr_jRopeControl.pointLight"] = new[] { typeof(Light) };
+		b.With["xr_rRhinoControl.waterWave"] = new[] { typeof(MeshRenderer) };
+		b.With["xr_rGameMain.rhino"] = new[] { typeof(Animation), typeof(xr_rRhinoControl) };	// the beetle
+		b.With["xr_bPlayerCreator.Floor"] = new[] { typeof(xr_bFloorControl) };					// the see-saw
+		// Declared, never used by the code: left hidden.
+		b.Inactive.Add("xr_uiResultOlympic.m_GameOver");
+		b.Inactive.Add("cArcadeResultUI.m_GameOver");
+		b.With["cUserResultInfo.m_ArrowGT"] = new[] { typeof(cInputButton), typeof(cButtonAnimation) };
+		b.Same["cUserResultInfo.m_ArrowBtn"] = "m_ArrowGT";
 		// Fields named as prefabs: assets the code instantiates.
 		foreach (string f in new[] { "SC_GlobalManager", "m_SnowEffect", "m_SparkParticle", "m_MatchupHelpMessage", "m_ArcadeHelpMessage" })
 		{
@@ -260,8 +272,24 @@ public static class SceneTable
 		// GUI (245,120)-(462,300).
 		b.Inset["cMainButtons.m_BackBtn"] = new Rect(5, 280, 60, 34);
 		b.Inset["cMainButtons.m_BabyOkBtn"] = new Rect(150, 5, 80, 34);
-		b.Inset["cMainButtons.m_StartBtn"] = new Rect(180, 40, 120, 40);
+		// The start screen: the logo over the start button, the menus at the sides, the sound
+		// toggles top left; the loading bar under the logo.
 		b.Inset["cMainButtons.m_Logo"] = new Rect(90, 150, 300, 120);
+		b.Inset["cMainButtons.m_StartBtn"] = new Rect(180, 40, 120, 40);
+		b.Inset["cMainButtons.m_Copyright"] = new Rect(140, 2, 200, 12);
+		b.Inset["cMainButtons.m_LoadingBar"] = new Rect(140, 60, 200, 16);
+		b.Inset["cMainButtons.m_LoadingDot1"] = new Rect(345, 64, 8, 8);
+		b.Inset["cMainButtons.m_LoadingDot2"] = new Rect(357, 64, 8, 8);
+		b.Inset["cMainButtons.m_LoadingDot3"] = new Rect(369, 64, 8, 8);
+		b.Inset["cMainButtons.m_RankBtn"] = new Rect(10, 110, 64, 40);
+		b.Inset["cMainButtons.m_MissionBtn"] = new Rect(10, 60, 64, 40);
+		b.Inset["cMainButtons.m_SyncBtn"] = new Rect(406, 110, 64, 40);
+		b.Inset["cMainButtons.m_CreditBtn"] = new Rect(406, 60, 64, 40);
+		b.Inset["cMainButtons.m_BgmBtn"] = new Rect(10, 280, 32, 32);
+		b.Inset["cMainButtons.m_EffectBtn"] = new Rect(46, 280, 32, 32);
+		b.Inset["cMainButtons.m_VibrationBtn"] = new Rect(82, 280, 32, 32);
+		b.Inset["cMainButtons.m_HubBtn"] = new Rect(440, 280, 32, 32);
+		b.Inset["cMainButtons.m_GameGradeIcon"] = new Rect(406, 200, 64, 64);
 		b.Inset["cMainButtons.m_Black"] = FullScreen;
 		b.With["cOptionUI.m_VibrationGT"] = b.With["cOptionUI.m_BGMGT"] = b.With["cOptionUI.m_EffectGT"] = b.With["cOptionUI.m_CreditGT"] =
 			new[] { typeof(cInputButton), typeof(cButtonAnimation) };
@@ -381,8 +409,9 @@ public static class SceneTable
 		leftPlayer.m_isLeft = true;
 		leftPlayer.m_EnemyPlayer = rightPlayer;
 		rightPlayer.m_EnemyPlayer = leftPlayer;
-		left.transform.position = new Vector3(-1.0f, 0f, 0f);
-		right.transform.position = new Vector3(1.0f, 0f, 0f);
+		// A fighter's "left" move adds to x (cCheekPlayer.UpdateState): the left fighter stands on the +x side.
+		left.transform.position = new Vector3(1.0f, 0f, 0f);
+		right.transform.position = new Vector3(-1.0f, 0f, 0f);
 		right.transform.eulerAngles = new Vector3(0f, 180f, 0f);
 
 		b.Place<xr_uiSpecialItem>("SpecialItem");
@@ -394,6 +423,14 @@ public static class SceneTable
 		loop.m_GameCamera = cam.transform;
 		loop.m_Light = stage.m_Light.transform;
 		loop.m_DoorPrefab = b.Prefab("Door", typeof(MeshRenderer));
+		// Where the fighters walk in from, start each round and stand for the result (the wall is at 1.5).
+		Func<string, float, Transform> spot = (name, x) => { Transform t = b.Child(loop.gameObject, name).transform; t.position = new Vector3(x, 0f, 0f); return t; };
+		loop.m_EnterLocationLeft = spot("EnterLocationLeft", 1.3f);
+		loop.m_EnterLocationRight = spot("EnterLocationRight", -1.3f);
+		loop.m_StartLocationLeft = spot("StartLocationLeft", 0.6f);
+		loop.m_StartLocationRight = spot("StartLocationRight", -0.6f);
+		loop.m_EndLocationLeft = spot("EndLocationLeft", 0.5f);
+		loop.m_EndLocationRight = spot("EndLocationRight", -0.5f);
 
 		// Lockstep input for a network match, between the two fighters' controllers.
 		cCheekNetworkManager net = b.Place<cCheekNetworkManager>("CheekNetworkManager");
@@ -408,11 +445,57 @@ public static class SceneTable
 		b.With["cCheekUIManager.m_PerfectUIPrefab"] = new[] { typeof(cUIBlinkAnimation) };
 		b.With["cCheekUIManager.m_HurryUpUIPrefab"] = new[] { typeof(cUIBlinkAnimation) };
 		IntroCharacters(b);
+		PauseMenu(b, new Rect(440, 280, 36, 36), 320);
+		// The pads: move left/right at the bottom left, avoid/attack at the bottom right (the taunt
+		// button's inset is set by cCheekControlUI.Start).
+		b.Inset["cCheekControlUI.m_LeftButton"] = new Rect(10, 10, 70, 70);
+		b.Inset["cCheekControlUI.m_RightButton"] = new Rect(90, 10, 70, 70);
+		b.Inset["cCheekControlUI.m_AvoidButton"] = new Rect(320, 10, 70, 70);
+		b.Inset["cCheekControlUI.m_AttackButton"] = new Rect(400, 10, 70, 70);
+		// The two result panels: each part slides in from out of sight when the result is known.
+		foreach (string panel in new[] { "xr_uiResultOlympic", "cArcadeResultUI" })
+		{
+			Under(b, "m_NextAnimation", panel + ".m_NextBtn");
+			Under(b, "m_RetryAnimation", panel + ".m_RetryBtn");
+			Under(b, "m_ExitAnimation", panel + ".m_ExitBtn");
+			Under(b, "m_FacebookAnimation", panel + ".m_FacebookBtn");
+			Under(b, "m_ItemAnimation", panel + ".m_ItemBtn");
+			Under(b, "m_WinAnimation", panel + ".m_WinResult");
+			Under(b, "m_LoseAnimation", panel + ".m_LoseResult", panel + ".m_GameOver");
+			b.Inset[panel + ".m_NextBtn"] = b.Inset[panel + ".m_RetryBtn"] = new Rect(370, 100, 90, 40);
+			b.Inset[panel + ".m_ExitBtn"] = new Rect(20, 100, 90, 40);
+			b.Inset[panel + ".m_FacebookBtn"] = new Rect(130, 100, 90, 40);
+			b.Inset[panel + ".m_ItemBtn"] = new Rect(250, 100, 90, 40);
+		}
+		Under(b, "m_ChallengeAnimation", "xr_uiResultOlympic.m_ChallengeResult");
+		// The boss's speech bubble is shown (activated) only on a boss stage, by cBossTalkUI.Show.
+		b.Inactive.Add("cCheekUIManager.m_BossTalkUI");
+		b.Inactive.Add("cBossTalkUI.m_BG");
+		b.Inactive.Add("cBossTalkUI.m_Text");
 		b.Skip.Add("cCheekHealthBar.m_TargetPlayer");
 		b.Fill(ui);
 		ui.m_HealthBarLeft.m_TargetPlayer = leftPlayer;
+		ui.m_HealthBarLeft.m_isLeft = true;
 		ui.m_HealthBarRight.m_TargetPlayer = rightPlayer;
 		HelpMessages(b);
+		b.AfterFill.Add(() =>
+		{
+			// The taunt button's insets (cCheekControlUI.Start) are from the screen's top centre: the
+			// player's own portrait corner.
+			ui.m_ControlUI.m_TauntButton.transform.position = new Vector3(0.5f, 0f, 0f);
+			// "Perfect" and "hurry up" blink a few times and go.
+			foreach (GameObject banner in new[] { ui.m_PerfectUIPrefab, ui.m_HurryUpUIPrefab })
+			{
+				cUIBlinkAnimation blink = banner.GetComponent<cUIBlinkAnimation>();
+				blink.m_ShowTime = 0.3f;
+				blink.m_HideTime = 0.2f;
+				blink.m_BlinkCount = 3;
+			}
+			xr_uiResultOlympic o = ui.m_OlympicResultUI;
+			cArcadeResultUI a = ui.m_ArcadeResultUI;
+			Out(o.m_NextAnimation, o.m_RetryAnimation, o.m_ExitAnimation, o.m_FacebookAnimation, o.m_ItemAnimation, o.m_WinAnimation, o.m_LoseAnimation, o.m_ChallengeAnimation,
+				a.m_NextAnimation, a.m_RetryAnimation, a.m_ExitAnimation, a.m_FacebookAnimation, a.m_ItemAnimation, a.m_WinAnimation, a.m_LoseAnimation);
+		});
 	}
 
 	/// <summary>The models cIntroUI shows the two contestants with before a round.</summary>
@@ -490,6 +573,9 @@ public static class SceneTable
 	/// </summary>
 	static void Sports(SceneBuild b, Type main, Type control, Type creator, Type charControl, params Type[] ui)
 	{
+		// The frame's touch snapshot (cInputManager.Update) is taken before the scripts that read it
+		// together with Input's mouse state in the same frame (xr_jCharControl).
+		b.Place<cInputManager>("cInputManager");
 		Camera cam = MainCamera(b);
 		IntroCharacters(b);
 		MissionManager(b);
@@ -500,7 +586,13 @@ public static class SceneTable
 
 		b.With["pauseUI"] = new[] { typeof(GUITexture), typeof(cPauseUI) };
 		b.Inset["pauseUI"] = new Rect(440, 280, 36, 36);
+		PauseMenu(b, new Rect(440, 280, 36, 36), 320);
 
+		// The character's sound sources carry the volume control its script looks up on them.
+		foreach (System.Reflection.FieldInfo f in charControl.GetFields())
+		{
+			if (typeof(AudioSource) == f.FieldType) b.With[charControl.Name + "." + f.Name] = new[] { typeof(cSoundController) };
+		}
 		MonoBehaviour builder = (MonoBehaviour)b.Add(b.Root("PlayerCreator"), creator);
 		b.Share(builder);
 		System.Reflection.FieldInfo cob = creator.GetField("m_CobChar");
@@ -521,7 +613,62 @@ public static class SceneTable
 		{
 			b.Share(b.Add(b.Root(t.Name.Substring(3)), t));
 		}
+		// The result panel: each part starts out of sight and slides in, half-way up the left
+		// edge, when the result is known; the buttons sit where xr_uiResultOlympic.ShowUI puts them.
+		Under(b, "m_NextAnimation", "xr_uiResultOlympic.m_NextBtn");
+		Under(b, "m_RetryAnimation", "xr_uiResultOlympic.m_RetryBtn");
+		Under(b, "m_ExitAnimation", "xr_uiResultOlympic.m_ExitBtn");
+		Under(b, "m_ItemAnimation", "xr_uiResultOlympic.m_ItemBtn");
+		Under(b, "m_FacebookAnimation", "xr_uiResultOlympic.m_FacebookBtn");
+		Under(b, "m_WinAnimation", "xr_uiResultOlympic.m_WinResult");
+		Under(b, "m_LoseAnimation", "xr_uiResultOlympic.m_LoseResult");
+		Under(b, "m_ChallengeAnimation", "xr_uiResultOlympic.m_ChallengeResult");
+		b.Inset["xr_uiResultOlympic.m_NextBtn"] = b.Inset["xr_uiResultOlympic.m_RetryBtn"] = new Rect(30, -100, 90, 90);
+		b.Inset["xr_uiResultOlympic.m_ExitBtn"] = new Rect(30, -150, 90, 49);
+		b.Inset["xr_uiResultOlympic.m_ItemBtn"] = new Rect(360, -100, 90, 90);
+		b.Inset["xr_uiResultOlympic.m_FacebookBtn"] = new Rect(360, -150, 90, 49);
+		b.AfterFill.Add(() =>
+		{
+			foreach (xr_uiResultOlympic r in b.All<xr_uiResultOlympic>())
+			{
+				foreach (cGUIAnimation a in new[] { r.m_NextAnimation, r.m_RetryAnimation, r.m_ExitAnimation, r.m_ItemAnimation,
+					r.m_FacebookAnimation, r.m_WinAnimation, r.m_LoseAnimation, r.m_ChallengeAnimation })
+				{
+					a.m_InPosition = new Vector3(0f, 0.5f, 0f);
+					a.m_OutPosition = new Vector3(0f, -1f, 0f);
+					Out(a);
+				}
+			}
+		});
 		HelpMessages(b);
+	}
+
+	/// <summary>
+	/// The sprint track: the runners start at z 280, 545 units (100 m, xr_sCharControl's record) before
+	/// the finish at -265, and run at the speed of the CPU's even-race level (xr_sGameControl.speed[2]).
+	/// </summary>
+	static void Sprint(SceneBuild b)
+	{
+		xr_sPlayerCreator creator = b.Shared<xr_sPlayerCreator>();
+		foreach (GameObject baby in creator.m_CobChar) baby.GetComponent<xr_sCharControl>().speed = 0.65f;
+		b.AfterFill.Add(() =>
+		{
+			creator.m_LeftPlayer.transform.position = new Vector3(-2f, 0f, 280f);
+			creator.m_RightPlayer.transform.position = new Vector3(2f, 0f, 280f);
+			creator.m_CenterPlayer.transform.position = new Vector3(0f, 0f, 280f);
+		});
+	}
+
+	/// <summary>The rope's light (xr_jRopeControl dims it as the rope turns).</summary>
+	static void JumpRope(SceneBuild b)
+	{
+		b.With["xr_jRopeControl.pointLight"] = new[] { typeof(Light) };
+	}
+
+	/// <summary>The jumpers' models: the normal body xr_jCharControl swaps for the shocked one.</summary>
+	static void JumpRopers(SceneBuild b)
+	{
+		foreach (GameObject baby in b.Shared<xr_jPlayerCreator>().m_CobChar) b.Add<SkinnedMeshRenderer>(baby);
 	}
 
 	// ---- matchupResult: after a network match ----
@@ -665,7 +812,7 @@ public static class SceneTable
 			{ (int)cMissionManager.missionType_e.pass_training,		1,		300 },
 			{ (int)cMissionManager.missionType_e.perfect_training,	5,		500 },
 			{ (int)cMissionManager.missionType_e.matchup_olympic,		10,		300 },
-			{ (int)cMissionManager.missionType_e.arcade_clear_olympic,	5,		500 },
+			{ (int)cMissionManager.missionType_e.arcade_clear_olympic,	1,		500 },	// the first sports arcade stage
 			{ (int)cMissionManager.missionType_e.run_goal_count,		10,		300 },
 			{ (int)cMissionManager.missionType_e.run_distance_sum,	1000,	300 },	// metres
 			{ (int)cMissionManager.missionType_e.run_high_score,		12,		500 },	// seconds, at most

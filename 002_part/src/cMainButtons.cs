@@ -159,6 +159,7 @@ public class cMainButtons : MonoBehaviour {
 					PlayerPrefs.SetInt( cClientInfo.VERSION_STRING , 1 );
 					if(cClientInfo.instance.BabyNum > 0){
 						cClientInfo.instance.GotCon(1000);
+						cClientInfo.instance.WriteDataFile();
 						cWindowManager.instance.CreateGiftWindow( "UPDATE_REWARD", new Rect( 240, 160, 100, 100 ), 1000, 0, -1, cTextManager.instance.GetString( gameString_e.new_version ) );
 					}
 				}

@@ -471,7 +471,7 @@ public class cPunchLoop : MonoBehaviour
 				if (m_Perfect)
 					cGlobalManager.instance.GotCon *= 2;
 					
-				cGlobalManager.instance.TotalScore = (int)(cGlobalManager.instance.TotalScore * cClientInfo.instance.ItemExpRatio);
+				m_CurStageScore = (int)(m_CurStageScore * cClientInfo.instance.ItemExpRatio);
 				cGlobalManager.instance.GotCon = (int)(cGlobalManager.instance.GotCon * cClientInfo.instance.ItemMedlaRaio);
 				cGlobalManager.instance.GotCon = (int)(cGlobalManager.instance.GotCon * cClientInfo.instance.TrainingMedalPercent);
 				cGlobalManager.instance.ClientResult = MatchResult.Win;

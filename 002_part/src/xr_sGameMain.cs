@@ -667,8 +667,9 @@ public class xr_sGameMain : MonoBehaviour {
 				cSoundManager.instance.playPeopleWinSound ();
 			}
 
-			if (xr_GameData.instance.player.state == SPRISTATE.sSPRI_RUN)
-				xr_GameData.instance.player.state = SPRISTATE.sSPRI_BREATH;
+			// Set on every step past the line: mainPlay's power thresholds turn it back into a walk
+			// before the result below has waited its second.
+			xr_GameData.instance.player.state = SPRISTATE.sSPRI_BREATH;
 		}
 		
 		if (xr_GameData.instance.npc.time != xr_GameData.instance.mainTimerMax &&
@@ -679,8 +680,7 @@ public class xr_sGameMain : MonoBehaviour {
 				xr_GameData.instance.npc.powerRate *= 0.8f;
 			}
 
-			if (xr_GameData.instance.npc.state == SPRISTATE.sSPRI_RUN)
-				xr_GameData.instance.npc.state = SPRISTATE.sSPRI_BREATH;
+			xr_GameData.instance.npc.state = SPRISTATE.sSPRI_BREATH;
 		}		
 		
 		// This runs when time is up while at least one runner has not crossed. A runner not

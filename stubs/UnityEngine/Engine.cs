@@ -130,6 +130,7 @@ namespace UnityEngine
 
 		public static void Tap(float x, float y) { Input.Enqueue(x, y, 1); }
 		public static void Hold(float x, float y, float seconds) { Input.Enqueue(x, y, Math.Max(1, (int)Math.Round(seconds / 0.02f))); }
+		public static void Drag(Vector2[] path, float seconds) { Input.EnqueuePath(path, Math.Max(1, (int)Math.Round(seconds / 0.02f))); }
 		public static void Key(KeyCode k) { Input.EnqueueKey(k); }
 		public static void Type(string text) { TouchScreenKeyboard.Feed(text); }
 

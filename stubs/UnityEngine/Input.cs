@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: Input (touches, mouse, keys fed by Engine.Tap/Hold/Key), TouchScreenKeyboard.
+// Part of the stand-in for the Unity engine: Input (touches, mouse, keys fed by Engine.Tap/Hold/Drag/Key), TouchScreenKeyboard.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,7 +27,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		class Gesture { public Vector2 pos; public int last; public int step; }
+		class Gesture { public Vector2 pos; public int last; public int step; public Vector2[] path; }
 
 		static Queue<Gesture> s_Gestures = new Queue<Gesture>();
 		static Gesture s_Current;
@@ -39,6 +39,15 @@ namespace UnityEngine
 		static KeyCode s_KeyDown, s_KeyUp;
 
 		internal static void Enqueue(float x, float y, int frames) { s_Gestures.Enqueue(new Gesture { pos = new Vector2(x, y), last = frames }); }
+		// a finger that moves along the points, at an even speed, from the press to the release
+		internal static void EnqueuePath(Vector2[] path, int frames) { s_Gestures.Enqueue(new Gesture { pos = path[0], last = frames, path = path }); }
+
+		static Vector2 PathAt(Vector2[] path, float f)
+		{
+			float at = Mathf.Clamp01(f) * (path.Length - 1);
+			int i = System.Math.Min((int)at, path.Length - 2);
+			return Vector2.Lerp(path[i], path[i + 1], at - i);
+		}
 		internal static void EnqueueKey(KeyCode k) { s_Keys.Enqueue(k); }
 
 		internal static void Reset()
@@ -59,8 +68,10 @@ namespace UnityEngine
 			{
 				Gesture g = s_Current;
 				Touch t = new Touch();
+				Vector2 before = g.pos;
+				if (g.path != null && g.path.Length > 1) g.pos = PathAt(g.path, (float)g.step / g.last);
 				t.m_Position = g.pos;
-				t.m_Phase = g.step == 0 ? TouchPhase.Began : (g.step >= g.last ? TouchPhase.Ended : TouchPhase.Stationary);
+				t.m_Phase = g.step == 0 ? TouchPhase.Began : (g.step >= g.last ? TouchPhase.Ended : (g.pos != before ? TouchPhase.Moved : TouchPhase.Stationary));
 				s_Touches = new Touch[] { t };
 				s_MousePos = g.pos;
 				s_Down = g.step == 0;

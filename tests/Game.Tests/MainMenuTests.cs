@@ -3,9 +3,9 @@ using Xunit;
 
 public class MainMenuTests
 {
-	// The buy window's yes button and the OK button of the store's notice (bottom-left pixels).
+	// The buy window's yes button and a message window's OK button (bottom-left pixels).
 	const string BuyYes = "tap 206 117";
-	const string StoreOk = "tap 240 126";
+	const string Ok = "tap 240 126";
 
 	static void ToStartScreen(GameRun game)
 	{
@@ -29,7 +29,6 @@ public class MainMenuTests
 			game.Do("tap StartBtn\nwait 2");
 			Assert.Contains("BabyTexture5", game.Screen);
 			game.Do(TapBaby(3));
-			System.IO.File.WriteAllText("/tmp/menu/testlog.txt", game.Log.ToString() + game.Screen);
 			Assert.Contains("\"Zambie\"", game.Screen);
 			game.Do(TapBaby(0));
 			Assert.Contains("\"Doogie\"", game.Screen);
@@ -73,7 +72,7 @@ public class MainMenuTests
 			Assert.Equal(-1, cClientInfo.instance.BabyWho);
 			Assert.Equal(1, cClientInfo.instance.BabyNum);
 
-			game.Do("tap 240 126\nwait 1");
+			game.Do(Ok + "\nwait 1");
 			cClientInfo.instance.GotCon(3500);
 			game.Do("tap BabyOkBtn\nwait 1\n" + BuyYes);
 			Assert.True(game.WaitFor(() => "stageScene" == game.Scene, 5));
@@ -90,7 +89,7 @@ public class MainMenuTests
 			ToStartScreen(game);
 			game.Do("tap StartBtn\nwait 2\n" + TapBaby(4) + "\ntap BabyOkBtn\nwait 1\n" + BuyYes + "\nwait 1");
 			Assert.Contains(cTextManager.instance.GetString(gameString_e.cash_item_need_charge), game.Screen);
-			game.Do(StoreOk + "\nwait 1");
+			game.Do(Ok + "\nwait 1");
 			Assert.Contains("product 5: not paid", game.Log.ToString());
 			Assert.False(cWindowManager.instance.WindowOn);
 			Assert.Equal("StartMenu2", game.Scene);

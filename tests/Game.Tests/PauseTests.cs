@@ -1,0 +1,129 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The in-game pause menu (cPauseUI): the pause button or Escape opens "MENU" and holds the game,
+/// its option panel's toggles change the sound and vibration settings, No resumes and Yes quits to
+/// the lobby. Played in training, a slap duel and a sports event, reached as a new player does.
+/// </summary>
+public class PauseTests
+{
+	// The MENU window's Yes and No, GUI-drawn at the screen's centre.
+	const string Yes = "tap 206 126", No = "tap 274 126", PortraitYes = "tap 126 206", PortraitNo = "tap 194 206";
+
+	/// <summary>
+	/// A new player with the free first baby; the tutorial it starts (other scenes' job) is ended as
+	/// its last window ends it, and the game started again, in the lobby's slap mode.
+	/// </summary>
+	static GameRun NewPlayerInLobby()
+	{
+		GameRun game = new GameRun();
+		game.Do("wait 8\ntap StartBtn\nwait 2\ntap 274 170\nwait 1\ntap 274 170\nwait 1\ntap 206 117\nwait 6");
+		Assert.Equal("stageScene", game.Scene);
+		cTutorialManager.instance.State = cTutorialManager.TutorialState.End;
+		cTutorialManager.instance.TutorialMode = false;
+		game.Restart();
+		game.Do("wait 8\ntap StartBtn\nwait 4\ntap ModeChangeBtn\nwait 1");
+		return game;
+	}
+
+	static bool MenuOpen()
+	{
+		return cWindowManager.instance.WindowOn && "MENU" == cWindowManager.instance.Name && 0.2f == AudioListener.volume;
+	}
+
+	static bool MenuClosed()
+	{
+		return !cWindowManager.instance.WindowOn && 1f == AudioListener.volume;
+	}
+
+	[Fact]
+	public void TrainingPausesResumesAndQuits()
+	{
+		using (GameRun game = NewPlayerInLobby())
+		{
+			game.Do("tap TrainingBtn\nwait 1\ntap 125 171");
+			cPunchObjectManager targets = null;
+			Assert.True(game.WaitFor(() => null != (targets = (cPunchObjectManager)UnityEngine.Object.FindObjectOfType(typeof(cPunchObjectManager))) && null != targets.CurPunch, 20));
+			Assert.True(game.WaitFor(() => null == targets.CurPunch, 5));
+
+			// Paused between two targets: none comes while the menu is up.
+			game.Do("tap PauseUI\nwait 3");
+			Assert.True(MenuOpen());
+			Assert.True(null == targets.CurPunch);
+			game.Do("tap BGM\nwait 0.5");
+			Assert.Equal(0, cClientInfo.instance.BGM);
+
+			game.Do(PortraitNo + "\nwait 0.5");
+			Assert.True(MenuClosed());
+			Assert.True(game.WaitFor(() => null != targets.CurPunch, 2));
+
+			game.Do("key Escape\nwait 1");
+			Assert.True(MenuOpen());
+			game.Do(PortraitYes + "\nwait 4");
+			Assert.Equal("stageScene", game.Scene);
+
+			// The setting stays: saved, and shown by the toggle the next time.
+			game.Restart();
+			Assert.Equal(0, cClientInfo.instance.BGM);
+			game.Do("wait 8\ntap StartBtn\nwait 4\ntap TrainingBtn\nwait 1\ntap 125 171\nwait 5\ntap PauseUI\nwait 1");
+			Assert.Contains("GUITexture BGM texture=BGM/Textures0", game.Screen);
+		}
+	}
+
+	[Fact]
+	public void ASlapDuelPausesResumesAndQuits()
+	{
+		using (GameRun game = NewPlayerInLobby())
+		{
+			game.Do("tap ArcadeBtn");
+			cTimerUI timer = null;
+			Assert.True(game.WaitFor(() => null != (timer = (cTimerUI)UnityEngine.Object.FindObjectOfType(typeof(cTimerUI))) && timer.m_PlayTimer, 30));
+			game.Do("wait 1\nkey Escape\nwait 1");
+			Assert.True(MenuOpen());
+			float time = timer.m_CurTime;
+			game.Do("wait 2\ntap Effect\nwait 0.5");
+			Assert.Equal(time, timer.m_CurTime);
+			Assert.Equal(0, cClientInfo.instance.Effect);
+
+			game.Do(No + "\nwait 1");
+			Assert.True(MenuClosed());
+			Assert.True(timer.m_CurTime < time);
+
+			game.Do("tap PauseUI\nwait 1");
+			Assert.True(MenuOpen());
+			game.Do(Yes + "\nwait 4");
+			Assert.Equal("stageScene", game.Scene);
+		}
+	}
+
+	[Fact]
+	public void ASportsEventPausesResumesAndQuits()
+	{
+		using (GameRun game = NewPlayerInLobby())
+		{
+			// Sports mode, Challenge, 100 m.
+			game.Do("tap ModeChangeBtn\nwait 1\ntap ChallengeBtn\nwait 1\ntap 90 179");
+			Assert.True(game.WaitFor(() => "G1_Sprint" == game.Scene, 10));
+			game.Do("wait 8");
+			game.Do("tap pauseUI\nwait 1");
+			Assert.True(MenuOpen());
+			Assert.True(xr_GameData.instance.pause);
+			float time = xr_GameData.instance.mainTimer;
+			game.Do("wait 2\ntap Vibration\nwait 0.5");
+			Assert.Equal(time, xr_GameData.instance.mainTimer);
+			Assert.Equal(0, cClientInfo.instance.Vibration);
+
+			game.Do(No + "\nwait 1");
+			Assert.True(MenuClosed());
+			Assert.False(xr_GameData.instance.pause);
+			Assert.NotEqual(time, xr_GameData.instance.mainTimer);
+
+			game.Do("key Escape\nwait 1");
+			Assert.True(MenuOpen());
+			game.Do(Yes + "\nwait 4");
+			Assert.Equal("stageScene", game.Scene);
+		}
+	}
+}
