@@ -53,7 +53,8 @@ public static class Placeholders
 
 /// <summary>
 /// One scene under construction. Objects are made inactive, given their components, filled, and
-/// activated in creation order by Finish, so every component sees its serialized fields in Awake.
+/// activated by Finish (roots in creation order, a root's children before it), so every component
+/// sees its serialized fields in Awake.
 /// Field specs are keyed "Class.m_Field" (the component's class or a base class) or "m_Field".
 /// </summary>
 public class SceneBuild

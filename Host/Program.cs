@@ -101,6 +101,7 @@ public class HostRunner
 		Directory.CreateDirectory(saveDir);
 		Engine.PersistentDataPath = Path.GetFullPath(saveDir);
 		Engine.AssetsPath = null == assetsDir ? null : Path.GetFullPath(assetsDir);
+		if (null == assetsDir || !Directory.Exists(assetsDir)) Print("[host] no assets folder (" + assetsDir + "): the string table and data files will be missing; give one with --assets DIR");
 		Engine.Log = Print;
 		Engine.SceneBuilder = SceneTable.Build;
 		Engine.SceneLoaded += OnSceneLoaded;
@@ -138,13 +139,20 @@ public class HostRunner
 	}
 
 	/// <summary>
-	/// The repository's assets/ folder, found by walking up from the current directory and then from
-	/// the program's own folder; null if there is none.
+	/// The repository's assets/ folder, found by walking up from the current directory, then from
+	/// the program's own folder, then from the repository the Host was built from; null if there is
+	/// none.
 	/// </summary>
 	public static string FindAssets()
 	{
-		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+		string built = null;
+		foreach (System.Reflection.AssemblyMetadataAttribute a in typeof(HostRunner).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false))
 		{
+			if ("RepositoryDir" == a.Key) built = a.Value;
+		}
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, built })
+		{
+			if (string.IsNullOrEmpty(start) || !Directory.Exists(start)) continue;
 			for (DirectoryInfo dir = new DirectoryInfo(start); null != dir; dir = dir.Parent)
 			{
 				string assets = Path.Combine(dir.FullName, "assets");

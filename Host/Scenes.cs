@@ -57,10 +57,10 @@ public static class SceneTable
 		s_Scenes["cheekStadium"] = CheekStadium;
 		s_Scenes["punchScene"] = PunchScene;
 		s_Scenes["G1_Sprint"] = b => { Sports(b, typeof(xr_sGameMain), typeof(xr_sGameControl), typeof(xr_sPlayerCreator), typeof(xr_sCharControl), typeof(xr_uiFaceSprint), typeof(xr_uiRecordTimer)); Sprint(b); };
-		s_Scenes["G2_JumpRope"] = b => { JumpRope(b); Sports(b, typeof(xr_jGameMain), typeof(xr_jRopeControl), typeof(xr_jPlayerCreator), typeof(xr_jCharControl), typeof(xr_uiFaceJumpRope), typeof(xr_uiJumpArrow), typeof(xr_uiRecordRope)); JumpRopers(b); };
+		s_Scenes["G2_JumpRope"] = b => Sports(b, typeof(xr_jGameMain), typeof(xr_jRopeControl), typeof(xr_jPlayerCreator), typeof(xr_jCharControl), typeof(xr_uiFaceJumpRope), typeof(xr_uiJumpArrow), typeof(xr_uiRecordRope));
 		s_Scenes["G3_Octopus"] = b => Sports(b, typeof(xr_oGameMain), typeof(xr_oGameControl), typeof(xr_oPlayerCreator), typeof(xr_oCharControl), typeof(xr_uiFaceOcto), typeof(xr_uiGameCount), typeof(xr_uiRecordTimer));
-		s_Scenes["G4_Rhino"] = b => Sports(b, typeof(xr_rGameMain), typeof(xr_rGameControl), typeof(xr_rPlayerCreator), typeof(xr_rCharControl), typeof(xr_uiFaceRhino), typeof(xr_uiDistance), typeof(xr_uiShootButton), typeof(xr_uiGameCount));
-		s_Scenes["G5_Balance"] = b => Sports(b, typeof(xr_bGameMain), typeof(xr_bGameControl), typeof(xr_bPlayerCreator), typeof(xr_bCharControl), typeof(xr_uiFaceBalance), typeof(xr_uiRecordTimer), typeof(xr_bGorillaControl));
+		s_Scenes["G4_Rhino"] = b => { Sports(b, typeof(xr_rGameMain), typeof(xr_rGameControl), typeof(xr_rPlayerCreator), typeof(xr_rCharControl), typeof(xr_uiFaceRhino), typeof(xr_uiDistance), typeof(xr_uiShootButton), typeof(xr_uiGameCount)); Rhino(b); };
+		s_Scenes["G5_Balance"] = b => { Sports(b, typeof(xr_bGameMain), typeof(xr_bGameControl), typeof(xr_bPlayerCreator), typeof(xr_bCharControl), typeof(xr_uiFaceBalance), typeof(xr_uiRecordTimer), typeof(xr_bGorillaControl)); Balance(b); };
 		s_Scenes["matchupResult"] = MatchupResult;
 		s_Scenes["emptyScene"] = EmptyScene;
 	}
@@ -493,6 +493,8 @@ public static class SceneTable
 			}
 			xr_uiResultOlympic o = ui.m_OlympicResultUI;
 			cArcadeResultUI a = ui.m_ArcadeResultUI;
+			// The win card shows no ranking refresh or new-record badge (only the challenge card does).
+			o.m_WinResult.m_Update.enabled = o.m_WinResult.m_UpdateBtn.guiTexture.enabled = o.m_WinResult.m_NewRecord.enabled = false;
 			Out(o.m_NextAnimation, o.m_RetryAnimation, o.m_ExitAnimation, o.m_FacebookAnimation, o.m_ItemAnimation, o.m_WinAnimation, o.m_LoseAnimation, o.m_ChallengeAnimation,
 				a.m_NextAnimation, a.m_RetryAnimation, a.m_ExitAnimation, a.m_FacebookAnimation, a.m_ItemAnimation, a.m_WinAnimation, a.m_LoseAnimation);
 		});
@@ -659,16 +661,30 @@ public static class SceneTable
 		});
 	}
 
-	/// <summary>The rope's light (xr_jRopeControl dims it as the rope turns).</summary>
-	static void JumpRope(SceneBuild b)
+	/// <summary>The beetle is launched from the see-saw board the driver tilts: both look at one floor.</summary>
+	static void Rhino(SceneBuild b)
 	{
-		b.With["xr_jRopeControl.pointLight"] = new[] { typeof(Light) };
+		b.AfterFill.Add(() =>
+		{
+			xr_rGameMain main = b.Shared<xr_rGameMain>();
+			main.rhino.GetComponent<xr_rRhinoControl>().floor = main.floor;
+		});
 	}
 
-	/// <summary>The jumpers' models: the normal body xr_jCharControl swaps for the shocked one.</summary>
-	static void JumpRopers(SceneBuild b)
+	/// <summary>
+	/// The balancers' inspector values (xr_bCharControl): the damping of their push and the scale
+	/// from pushed units to the board (its edge at 0.37), so that the CPU's push (three times its
+	/// distance from the centre) holds it against a gorilla-tilted board and a full tilt crosses the
+	/// board in about two seconds.
+	/// </summary>
+	static void Balance(SceneBuild b)
 	{
-		foreach (GameObject baby in b.Shared<xr_jPlayerCreator>().m_CobChar) b.Add<SkinnedMeshRenderer>(baby);
+		foreach (GameObject baby in b.Shared<xr_bPlayerCreator>().m_CobChar)
+		{
+			xr_bCharControl c = baby.GetComponent<xr_bCharControl>();
+			c.resistance = 0.05f;
+			c.ball_Speed = 0.3f;
+		}
 	}
 
 	// ---- matchupResult: after a network match ----

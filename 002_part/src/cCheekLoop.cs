@@ -1333,6 +1333,8 @@ public class cCheekLoop : MonoBehaviour
 			m_RightCpuController.CatchKey = false;
 			
 			semiEndSetting();
+			// The round is settled; a knock-out on this same frame must not settle it again below.
+			return;
 		}
 		
 		if(cGlobalManager.instance.ActiveUserIndex == 0)

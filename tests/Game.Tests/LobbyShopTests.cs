@@ -52,7 +52,7 @@ public class LobbyShopTests
 	/// <summary>Closes the windows of missions just completed (their exit button).</summary>
 	static void CloseMissionWindows(GameRun game)
 	{
-		while (game.Screen.Contains("texture=Mission/mission-complete-text")) game.Do("tap 240 47\nwait 1");
+		while (game.Screen.Contains("texture=Mission/mission-bonusGift-text")) game.Do("tap 240 47\nwait 1");
 	}
 
 	[Fact]

@@ -1,18 +1,13 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Arcade mode of the slap duel: lobby, cheekStadium against the CPU, the result, back.</summary>
 public class SlapArcadeTests
 {
-	// The fixture finds assets/ from the working directory, which is the build output when that lies
-	// outside the repository.
-	public SlapArcadeTests() { Directory.SetCurrentDirectory(Repo()); }
-	static string Repo([System.Runtime.CompilerServices.CallerFilePath] string file = "") { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "..")); }
-
-	// The duel's pads (cheekStadium's scene table) and the item button (xr_uiSpecialItem), in screen pixels.
-	const string Left = "45 45", Right = "125 45", Attack = "435 45";
+	// The duel's pads (cheekStadium's scene table), the taunt spot on the own portrait (cCheekControlUI)
+	// and the item button (xr_uiSpecialItem), in screen pixels.
+	const string Left = "45 45", Right = "125 45", Avoid = "355 45", Attack = "435 45", Taunt = "40 280", Item = "32 214";
 
 	/// <summary>
 	/// A new player's way to the lobby (splash, Start, the free first baby); the tutorial that baby
@@ -31,14 +26,21 @@ public class SlapArcadeTests
 
 	static cCheekLoop Loop() { return UnityEngine.Object.FindObjectOfType(typeof(cCheekLoop)) as cCheekLoop; }
 
-	/// <summary>The lobby's Arcade button (it answers once the lobby's server check is over), up to the first round.</summary>
+	/// <summary>Waits for the lobby to answer: its server check (roulette) over and no window open.</summary>
+	static void LobbyReady(GameRun game)
+	{
+		Assert.True(game.WaitFor(() => "stageScene" == game.Scene, 10));
+		game.Do("wait 1");
+		Assert.True(game.WaitFor(() => !cNetworkClient.instance.Connected && !cSceneManager.instance.Fading && !cWindowManager.instance.WindowOn, 10));
+		game.Do("wait 0.5");
+	}
+
+	/// <summary>The lobby's Arcade button, up to the first round.</summary>
 	static void Arcade(GameRun game)
 	{
-		Assert.True(game.WaitFor(() => !cNetworkClient.instance.Connected && !cSceneManager.instance.Fading, 10));
-		game.Do("wait 1\ntap ArcadeBtn");
-		bool ok = game.WaitFor(() => null != Loop() && cheekGameState_e.cgs_game == Loop().GameState, 20);
-		if (!ok) File.WriteAllText("/tmp/slap/fail.log", game.Log.ToString() + game.Screen);
-		Assert.True(ok);
+		LobbyReady(game);
+		game.Do("tap ArcadeBtn");
+		Assert.True(game.WaitFor(() => null != Loop() && cheekGameState_e.cgs_game == Loop().GameState, 20));
 	}
 
 	/// <summary>Walks in and slaps until the match is over.</summary>
@@ -48,6 +50,8 @@ public class SlapArcadeTests
 		{
 			game.Do("hold " + Right + " 0.2\ntap " + Attack + "\nwait 0.3");
 		}
+		Assert.True(game.WaitFor(() => cheekGameState_e.cgs_result == Loop().GameState, 10));
+		game.Do("wait 1");		// the result is worked out on the result state's first frame
 	}
 
 	[Fact]
@@ -68,13 +72,10 @@ public class SlapArcadeTests
 			Assert.Equal(con, cClientInfo.instance.Con);
 			Assert.Equal(1, cClientInfo.instance.CurStage);
 			game.Do("tap ExitBtn");
-			Assert.True(game.WaitFor(() => "stageScene" == game.Scene, 10));
 
 			// Fighting: a win, its exp and medals credited and shown, and the arcade moves on.
 			Arcade(game);
 			Fight(game);
-			Assert.True(game.WaitFor(() => cheekGameState_e.cgs_result == Loop().GameState, 10));
-			game.Do("wait 2");
 			Assert.Equal(MatchResult.Win, cGlobalManager.instance.ClientResult);
 			int score = cGlobalManager.instance.TotalScore, medals = cGlobalManager.instance.GotCon;
 			Assert.True(score > 50 && medals == 9, score + " " + medals);		// stage 1: 30 medals × 0.3, with two KO wins
@@ -87,13 +88,13 @@ public class SlapArcadeTests
 			Assert.Contains("NextBtn", screen);
 
 			game.Do("tap ExitBtn");
-			Assert.True(game.WaitFor(() => "stageScene" == game.Scene, 10));
-			Assert.True(game.WaitFor(() => !cNetworkClient.instance.Connected && !cSceneManager.instance.Fading, 10));
-			game.Do("wait 1\ntap ArcadeBtn\nwait 0.5");
+			LobbyReady(game);
+			game.Do("tap ArcadeBtn\nwait 0.5");
 			Assert.Equal("ARCADE_CONTINUE", cWindowManager.instance.Name);
 			Assert.Contains("Stage 2", game.Screen);
 		}
 	}
+
 	[Fact]
 	public void EachPadDrivesThePlayersBabyWhileTheCpuFightsBack()
 	{
@@ -113,20 +114,74 @@ public class SlapArcadeTests
 			x = me.m_xPosition;
 			game.Do("hold " + Left + " 0.3");
 			Assert.True(me.m_xPosition > x);
-			foreach (string pad in new[] { Attack, "355 45", "40 280" })		// attack, avoid, taunt (the own portrait)
+			string[] pads = { Attack, Avoid, Taunt };
+			CheekPlayerState_e[] states = { CheekPlayerState_e.ps_attack, CheekPlayerState_e.ps_avoid, CheekPlayerState_e.ps_taunt };
+			for (int i = 0; i < pads.Length; i++)
 			{
-				CheekPlayerState_e state = Attack == pad ? CheekPlayerState_e.ps_attack : "40 280" == pad ? CheekPlayerState_e.ps_taunt : CheekPlayerState_e.ps_avoid;
 				Assert.True(game.WaitFor(() => CheekPlayerState_e.ps_idle == me.PlayerState, 5));
-				game.Do("tap " + pad);
-				Assert.True(game.WaitFor(() => state == me.PlayerState, 0.1f), pad + " " + me.PlayerState);
+				game.Do("tap " + pads[i]);
+				Assert.True(game.WaitFor(() => states[i] == me.PlayerState, 0.1f), pads[i] + " " + me.PlayerState);
 			}
 
 			// The CPU walks in and slaps; once hurt, the drink is drunk.
 			Assert.True(game.WaitFor(() => me.getHealthRate() < me.getMaxHealth(), 30));
 			Assert.True(cpu.m_xPosition > -0.6f);
-			game.Do("tap 32 214\nwait 0.1");
+			game.Do("tap " + Item + "\nwait 0.1");
 			Assert.True(me.m_UsedItem);
 			Assert.Equal(drinks - 1, cClientInfo.instance.GetItemQuantity(13006));
+		}
+	}
+
+	[Fact]
+	public void WinningStageTwoBringsOnTheBossOfStageThree()
+	{
+		using (GameRun game = new GameRun())
+		{
+			ToSlapLobby(game);
+			cClientInfo.instance.CurStage = 2;		// as a won stage 1 leaves it
+			cClientInfo.instance.WriteDataFile();
+			LobbyReady(game);
+			game.Do("tap ArcadeBtn\nwait 1\ntap 206 102");			// ARCADE_CONTINUE: yes
+			Assert.True(game.WaitFor(() => null != Loop() && cheekGameState_e.cgs_game == Loop().GameState, 20));
+			Assert.Equal(2, cGlobalManager.instance.Stage);
+			Assert.False(cGlobalManager.instance.BossStage);
+			Fight(game);
+			Assert.Equal(MatchResult.Win, cGlobalManager.instance.ClientResult);
+			Assert.Equal(3, cClientInfo.instance.CurStage);
+
+			// Next: stage 3's boss (bossInfo.dat's first, at rotation 1) talks, then fights with 120% health.
+			game.Do("tap NextBtn");
+			Assert.True(game.WaitFor(() => null != Loop() && Loop().m_GameUIManager.m_BossTalkUI.Show, 20));
+			Assert.True(cGlobalManager.instance.BossStage);
+			Assert.Equal(1, cGlobalManager.instance.BossId);
+			game.Do("wait 1");
+			string screen = game.Screen;
+			Assert.Contains("\"Sandbox King\"", screen);
+			Assert.True(screen.Contains("I rule this sandbox!") || screen.Contains("shovel") || screen.Contains("Nap time"), screen);
+			game.Do("tap 240 200");
+			Assert.True(game.WaitFor(() => cheekGameState_e.cgs_game == Loop().GameState, 10));
+			Assert.Equal(120f, Loop().m_RightPlayer.getMaxHealth());
+		}
+	}
+
+	/// <summary>JOBS §8.3: the time-out and the knock-out check both ended the round on the same frame.</summary>
+	[Fact]
+	public void AKnockOutOnTheTimeOutFrameEndsOneRound()
+	{
+		using (GameRun game = new GameRun())
+		{
+			ToSlapLobby(game);
+			Arcade(game);
+			int wins = cGlobalManager.instance.m_LeftWin;
+			Loop().m_GameUIManager.m_TimerUI.m_CurTime = 0f;			// time is up
+			Loop().m_RightPlayer.AddHealthRate(-1000f);				// on the frame the CPU goes down
+			game.Do("wait 0.02");
+			Assert.Equal(cheekGameState_e.cgs_semiEnd, Loop().GameState);
+			Assert.Equal(wins + 1, cGlobalManager.instance.m_LeftWin);
+			Assert.Equal(cCheekLoop.MEDAL_WIN_TIMEOVER, cGlobalManager.instance.GotCon);
+			Assert.Equal(30, cGlobalManager.instance.WinBonus);
+			// The match goes on to a second round.
+			Assert.True(game.WaitFor(() => cheekGameState_e.cgs_ready == Loop().GameState, 5));
 		}
 	}
 }

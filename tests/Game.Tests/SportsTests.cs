@@ -1,14 +1,19 @@
 using System;
-using System.IO;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// Sports mode (JOBS.md §2 items 16-22): each event's challenge played through the Host to its
+/// result, and the sports arcade's order won and lost against the CPU.
+/// </summary>
 public class SportsTests
 {
 	/// <summary>
-	/// A new player's way to the lobby (splash, Start, the free first baby, which turns sports mode
-	/// on); the tutorial that baby starts is ended through the game's own code, and after a restart
-	/// the lobby is in sports mode.
+	/// A new player's way to the lobby (splash, Start, the free first baby, which turns the tutorial
+	/// and sports mode on); the tutorial is ended through the game's own code, as its last window
+	/// does, and after a restart the player is back in the sports lobby.
 	/// </summary>
 	static void ToSportsLobby(GameRun game)
 	{
@@ -21,97 +26,217 @@ public class SportsTests
 		game.Restart();
 		game.Do("wait 8\ntap StartBtn");
 		Assert.True(game.WaitFor(() => "stageScene" == game.Scene, 10));
+		// The lobby first tries the server for the daily roulette; offline its popup goes away.
+		game.Do("wait 1");
+		Assert.True(game.WaitFor(() => !cWindowManager.instance.WindowOn, 10));
 		game.Do("wait 1");
 	}
 
+	/// <summary>Challenge, then the event's button in the OLYMPIC_SELECT window (GUI x of its left edge).</summary>
+	static void Challenge(GameRun game, int buttonX, string scene)
+	{
+		game.Do("tap ChallengeBtn\nwait 1\ntap " + (buttonX + 29) + " 179");
+		Assert.True(game.WaitFor(() => scene == game.Scene, 10));
+		Assert.Equal(2, cGlobalManager.instance.ActiveUserIndex);
+	}
+
+	/// <summary>Plays until the event has settled its result (MAINSTATE END), at most the given rounds.</summary>
+	static void Play(GameRun game, Action<xr_GameData> round, int rounds)
+	{
+		for (int i = 0; i < rounds && MAINSTATE.sMAIN_END != xr_GameData.instance.mainState; i++)
+		{
+			round(xr_GameData.instance);
+		}
+		Assert.Equal(MAINSTATE.sMAIN_END, xr_GameData.instance.mainState);
+	}
+
+	/// <summary>Closes the popups over the result (missions, level up) with their button, as drawn.</summary>
+	static void ClosePopups(GameRun game)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			game.Do("wait 1");
+			if (!cWindowManager.instance.WindowOn) return;
+			Match m = Regex.Match(game.Screen, @"GUI\.DrawTexture \(x:([\d.]+), y:([\d.]+), width:([\d.]+), height:([\d.]+)\) texture=common/common-(ok|exit1|yes)-btn");
+			Assert.True(m.Success, "no button on the popup " + cWindowManager.instance.Name);
+			float x = float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) + float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture) / 2;
+			float y = float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) + float.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) / 2;
+			game.Do(string.Format(CultureInfo.InvariantCulture, "tap {0:0} {1:0}", x, 320 - y));
+		}
+		Assert.False(cWindowManager.instance.WindowOn);
+	}
+
+	static void ExitToLobby(GameRun game)
+	{
+		ClosePopups(game);
+		game.Do("tap ExitBtn");
+		Assert.True(game.WaitFor(() => "stageScene" == game.Scene, 10));
+	}
+
+	/// <summary>Taps the pads in turn and the boost button between (xr_sGameControl).</summary>
+	static void Sprint(xr_GameData d, GameRun game)
+	{
+		game.Do("tap 60 60\ntap 420 60\ntap 60 60\ntap 420 60\ntap 60 60\ntap 420 60\ntap 240 50");
+	}
+
 	[Fact]
-	public void Scratch()
+	public void SprintChallengeFinishesAndKeepsTheTimeAsTheBest()
 	{
-		string dir = "/tmp/save-sports-base";
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
-		using (GameRun game = new GameRun(true, dir))
+		using (GameRun game = new GameRun())
 		{
-			try { ToSportsLobby(game); }
-			finally { File.WriteAllText("/tmp/sports/scratch.log", game.Log.ToString() + "\n" + game.Screen); }
+			ToSportsLobby(game);
+			int exp = cClientInfo.instance.Exp;
+			Challenge(game, 61, "G1_Sprint");
+			Play(game, d => Sprint(d, game), 80);
+
+			float time = xr_GameData.instance.player.time;
+			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
+			Assert.InRange(time, 5f, 13f);
+			Assert.Equal(time, cClientInfo.instance.RunBestTime);
+			Assert.Equal(exp + Mathf.CeilToInt(Mathf.Clamp(13f - time, 1f, 5f) * 4f), cClientInfo.instance.Exp);
+			Assert.Contains("RecordHI \"" + time.ToString("n2") + " sec\"", game.Screen);
+			ExitToLobby(game);
 		}
 	}
 
-	static string State()
+	[Fact]
+	public void JumpRopeChallengeCountsTheJumpsUntilThePlayerIsDown()
 	{
-		xr_GameData d = xr_GameData.instance;
-		return string.Format("t={0:0.00} main={1} timer={2:0.00}/{3} p.z={4:0.0} p.pow={5:0.00} p.s={6}/{17}/{18}/{19}/{24} p.time={7:0.00} n.z={8:0.0} n.s={9}/{20} win={10} rec={11} compl={12} fail={13} res={14} tover={15} ready={16} rope={21:0} wc={22}/{23}",
-			Engine.Now, d.mainState, d.mainTimer, d.mainTimerMax, d.player.position.z, d.player.powerRate, d.player.state, d.player.time,
-			d.npc.position.z, d.npc.state, d.win, d.record, d.completed, d.failed, d.result, d.timeOver, d.ready,
-			d.player.jState, d.player.rState, d.player.bState, d.npc.jState, d.ropeAngle, d.player.winCount, d.npc.winCount, d.player.oState + "/" + d.player.oStateTarget);
-	}
-
-	static string Rewards()
-	{
-		cClientInfo c = cClientInfo.instance;
-		return "exp=" + c.Exp + " con=" + c.Con + " run=" + c.RunBestTime + " jump=" + c.JumpRopeBestCount + " octo=" + c.OctoBestCount + " rhino=" + c.RhinoBestDistance
-			+ " bal=" + c.BalanceBestTime + " stage=" + c.SportsCurStage;
-	}
-
-	static StringWriter s_Log;
-
-	static void Explore(string scene, string pick, string input, int rounds, Action<GameRun> play = null)
-	{
-		string dir = "/tmp/sports/explore";
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
-		foreach (string f in Directory.GetFiles("/tmp/save-sports-base")) { Directory.CreateDirectory(dir); File.Copy(f, Path.Combine(dir, Path.GetFileName(f))); }
-		StringWriter log = s_Log = new StringWriter();
-		using (GameRun game = new GameRun(true, dir))
+		using (GameRun game = new GameRun())
 		{
-			try
+			ToSportsLobby(game);
+			int exp = cClientInfo.instance.Exp;
+			Challenge(game, 136, "G2_JumpRope");
+			// Watching the rope: a tap on the pad as it comes down to the feet, ten times; then no more.
+			Play(game, d =>
 			{
-				game.Do("wait 8\ntap StartBtn\nwait 3");
-				log.WriteLine("start " + Rewards());
-				game.Do("tap ChallengeBtn\nwait 1\n" + pick);
-				Assert.True(game.WaitFor(() => scene == game.Scene, 10));
-				for (int i = 0; i < rounds && MAINSTATE.sMAIN_END != xr_GameData.instance.mainState; i++)
-				{
-					log.WriteLine(State());
-					if (null != play) play(game); else game.Do(input);
-				}
-				log.WriteLine(State());
-				log.WriteLine("end " + Rewards());
-				log.WriteLine(game.Screen);
-				game.Do("wait 2"); if (cWindowManager.instance.WindowOn) game.Do("tap 240 47\nwait 1");
-				log.WriteLine("window=" + cWindowManager.instance.WindowOn + " " + cWindowManager.instance.Name);
-				game.Do("tap ExitBtn");
-				game.WaitFor(() => "stageScene" == game.Scene, 5);
-				log.WriteLine("scene=" + game.Scene);
-			}
-			finally { File.WriteAllText("/tmp/sports/explore.log", log.ToString() + "\n----\n" + game.Log.ToString() + "\n" + game.Screen); }
+				if (MAINSTATE.sMAIN_PLAY != d.mainState || d.record >= 10) { game.Do("wait 0.5"); return; }
+				game.WaitFor(() => (d.ropeAngle > 15 && d.ropeAngle < 40) || (d.ropeAngle > 320 && d.ropeAngle < 345), 5);
+				game.Do("tap 60 60");
+				game.WaitFor(() => d.ropeAngle > 60 && d.ropeAngle < 300, 5);
+			}, 300);
+
+			int count = xr_GameData.instance.record;
+			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
+			Assert.InRange(count, 1, 11);
+			Assert.Equal(count, cClientInfo.instance.JumpRopeBestCount);
+			Assert.Equal(exp + Mathf.CeilToInt(Mathf.Clamp(count - 10, 1, 90) / 4.5f), cClientInfo.instance.Exp);
+			ExitToLobby(game);
 		}
 	}
 
-	[Fact] public void ExploreG1() { Explore("G1_Sprint", "tap 90 179", "tap 60 60\ntap 420 60\ntap 60 60\ntap 420 60\ntap 60 60\ntap 420 60\ntap 240 50", 60); }
-	[Fact] public void ExploreG2() { Explore("G2_JumpRope", "tap 165 179", "wait 0.5", 200, g =>
+	/// <summary>A drag of six laps round the middle of the screen in a second: it shakes the head every way.</summary>
+	static string Circles()
 	{
-		if (MAINSTATE.sMAIN_PLAY != xr_GameData.instance.mainState || xr_GameData.instance.record >= 15) { g.Do("wait 0.5"); return; }
-		g.WaitFor(() => { float a = xr_GameData.instance.ropeAngle; return (a > 15 && a < 40) || (a > 320 && a < 345); }, 5);
-		g.Do("tap 60 60");
-		for (int f = 0; f < 30; f++) { s_Log.WriteLine(string.Format("  a={0:0} j={1} rec={2} pow={3:0.00} dir={4} sp={5}", xr_GameData.instance.ropeAngle, xr_GameData.instance.player.jState, xr_GameData.instance.record, xr_GameData.instance.player.powerRate, xr_GameData.instance.ropeDir, xr_GameData.instance.ropeSpeed)); g.Do("wait 0.02"); }
-		g.WaitFor(() => { float a = xr_GameData.instance.ropeAngle; return a > 60 && a < 300; }, 5);
-	}); }
-	static string Circles(int laps, float seconds)
-	{
-		string d = "drag";
-		for (int i = 0; i <= 12 * laps; i++) d += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0:0} {1:0}", 240 + 90 * Math.Cos(i * Math.PI / 6), 170 + 90 * Math.Sin(i * Math.PI / 6));
-		return d + " " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		string drag = "drag";
+		for (int i = 0; i <= 72; i++)
+		{
+			drag += string.Format(CultureInfo.InvariantCulture, " {0:0} {1:0}", 240 + 90 * Math.Cos(i * Math.PI / 6), 170 + 90 * Math.Sin(i * Math.PI / 6));
+		}
+		return drag + " 1";
 	}
 
-	[Fact] public void ExploreG3() { Explore("G3_Octopus", "tap 315 179", "wait 0.5", 200, g =>
+	[Fact]
+	public void OctopusChallengeCountsTheOctopusesShakenOffBeforeTheTime()
 	{
-		if (MAINSTATE.sMAIN_PLAY != xr_GameData.instance.mainState || xr_GameData.instance.record >= 3) { g.Do("wait 0.5"); return; }
-		if (xr_GameData.instance.player.powerRate > 0.99f) g.Do("tap 240 50"); else g.Do(Circles(6, 1));
-	}); }
-	[Fact] public void ExploreG4() { Explore("G4_Rhino", "tap 240 179", "wait 0.5", 200, g =>
+		using (GameRun game = new GameRun())
+		{
+			ToSportsLobby(game);
+			int exp = cClientInfo.instance.Exp;
+			Challenge(game, 286, "G3_Octopus");
+			// Shake until the gauge is full, then the centre button throws the octopus off; twice.
+			Play(game, d =>
+			{
+				if (MAINSTATE.sMAIN_PLAY != d.mainState || d.record >= 2) game.Do("wait 0.5");
+				else if (d.player.powerRate > 0.99f) game.Do("tap 240 50");
+				else game.Do(Circles());
+			}, 200);
+
+			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
+			Assert.Equal(2, xr_GameData.instance.record);
+			Assert.Equal(2, cClientInfo.instance.OctoBestCount);
+			Assert.True(cClientInfo.instance.Exp > exp);
+			ExitToLobby(game);
+		}
+	}
+
+	[Fact]
+	public void RhinoChallengeThrowsTwiceAndKeepsTheLongerThrow()
 	{
-		s_Log.WriteLine("   order=" + xr_GameData.instance.playerOrder + " r=" + xr_GameData.instance.player.rState + "/" + xr_GameData.instance.npc.rState + " rec=" + xr_GameData.instance.rhinoRecord[0] + "," + xr_GameData.instance.rhinoRecord[1] + " rec2=" + xr_GameData.instance.rhinoRecord2[0] + "," + xr_GameData.instance.rhinoRecord2[1] + " floor=" + xr_GameData.instance.floorAngle + " pow=" + xr_GameData.instance.player.powerRate);
-		if (MAINSTATE.sMAIN_PLAY != xr_GameData.instance.mainState || 0 != xr_GameData.instance.playerOrder) { g.Do("wait 0.5"); return; }
-		if (xr_GameData.instance.player.powerRate > 0.9f && xr_GameData.instance.floorAngle > 20 && xr_GameData.instance.floorAngle < 30) g.Do("tap 240 50"); else g.Do("tap 60 60\ntap 420 60");
-	}); }
-	[Fact] public void ExploreG5() { Explore("G5_Balance", "tap 390 179", Environment.GetEnvironmentVariable("SPORTS_INPUT") ?? "wait 0.5", 120); }
+		using (GameRun game = new GameRun())
+		{
+			ToSportsLobby(game);
+			int exp = cClientInfo.instance.Exp;
+			Challenge(game, 211, "G4_Rhino");
+			// Pull with the pads, and shoot once the board has tilted past 20 degrees.
+			Play(game, d =>
+			{
+				if (MAINSTATE.sMAIN_PLAY != d.mainState || 0 != d.playerOrder) game.Do("wait 0.5");
+				else if (d.player.powerRate > 0.9f && d.floorAngle > 20 && d.floorAngle < 30) game.Do("tap 240 50");
+				else game.Do("tap 60 60\ntap 420 60");
+			}, 300);
+
+			int best = Mathf.Max(xr_GameData.instance.rhinoRecord);
+			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
+			Assert.Equal(2, xr_GameData.instance.player.winCount);
+			Assert.True(best > 300, "best throw " + best);
+			Assert.Equal(best, cClientInfo.instance.RhinoBestDistance);
+			Assert.Equal(exp + Mathf.CeilToInt(Mathf.Clamp(best - 330, 1, 70) / 3.5f), cClientInfo.instance.Exp);
+			ExitToLobby(game);
+		}
+	}
+
+	[Fact]
+	public void BalanceChallengeEndsWhenThePlayerFallsAndKeepsTheTime()
+	{
+		using (GameRun game = new GameRun())
+		{
+			ToSportsLobby(game);
+			Challenge(game, 361, "G5_Balance");
+			// The gorilla tilts the board; a jump now and then takes the player's weight off it.
+			Play(game, d => game.Do(MAINSTATE.sMAIN_PLAY == d.mainState ? "tap 300 150\nwait 0.5" : "wait 0.5"), 300);
+
+			float time = xr_GameData.instance.player.time;
+			Assert.True(time > 0);
+			Assert.True(BALASTATE.sBALA_LOSE == xr_GameData.instance.player.bState || BALASTATE.sBALA_WIN == xr_GameData.instance.player.bState);
+			Assert.Equal(time > 5f ? RESULT.sRESULT_COMPLETED : RESULT.sRESULT_FAILED, xr_GameData.instance.win);
+			Assert.Equal(time, cClientInfo.instance.BalanceBestTime);
+			ExitToLobby(game);
+		}
+	}
+
+	[Fact]
+	public void ArcadeWinMovesToTheNextEventOfTheOrderAndALossStays()
+	{
+		using (GameRun game = new GameRun())
+		{
+			ToSportsLobby(game);
+			int exp = cClientInfo.instance.Exp;
+			int con = cClientInfo.instance.Con;
+			Assert.Equal(1, cClientInfo.instance.SportsCurStage);
+
+			// Stage 1 of the order is the sprint, against the CPU: finished in time is a win.
+			game.Do("tap ArcadeBtn");
+			Assert.True(game.WaitFor(() => "G1_Sprint" == game.Scene, 10));
+			game.Do("wait 0.1");
+			Assert.Equal(0, cGlobalManager.instance.ActiveUserIndex);
+			Assert.Equal(15f, xr_GameData.instance.mainTimerMax);
+			Play(game, d => Sprint(d, game), 120);
+			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
+			Assert.Equal(2, cClientInfo.instance.SportsCurStage);
+			Assert.Equal(exp + 43, cClientInfo.instance.Exp);
+			Assert.True(cClientInfo.instance.Con >= con + xr_GameData.instance.ArcadeMedal[0]);
+
+			// Next plays stage 2, the jump rope; the player never jumps and loses.
+			exp = cClientInfo.instance.Exp;
+			ClosePopups(game);
+			game.Do("tap NextBtn");
+			Assert.True(game.WaitFor(() => "G2_JumpRope" == game.Scene, 10));
+			Play(game, d => game.Do("wait 0.5"), 300);
+			Assert.Equal(RESULT.sRESULT_FAILED, xr_GameData.instance.win);
+			Assert.Equal(2, cClientInfo.instance.SportsCurStage);
+			Assert.Equal(exp, cClientInfo.instance.Exp);
+			ExitToLobby(game);
+		}
+	}
 }
