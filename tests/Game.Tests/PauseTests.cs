@@ -126,4 +126,46 @@ public class PauseTests
 			Assert.Equal("stageScene", game.Scene);
 		}
 	}
+
+	[Fact]
+	public void InTheTutorialTheMenuOnlyResumes()
+	{
+		using (GameRun game = new GameRun())
+		{
+			// A new player's first baby starts the tutorial; its first event is the 100 m.
+			game.Do("wait 8\ntap StartBtn\nwait 2\ntap 274 170\nwait 1\ntap 274 170\nwait 1\ntap 206 117\nwait 6");
+			game.Do("tap 240 82\nwait 1\ntap ArcadeBtn");
+			Assert.True(game.WaitFor(() => "G1_Sprint" == game.Scene, 10));
+			game.Do("wait 8\ntap 240 27\nwait 3\nkey Escape\nwait 1");
+			Assert.True(MenuOpen());
+			Assert.Contains(cTextManager.instance.GetString(gameString_e._MESSAGE_GAME_TUTORIALCLEAR_STAGE_RETURE_), game.Screen);
+			Assert.DoesNotContain("common-no-btn", game.Screen);
+
+			game.Do("tap 240 126\nwait 4");
+			Assert.Equal("G1_Sprint", game.Scene);
+			Assert.True(MenuClosed());
+			Assert.False(xr_GameData.instance.pause);
+		}
+	}
+
+	[Fact]
+	public void AnAppResumeOpensTheMenuButNotTheFirst()
+	{
+		using (GameRun game = NewPlayerInLobby())
+		{
+			game.Do("tap TrainingBtn\nwait 1\ntap 125 171\nwait 8");
+			Engine.Pause(true);
+			Engine.Pause(false);
+			game.Do("wait 1");
+			Assert.False(cWindowManager.instance.WindowOn);
+
+			Engine.Pause(true);
+			Engine.Pause(false);
+			game.Do("wait 1");
+			Assert.True(MenuOpen());
+			game.Do(PortraitNo + "\nwait 1");
+			Assert.True(MenuClosed());
+			Assert.Equal("punchScene", game.Scene);
+		}
+	}
 }

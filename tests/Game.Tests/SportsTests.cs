@@ -74,7 +74,7 @@ public class SportsTests
 	}
 
 	/// <summary>Taps the pads in turn and the boost button between (xr_sGameControl).</summary>
-	static void Sprint(xr_GameData d, GameRun game)
+	static void Sprint(GameRun game)
 	{
 		game.Do("tap 60 60\ntap 420 60\ntap 60 60\ntap 420 60\ntap 60 60\ntap 420 60\ntap 240 50");
 	}
@@ -87,7 +87,7 @@ public class SportsTests
 			ToSportsLobby(game);
 			int exp = cClientInfo.instance.Exp;
 			Challenge(game, 61, "G1_Sprint");
-			Play(game, d => Sprint(d, game), 80);
+			Play(game, d => Sprint(game), 80);
 
 			float time = xr_GameData.instance.player.time;
 			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
@@ -221,7 +221,7 @@ public class SportsTests
 			game.Do("wait 0.1");
 			Assert.Equal(0, cGlobalManager.instance.ActiveUserIndex);
 			Assert.Equal(15f, xr_GameData.instance.mainTimerMax);
-			Play(game, d => Sprint(d, game), 120);
+			Play(game, d => Sprint(game), 120);
 			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
 			Assert.Equal(2, cClientInfo.instance.SportsCurStage);
 			Assert.Equal(exp + 43, cClientInfo.instance.Exp);
