@@ -43,14 +43,16 @@ public class TutorialMissionTests
 			game.Do("wait 2\ntap 240 82\nwait 1\ntap ArcadeBtn");
 			Assert.True(game.WaitFor(() => "G4_Rhino" == game.Scene, 10));
 			PlaySportsEvent(game, "tap 60 30\ntap 420 30\ntap 60 30\ntap 420 30\ntap 240 90");
-			game.Do("wait 3\ntap NextBtn");
+			// The throw clears the rhino record mission: its window holds the result buttons until closed.
+			game.Do("wait 3\ntap 240 47\nwait 1\ntap NextBtn");
 			Assert.True(game.WaitFor(() => "cheekStadium" == game.Scene, 10));
 			game.Do("wait 8\ntap 240 27\nwait 6");
 			for (int i = 0; i < 400 && !game.Screen.Contains("GUITexture ExitBtn"); i++) game.Do("tap 435 45\nwait 0.2");
 			Assert.Equal(cTutorialManager.TutorialState.ArcadeClear, cTutorialManager.instance.State);
 
 			// Back in the lobby: the clear, the medal gift, then the item purchase in the shop.
-			game.Do("wait 4\ntap ExitBtn");
+			// The player has gone up a level: its window holds the Exit button until closed.
+			game.Do("wait 4\ntap 240 102\nwait 1\ntap ExitBtn");
 			Assert.True(game.WaitFor(() => game.Screen.Contains("Arcade cleared!"), 10));
 			int con = cClientInfo.instance.Con;
 			game.Do("wait 2\ntap 240 82\nwait 1");
