@@ -13,18 +13,18 @@ using Xunit;
 /// </summary>
 public class OnlineTests
 {
-	const string TakeFreeBaby = "wait 8\ntap StartBtn\nwait 3\ntap 274 170\nwait 1\ntap BabyOkBtn\nwait 1\ntap 206 117\nwait 6";
+	internal const string TakeFreeBaby = "wait 8\ntap StartBtn\nwait 3\ntap 274 170\nwait 1\ntap BabyOkBtn\nwait 1\ntap 206 117\nwait 6";
 	// OK of a message window, and Yes of a question (both at the window's bottom centre).
-	const string OK = "tap 240 126", Yes = "tap 206 126";
+	internal const string OK = "tap 240 126", Yes = "tap 206 126";
 	// No roulette on entering the lobby (the server's four slots left empty), so no window to close.
-	const string NoRoulette = "\"Roulette\":[]";
-	static readonly string DeviceAccount = "#" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+	internal const string NoRoulette = "\"Roulette\":[]";
+	internal static readonly string DeviceAccount = "#" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
 
-	static cStageButtons Lobby { get { return UnityEngine.Object.FindObjectOfType(typeof(cStageButtons)) as cStageButtons; } }
-	static string Window { get { return cWindowManager.instance.WindowOn ? cWindowManager.instance.Name : string.Empty; } }
+	internal static cStageButtons Lobby { get { return UnityEngine.Object.FindObjectOfType(typeof(cStageButtons)) as cStageButtons; } }
+	internal static string Window { get { return cWindowManager.instance.WindowOn ? cWindowManager.instance.Name : string.Empty; } }
 
 	/// <summary>A server data folder: its settings, and the accounts it already holds (unique id, nickname).</summary>
-	static string ServerData(string settings, params string[] accounts)
+	internal static string ServerData(string settings, params string[] accounts)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests", "server-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
@@ -39,7 +39,7 @@ public class OnlineTests
 	}
 
 	/// <summary>A new player's save: the free baby taken, the tutorial it starts turned off.</summary>
-	static string NewPlayer()
+	internal static string NewPlayer()
 	{
 		using (GameRun game = new GameRun())
 		{
@@ -51,7 +51,7 @@ public class OnlineTests
 	}
 
 	/// <summary>From the splash to the lobby in slap mode, the windows of missions just completed closed.</summary>
-	static void ToSlapLobby(GameRun game)
+	internal static void ToSlapLobby(GameRun game)
 	{
 		game.Do("wait 8\ntap StartBtn");
 		Assert.True(game.WaitFor(() => "stageScene" == game.Scene && "CONNECTING_ROULETTE" != Window, 15));
@@ -61,7 +61,7 @@ public class OnlineTests
 	}
 
 	/// <summary>The lobby's online button, through CONNECTING and the notice, to match-up.</summary>
-	static void ToMatchUp(GameRun game)
+	internal static void ToMatchUp(GameRun game)
 	{
 		game.Do("tap OnlineSlapBtn");
 		Assert.True(game.WaitFor(() => "NOTICE" == Window, 10));
@@ -74,7 +74,7 @@ public class OnlineTests
 	/// About one dummy in seven fakes a lost link instead (cNetworkClient.DummySetReady); OK on that
 	/// window asks for the next match, as the game does.
 	/// </summary>
-	static void ToRoomWithAReadyDummy(GameRun game)
+	internal static void ToRoomWithAReadyDummy(GameRun game)
 	{
 		ToSlapLobby(game);
 		ToMatchUp(game);
