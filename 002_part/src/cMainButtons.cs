@@ -655,6 +655,7 @@ public class cMainButtons : MonoBehaviour {
 					cNetworkClient.instance.DisconnectFromServer();
 					cWindowManager.instance.DestroyCurWindow();
 					cClientInfo.instance.GotCon(1000);
+					cClientInfo.instance.WriteDataFile();
 					cSoundManager.instance.playSound(cResourcesManager.getMissionCompleteSound());
 					cWindowManager.instance.CreateGiftWindow( "HUB_GIFT", new Rect( 240,  160, 100, 100 ), 1000, 0, -1, cTextManager.instance.GetString( gameString_e.first_save ) );
 				}
