@@ -3334,6 +3334,7 @@ public class cNetworkClient : MonoBehaviour {
         int babyIndex = m_Reader.ReadInt32();
         if(cClientInfo.instance.Equip[babyIndex].Count == 0)
         {
+            cWindowManager.instance.DestroyCurWindow();
             int[] parts = cShopItem.instance.getDefaultBabyPartsID(babyIndex);
             cClientInfo.instance.EquipParts(babyIndex, parts);
             parts = cShopItem.instance.getBabyProducts(babyIndex);
