@@ -271,7 +271,7 @@ public class OnlineTests
 	/// itself: it sends the client's own TCP frames and UDP bytes (cNetworkClient's) to the server,
 	/// answers the opponent's pings, and the P2P packets (cPacketP2P) the opponent sends it.
 	/// </summary>
-	sealed class WirePeer : IDisposable
+	internal sealed class WirePeer : IDisposable
 	{
 		readonly TcpClient m_Tcp = new TcpClient();
 		readonly UdpClient m_Udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
@@ -279,9 +279,11 @@ public class OnlineTests
 		readonly string m_Id, m_Name;
 		public volatile string HostName;
 		public volatile int StartGames;
+		public volatile string RivalFrom;	// who asked it for a rival match (1031)
+		public readonly System.Collections.Concurrent.ConcurrentQueue<uint> Got = new System.Collections.Concurrent.ConcurrentQueue<uint>();
 
-		/// <summary>Connects, enters match-up (the account holds its nickname) and asks for a quick match.</summary>
-		public WirePeer(string uniqueId, string nickname)
+		/// <summary>Connects, enters match-up (the account holds its nickname) and, unless told not to, asks for a quick match.</summary>
+		public WirePeer(string uniqueId, string nickname, bool quickMatch = true)
 		{
 			m_Id = uniqueId;
 			m_Name = nickname;
@@ -290,11 +292,22 @@ public class OnlineTests
 			new Thread(ReadTcp) { IsBackground = true }.Start();
 			new Thread(ReadUdp) { IsBackground = true }.Start();
 			m_Udp.Send(new byte[] { 96 }, 1, "127.0.0.1", 8891);
-			int port = ((IPEndPoint)m_Udp.Client.LocalEndPoint).Port;
 			Send(1077, w => w.Write(0));
 			Send(1001, w => { Str(w, m_Id); w.Write(1); w.Write(120); });
-			Send(1005, w => { Str(w, "127.0.0.1"); w.Write((ushort)port); Str(w, "127.0.0.1"); w.Write((ushort)port); w.Write(0); });
+			if (quickMatch) Send(1005, w => { Addresses(w); w.Write(0); });
 		}
+
+		void Addresses(BinaryWriter w)
+		{
+			int port = ((IPEndPoint)m_Udp.Client.LocalEndPoint).Port;
+			Str(w, "127.0.0.1"); w.Write((ushort)port); Str(w, "127.0.0.1"); w.Write((ushort)port);
+		}
+
+		/// <summary>Rival match: ask a friend (1030), accept (1032) or reject (1033) the request it got, cancel its own (1036).</summary>
+		public void AskRival(string friend) { Send(1030, w => { Str(w, friend); Addresses(w); }); }
+		public void AcceptRival() { Send(1032, Addresses); }
+		public void RejectRival() { Send(1033, w => { }); }
+		public void CancelRival() { Send(1036, w => { }); }
 
 		static void Str(BinaryWriter w, string s)
 		{
@@ -333,6 +346,8 @@ public class OnlineTests
 				{
 					uint id = r.ReadUInt32();
 					BinaryReader f = new BinaryReader(new MemoryStream(r.ReadBytes(r.ReadInt32())));
+					Got.Enqueue(id);
+					if (1031 == id) RivalFrom = new string(f.ReadChars(f.ReadInt32()));
 					if (1006 == id) Send(1007, w => w.Write(3));					// ping test: its result
 					else if (1011 == id) SendP2P(1000, p => { });					// join the host: connect request
 					else if (101 == id) OnP2P(new cPacketP2P(f.ReadBytes(f.ReadInt32())));
