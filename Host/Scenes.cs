@@ -272,6 +272,10 @@ public static class SceneTable
 		// GUI (245,120)-(462,300).
 		b.Inset["cMainButtons.m_BackBtn"] = new Rect(5, 280, 60, 34);
 		b.Inset["cMainButtons.m_BabyOkBtn"] = new Rect(150, 5, 80, 34);
+		// The slap ranking's tabs, top right, clear of the back button.
+		b.Inset["cMainButtons.m_MatchupBtn"] = new Rect(361, 301, 38, 18);
+		b.Inset["cMainButtons.m_ArcadeBtn"] = new Rect(401, 301, 38, 18);
+		b.Inset["cMainButtons.m_TrainingBtn"] = new Rect(441, 301, 38, 18);
 		// The start screen: the logo over the start button, the menus at the sides, the sound
 		// toggles top left; the loading bar under the logo.
 		b.Inset["cMainButtons.m_Logo"] = new Rect(90, 150, 300, 120);

@@ -57,8 +57,7 @@ public class RankingFriendTests
 				ToRanking(game, false);
 				game.Do("tap ArcadeBtn\nwait 1");
 				Assert.StartsWith("1 Bravo 11 4000 2 Alpha 4 900", Labels(game));
-				// The training tab (its placeholder button lies under the back button's corner).
-				game.Do("tap 3 290\nwait 1");
+				game.Do("tap TrainingBtn\nwait 1");
 				Assert.StartsWith("1 Alpha 9 70 2 Bravo 3 20", Labels(game));
 
 				// The first row tapped twice: the player's detail (1059 -> 1060).
