@@ -12,22 +12,6 @@ public class PauseTests
 	// The MENU window's Yes and No, GUI-drawn at the screen's centre.
 	const string Yes = "tap 206 126", No = "tap 274 126", PortraitYes = "tap 126 206", PortraitNo = "tap 194 206";
 
-	/// <summary>
-	/// A new player with the free first baby; the tutorial it starts (other scenes' job) is ended as
-	/// its last window ends it, and the game started again, in the lobby's slap mode.
-	/// </summary>
-	static GameRun NewPlayerInLobby()
-	{
-		GameRun game = new GameRun();
-		game.Do("wait 8\ntap StartBtn\nwait 2\ntap 274 170\nwait 1\ntap 274 170\nwait 1\ntap 206 117\nwait 6");
-		Assert.Equal("stageScene", game.Scene);
-		cTutorialManager.instance.State = cTutorialManager.TutorialState.End;
-		cTutorialManager.instance.TutorialMode = false;
-		game.Restart();
-		game.Do("wait 8\ntap StartBtn\nwait 4\ntap ModeChangeBtn\nwait 1");
-		return game;
-	}
-
 	static bool MenuOpen()
 	{
 		return cWindowManager.instance.WindowOn && "MENU" == cWindowManager.instance.Name && 0.2f == AudioListener.volume;
@@ -41,7 +25,7 @@ public class PauseTests
 	[Fact]
 	public void TrainingPausesResumesAndQuits()
 	{
-		using (GameRun game = NewPlayerInLobby())
+		using (GameRun game = TrainingTests.NewPlayerInLobby())
 		{
 			game.Do("tap TrainingBtn\nwait 1\ntap 125 171");
 			cPunchObjectManager targets = null;
@@ -75,7 +59,7 @@ public class PauseTests
 	[Fact]
 	public void ASlapDuelPausesResumesAndQuits()
 	{
-		using (GameRun game = NewPlayerInLobby())
+		using (GameRun game = TrainingTests.NewPlayerInLobby())
 		{
 			game.Do("tap ArcadeBtn");
 			cTimerUI timer = null;
@@ -101,7 +85,7 @@ public class PauseTests
 	[Fact]
 	public void ASportsEventPausesResumesAndQuits()
 	{
-		using (GameRun game = NewPlayerInLobby())
+		using (GameRun game = TrainingTests.NewPlayerInLobby())
 		{
 			// Sports mode, Challenge, 100 m.
 			game.Do("tap ModeChangeBtn\nwait 1\ntap ChallengeBtn\nwait 1\ntap 90 179");
@@ -151,7 +135,7 @@ public class PauseTests
 	[Fact]
 	public void AnAppResumeOpensTheMenuButNotTheFirst()
 	{
-		using (GameRun game = NewPlayerInLobby())
+		using (GameRun game = TrainingTests.NewPlayerInLobby())
 		{
 			game.Do("tap TrainingBtn\nwait 1\ntap 125 171\nwait 8");
 			Engine.Pause(true);

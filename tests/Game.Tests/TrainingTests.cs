@@ -17,7 +17,7 @@ public class TrainingTests
 	/// tutorial (sports events, other scenes' job): it is ended as its last window ends it, and the
 	/// game started again; the lobby is then switched to slap mode, where Training is.
 	/// </summary>
-	static GameRun NewPlayerInLobby()
+	internal static GameRun NewPlayerInLobby()
 	{
 		GameRun game = new GameRun();
 		game.Do("wait 8\ntap StartBtn\nwait 2\ntap 274 170\nwait 1\ntap 274 170\nwait 1\ntap 206 117\nwait 6");
