@@ -52,13 +52,16 @@ public static class Program
 			}
 		}
 		runner.Quit();
+		// As on the device, quitting ends the whole app, whatever threads the game left running
+		// (cNetworkClient's UDP receive thread is a foreground thread blocked in Receive).
+		Environment.Exit(0);
 		return 0;
 	}
 
 	static int Usage()
 	{
 		Console.Error.WriteLine("usage: Host [script-file] [--save DIR] [--assets DIR] [--fast]");
-		Console.Error.WriteLine("commands: wait SECONDS | tap X Y | tap NAME | hold X Y SECONDS | drag X1 Y1 X2 Y2 [X Y ...] SECONDS | key KEYCODE | type TEXT | screen | quit");
+		Console.Error.WriteLine("commands: wait SECONDS | tap X Y | tap NAME | hold X Y SECONDS | drag X1 Y1 X2 Y2 [X Y ...] SECONDS | key KEYCODE | tilt X Y Z | type TEXT | screen | quit");
 		return 2;
 	}
 }
@@ -228,6 +231,12 @@ public class HostRunner
 			Engine.Key(key);
 			Step(InputFrames);
 			return true;
+		case "tilt":
+			// tilt X Y Z: the device's acceleration (in g) the game reads from now on; flat is 0 0 -1.
+			float z;
+			if (3 != args.Length || !TryFloat(args[0], out x) || !TryFloat(args[1], out y) || !TryFloat(args[2], out z)) return Bad("tilt X Y Z");
+			Engine.Tilt(new Vector3(x, y, z));
+			return true;
 		case "type":
 			Engine.Type(rest);
 			Step(1);
@@ -240,7 +249,7 @@ public class HostRunner
 			Quitting = true;
 			return true;
 		default:
-			return Bad("unknown command; use wait, tap, hold, drag, key, type, screen or quit");
+			return Bad("unknown command; use wait, tap, hold, drag, key, tilt, type, screen or quit");
 		}
 	}
 

@@ -133,6 +133,7 @@ namespace UnityEngine
 		public static void Drag(Vector2[] path, float seconds) { Input.EnqueuePath(path, Math.Max(1, (int)Math.Round(seconds / 0.02f))); }
 		public static void Key(KeyCode k) { Input.EnqueueKey(k); }
 		public static void Type(string text) { TouchScreenKeyboard.Feed(text); }
+		public static void Tilt(Vector3 acceleration) { Input.s_Acceleration = acceleration; }
 
 		public static string DescribeScreen()
 		{

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: Input (touches, mouse, keys fed by Engine.Tap/Hold/Drag/Key), TouchScreenKeyboard.
+// Part of the stand-in for the Unity engine: Input (touches, mouse, keys fed by Engine.Tap/Hold/Drag/Key, device tilt set by Engine.Tilt), TouchScreenKeyboard.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,6 +37,7 @@ namespace UnityEngine
 		static Vector3 s_MousePos;
 		static bool s_Down, s_Up, s_Held;
 		static KeyCode s_KeyDown, s_KeyUp;
+		internal static Vector3 s_Acceleration = new Vector3(0, 0, -1);	// flat, screen up
 
 		internal static void Enqueue(float x, float y, int frames) { s_Gestures.Enqueue(new Gesture { pos = new Vector2(x, y), last = frames }); }
 		// a finger that moves along the points, at an even speed, from the press to the release
@@ -55,6 +56,7 @@ namespace UnityEngine
 			s_Gestures.Clear(); s_Current = null; s_Keys.Clear(); s_KeyStep = -1;
 			s_Touches = new Touch[0]; s_MousePos = Vector3.zero; s_Down = s_Up = s_Held = false;
 			s_KeyDown = s_KeyUp = KeyCode.None;
+			s_Acceleration = new Vector3(0, 0, -1);
 			TouchScreenKeyboard.Reset();
 		}
 
@@ -101,7 +103,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return key != KeyCode.None && s_KeyDown == key; }
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && s_KeyDown == key; }
 		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && s_KeyUp == key; }
-		public static Vector3 acceleration { get { return new Vector3(0, 0, -1); } }
+		public static Vector3 acceleration { get { return s_Acceleration; } }
 		public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.LandscapeLeft; } }
 	}
 

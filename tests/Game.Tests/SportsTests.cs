@@ -186,20 +186,35 @@ public class SportsTests
 		}
 	}
 
+	/// <summary>
+	/// The device's tilt that steers the player back against where it is heading: the see-saw's lean
+	/// and the player's place and speed on it (landscape: tilting y one way drives it the other).
+	/// </summary>
+	static string TiltAgainstTheLean(xr_GameData d, ref float lastX)
+	{
+		float x = d.player.position.x;
+		float lean = ((xr_bCharControl)UnityEngine.Object.FindObjectOfType(typeof(xr_bCharControl))).floor.localEulerAngles.y;
+		if (lean > 180f) lean -= 360f;
+		float steer = Mathf.Clamp(0.1f * x + 0.5f * lean + 2f * (x - lastX), -1f, 1f);
+		lastX = x;
+		return string.Format(CultureInfo.InvariantCulture, "tilt 0 {0:0.###} -1", steer / 2f);
+	}
+
 	[Fact]
-	public void BalanceChallengeEndsWhenThePlayerFallsAndKeepsTheTime()
+	public void BalanceChallengeIsSteeredByTiltUntilThePlayerFallsAndKeepsTheTime()
 	{
 		using (GameRun game = new GameRun())
 		{
 			ToSportsLobby(game);
 			Challenge(game, 361, "G5_Balance");
-			// The gorilla tilts the board; a jump now and then takes the player's weight off it.
-			Play(game, d => game.Do(MAINSTATE.sMAIN_PLAY == d.mainState ? "tap 300 150\nwait 0.5" : "wait 0.5"), 300);
+			float lastX = 0f;
+			Play(game, d => game.Do(MAINSTATE.sMAIN_PLAY == d.mainState ? TiltAgainstTheLean(d, ref lastX) + "\nwait 0.04" : "wait 0.5"), 3000);
 
+			// Left flat, the player is off the see-saw in about 3 s; tilted against its lean, it stays on.
 			float time = xr_GameData.instance.player.time;
-			Assert.True(time > 0);
+			Assert.True(time > 8f, "on the see-saw for " + time + " s");
 			Assert.True(BALASTATE.sBALA_LOSE == xr_GameData.instance.player.bState || BALASTATE.sBALA_WIN == xr_GameData.instance.player.bState);
-			Assert.Equal(time > 5f ? RESULT.sRESULT_COMPLETED : RESULT.sRESULT_FAILED, xr_GameData.instance.win);
+			Assert.Equal(RESULT.sRESULT_COMPLETED, xr_GameData.instance.win);
 			Assert.Equal(time, cClientInfo.instance.BalanceBestTime);
 			ExitToLobby(game);
 		}
