@@ -715,6 +715,10 @@ public static class SceneTable
 			{ "MakeNameHelpMessage", "HELP_NICKNAME" }, { "ShowInfoHelpMessage", "HELP_SHOWINFO" },
 		};
 		b.With["m_ArcadeHelpMessage"] = b.With["m_MatchupHelpMessage"] = new[] { typeof(GUITexture), typeof(cHelpMessageUI) };
+		// The slap duel's taunt hints: one object, its hint script and the GUITexture it blinks.
+		b.With["m_LeftTeaseHelp"] = b.With["m_RightTeaseHelp"] = new[] { typeof(GUITexture) };
+		b.Same["cCheekControlUI.m_LeftTeaseHelpGT"] = "m_LeftTeaseHelp";
+		b.Same["cCheekControlUI.m_RightTeaseHelpGT"] = "m_RightTeaseHelp";
 		b.Inactive.Add("m_ArcadeHelpMessage");
 		b.Inactive.Add("m_MatchupHelpMessage");
 		b.Inactive.Add("m_LeftTeaseHelp");
@@ -800,6 +804,14 @@ public static class SceneTable
 			b.Child(spine, "Bip01 L Hand");
 			b.Child(spine, "Bip01 R Hand");
 			foreach (Type t in scripts) b.Add(baby, t);
+			cCommonAnimationEvents face = baby.GetComponent<cCommonAnimationEvents>();
+			if (null != face)
+			{
+				// The model's skinned mesh with the eye and mouth materials the script finds by name.
+				face.eyeMat = (Material)Placeholders.Asset(name + i + "/eye", typeof(Material));
+				face.mouthMat = (Material)Placeholders.Asset(name + i + "/mouth", typeof(Material));
+				b.Add<SkinnedMeshRenderer>(baby).sharedMaterials = new[] { face.eyeMat, face.mouthMat };
+			}
 			babies[i] = baby;
 		}
 		return babies;

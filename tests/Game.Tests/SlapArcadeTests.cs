@@ -139,6 +139,7 @@ public class SlapArcadeTests
 		{
 			ToSlapLobby(game);
 			cClientInfo.instance.CurStage = 2;		// as a won stage 1 leaves it
+			cClientInfo.instance.CanUseTaunt = true;	// a mission's reward: the taunt hint shows
 			cClientInfo.instance.WriteDataFile();
 			LobbyReady(game);
 			game.Do("tap ArcadeBtn\nwait 1\ntap 206 102");			// ARCADE_CONTINUE: yes
@@ -161,6 +162,9 @@ public class SlapArcadeTests
 			game.Do("tap 240 200");
 			Assert.True(game.WaitFor(() => cheekGameState_e.cgs_game == Loop().GameState, 10));
 			Assert.Equal(120f, Loop().m_RightPlayer.getMaxHealth());
+			// The boss wears a hat: only the player's portrait gets its face swapped, and the taunt hint blinks.
+			game.Do("wait 1");
+			Assert.DoesNotContain("at UnityEngine.Engine.", game.Log.ToString());		// no script's exception reaches the engine
 		}
 	}
 
