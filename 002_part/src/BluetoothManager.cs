@@ -29,7 +29,7 @@ public class BluetoothManager : MonoBehaviour {
         }
 	}
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		
 		CobDebug.Log("Bluetoothmaanger Start()");
 		DontDestroyOnLoad(gameObject);	
