@@ -137,6 +137,7 @@ public class StartSceneScript : MonoBehaviour {
 		case 7 :
 			// Full-screen movie playback blocks until it ends or is tapped, so the menu loads
 			// afterwards; rotation is turned off first.
+			m_State = 8;
 			PlayMovie();
 			Application.LoadLevel("StartMenu2");
 			break;
