@@ -90,7 +90,7 @@ public class cArcadeManager : MonoBehaviour {
 		}
 	}
 	
-	void Start()
+	void Awake()
 	{
 		// Keeps the loaded boss list for the whole session, so the file is read only once.
 		DontDestroyOnLoad(this);
