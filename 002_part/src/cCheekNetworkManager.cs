@@ -302,9 +302,8 @@ public class cCheekNetworkManager : MonoBehaviour {
 	// 双方の入力が送られてきた後の、キー適応処理
 	public void processKey(int frame)
 	{
-		// Unlike processFrameSync, this always rounds an odd frame down, whether or not HALF_FRAME
-		// is set.
-		if(frame % 2 == 1)
+		// Like processFrameSync, this rounds an odd frame down only when HALF_FRAME is set.
+		if(cGlobalManager.instance.HALF_FRAME && (frame % 2 == 1))
 		{
 			frame--;
 		}
