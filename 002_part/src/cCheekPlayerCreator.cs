@@ -393,8 +393,11 @@ public class cCheekPlayerCreator : MonoBehaviour {
             return;
         }
 
+        // A side already finished is skipped; its copies are gone.
+        if ( m_CreateHeadImageLeft ) {
+        }
         //no need to create head image (all equipment use traditional way)
-        if ( m_LeftHasHelmet ) {
+        else if ( m_LeftHasHelmet ) {
             m_LeftCharHead.animation.enabled = false;
             m_LeftCharHeadHit.animation.enabled = false;
             m_LeftCharHeadTaunt.animation.enabled = false;
@@ -430,7 +433,9 @@ public class cCheekPlayerCreator : MonoBehaviour {
             }
         }
 
-        if (m_RightHasHelmet) {
+        if ( m_CreateHeadImageRight ) {
+        }
+        else if (m_RightHasHelmet) {
             m_RightCharHead.animation.enabled = false;
             m_RightCharHeadHit.animation.enabled = false;
             m_RightCharHeadTaunt.animation.enabled = false;
