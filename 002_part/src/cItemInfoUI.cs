@@ -862,7 +862,7 @@ public class cItemInfoUI : MonoBehaviour
 		int newS = baseS;
 
 		cShopItem.pkgInfo_s originpkg =cShopItem.instance.GetPackageInfo(cClientInfo.instance.PackageEquip[cClientInfo.instance.BabyWho]);
-		if( originpkg.id != 0 )
+		if( originpkg.id != -1 )
 		{
 			baseP += originpkg.power;
 			baseS += originpkg.speed;
