@@ -71,9 +71,9 @@ public class cPunchPlayerAnimation : MonoBehaviour
 
             if ("attackL" == m_CurAniName || "attackR" == m_CurAniName)
             {
-                // Attack clips are pinned at the strike pose: frame time times AttackHitAniFrame.
+                // Attack clips are pinned at the strike pose: a 1/60 s frame times AttackHitAniFrame.
                 // At 60 fps and 14 frames that is about 0.233 s.
-                animation[m_CurAniName].time = Time.deltaTime * (float)m_Player.AttackHitAniFrame;
+                animation[m_CurAniName].time = (1.0f / 60.0f) * (float)m_Player.AttackHitAniFrame;
             }
             else
             {
