@@ -55,9 +55,8 @@ public class cShopCamera : MonoBehaviour {
 		if( distance > 0.0001f )
 		{
 			distAngle.Normalize();
-			// Not scaled by deltaTime, so with the default speed of 2 each frame overshoots and
-			// the turn rate depends on frame rate.
-			m_CameraPos.eulerAngles += distAngle * m_CamAngleSpeed * distance;
+			// Step is speed times remaining angle, scaled by deltaTime like the position ease.
+			m_CameraPos.eulerAngles += distAngle * m_CamAngleSpeed * distance * Time.deltaTime;
 		}
 		else
 		{
