@@ -68,16 +68,14 @@ public class cTextManager : MonoBehaviour
 				if ("Data" == txtReader.Name) {
 					// Each Data element is expected to hold two text nodes, the integer key first
 					// and then the string; anything between them is skipped.
-					while (true) {
-						txtReader.Read ();
+					while (txtReader.Read ()) {
 						if (txtReader.NodeType == XmlNodeType.Text) {
 							break;
 						}
 					}
 					int key = Convert.ToInt32 (txtReader.Value.ToString ());
 					
-					while (true) {
-						txtReader.Read ();
+					while (txtReader.Read ()) {
 						if (txtReader.NodeType == XmlNodeType.Text) {
 							break;
 						}
