@@ -23,8 +23,9 @@ public class cUINicknameFailedWindow : cUIOKWindow
 	{
 		base.Update();
 
-		// The input rectangle flips the window's GUI y (top-down) into screen y (bottom-up).
-		Rect	r = new Rect(m_Rect.x - m_Rect.width * 0.5f, (Screen.height - (m_Rect.y + m_Rect.height * 0.5f)), m_Rect.width, m_Rect.height);
+		// Input is read over the whole screen, as in the confirm dialog, so the back button can
+		// respond outside the window rectangle.
+		Rect	r = new Rect(0, 0, Screen.width, Screen.height);
 		cInputManager.InputState	state = cInputManager.instance.GetInputState(r);
 		if(cUIWindow.processType_e.pt_inEnd == m_Type)
 		{

@@ -143,7 +143,12 @@ public class OnlineTests
 				Assert.True(game.WaitFor(() => "NICKNAME_FAILED" == Window, 10));
 				game.Do("wait 1");
 				Assert.Contains("This nickname is already taken.", game.Screen);
-				game.Do("tap 240 112\nwait 1\n" + OK + "\nwait 1\ntype Tester1\nwait 1\ntap 206 112");
+				// Back, at the top right outside the window, closes it and leaves the server; the online button asks for one again.
+				game.Do("tap 453 292\nwait 1");
+				Assert.Equal(string.Empty, Window);
+				game.Do("tap OnlineSlapBtn");
+				Assert.True(game.WaitFor(() => "REQUIRE_NICKNAME" == Window, 10));
+				game.Do("wait 1\n" + Yes + "\nwait 1\n" + OK + "\nwait 1\ntype Tester1\nwait 1\ntap 206 112");
 				Assert.True(game.WaitFor(() => "NICKNAME_SUCCEED" == Window, 10));
 				Assert.Equal("Tester1", cClientInfo.instance.UserID);
 
