@@ -78,6 +78,10 @@ public class cUIWindow : MonoBehaviour
 		}
 		
 		// The offset is truncated to whole pixels so the frame does not blur while moving.
+		if( m_InitRect.width == 0 )
+		{
+			m_InitRect = m_Rect;
+		}
 		m_Rect = new Rect( m_InitRect.x, m_InitRect.y + (int)AddY, m_Rect.width, m_Rect.height );
 	}
 	
@@ -92,6 +96,10 @@ public class cUIWindow : MonoBehaviour
 			m_Type = processType_e.pt_outEnd;
 		}
 		
+		if( m_InitRect.width == 0 )
+		{
+			m_InitRect = m_Rect;
+		}
 		m_Rect = new Rect( m_InitRect.x, m_InitRect.y + (int)AddY, m_Rect.width, m_Rect.height );
 	}
 	
