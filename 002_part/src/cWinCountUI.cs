@@ -111,6 +111,10 @@ public class cWinCountUI : MonoBehaviour
 								m_Tex2 = m_WinCountTextures[2];
 								yield return new WaitForSeconds( 0.1f );
 						}
+						else
+						{
+								break;
+						}
 				}
 			
 				if( 1 == winCount )
