@@ -518,7 +518,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 			
 			// Unlike the single-character branch, this does not return, so the right side is still
 			// handled in the same frame.
-			if(m_LeftHasHelmet){
+			if(!m_CreateHeadImageLeft && m_LeftHasHelmet){
 				m_LeftCharHead.animation.enabled=false;
 				m_LeftCharHeadHit.animation.enabled=false;
 				m_LeftCharHeadPull.animation.enabled=false;
@@ -527,7 +527,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 				Destroy( m_LeftCharHeadPull.gameObject,0.1f);
 				
 				m_CreateHeadImageLeft = true;
-			} else {
+			} else if(!m_CreateHeadImageLeft) {
 				cCommonAnimationEvents eLeft = m_LeftCharHeadHit.GetComponent<cCommonAnimationEvents>();
 				cCommonAnimationEvents pLeft = m_LeftCharHeadPull.GetComponent<cCommonAnimationEvents>();
 				
@@ -547,7 +547,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 				}
 			}
 			
-			if(m_RightHasHelmet){
+			if(!m_CreateHeadImageRight && m_RightHasHelmet){
 				m_RightCharHead.animation.enabled=false;
 				m_RightCharHeadHit.animation.enabled=false;
 				m_RightCharHeadPull.animation.enabled=false;
@@ -556,7 +556,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 				Destroy( m_RightCharHeadPull.gameObject,0.1f);
 				
 				m_CreateHeadImageRight = true;
-			} else{
+			} else if(!m_CreateHeadImageRight) {
 				cCommonAnimationEvents eRight = m_RightCharHeadHit.GetComponent<cCommonAnimationEvents>();
 				cCommonAnimationEvents pRight = m_RightCharHeadPull.GetComponent<cCommonAnimationEvents>();
 				
