@@ -250,9 +250,8 @@ public class xr_Network : MonoBehaviour
 
     public void processKey(int frame)
     {
-       // Unlike processFrameSync, odd frames are always folded down here, whatever the half-frame
-       // setting.
-       if (frame % 2 == 1)
+       // As in processFrameSync, odd frames are folded down only in half-frame mode.
+       if (cGlobalManager.instance.HALF_FRAME && frame % 2 == 1)
        {
           frame--;
        }
