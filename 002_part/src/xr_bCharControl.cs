@@ -369,6 +369,9 @@ public class xr_bCharControl : MonoBehaviour {
 				if(Mathf.Abs(fcos) > 2.0f) {
 					slide_Force.x = fcos * 1.0f;
 				}
+				else {
+					slide_Force.x = 0.0f;
+				}
 			}
 			else {
 				smoke.emit = false;
