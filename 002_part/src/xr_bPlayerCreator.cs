@@ -764,14 +764,12 @@ public class xr_bPlayerCreator : MonoBehaviour
 	}
 	else
 	{
-			// Returns only once both sides are done. After the left side finishes, each later
-			// frame still runs its block again: a helmeted left side calls DestroyObject on its
-			// heads again, and a bare one calls GetComponent on heads that may already be
-			// destroyed.
+			// Returns only once both sides are done. After the left side finishes, its block is
+			// skipped on later frames.
 			if(m_CreateHeadImageLeft && m_CreateHeadImageRight) return;
 			if(Screen.width != 480) return;
 	
-			if(m_LeftHasHelmet)
+			if(!m_CreateHeadImageLeft && m_LeftHasHelmet)
 			{
 				m_LeftCharHead.animation.enabled = false;
 				m_LeftCharHeadRun.animation.enabled = false;
@@ -784,7 +782,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 				m_CreateHeadImageLeft = true;
 			}
 
-			else
+			else if(!m_CreateHeadImageLeft)
 			{
 			cCommonAnimationEvents commonEventRun = m_LeftCharHeadRun.GetComponent<cCommonAnimationEvents>();
 			cCommonAnimationEvents commonEventFall = m_LeftCharHeadFall.GetComponent<cCommonAnimationEvents>();
@@ -811,9 +809,8 @@ public class xr_bPlayerCreator : MonoBehaviour
 			}
 		}
 
-		// The right side is handled on every frame that reaches here, whatever the left side's
-		// state, so each side finishes on its own frame.
-		if(m_RightHasHelmet)
+		// Each side finishes on its own frame; a finished side is skipped.
+		if(!m_CreateHeadImageRight && m_RightHasHelmet)
 		{
 			m_RightCharHead.animation.enabled = false;
 			m_RightCharHeadRun.animation.enabled = false;
@@ -825,7 +822,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 			m_CreateHeadImageRight = true;
 		}
 
-		else
+		else if(!m_CreateHeadImageRight)
 		{
 		cCommonAnimationEvents commonEventRunR = m_RightCharHeadRun.GetComponent<cCommonAnimationEvents>();
 		cCommonAnimationEvents commonEventFallR = m_RightCharHeadFall.GetComponent<cCommonAnimationEvents>();
