@@ -207,7 +207,7 @@ public class xr_jCharControl : MonoBehaviour {
 	    }
 	    if (flag) {
 	      frameCnt = 0;
-	      force += new Vector3(0, jumpForce * (xr_GameData.instance.player.stSpeed * 30.0f * 0.0001f + 1f), 0);
+	      force += new Vector3(0, jumpForce * (xr_GameData.instance.npc.stSpeed * 30.0f * 0.0001f + 1f), 0);
 	      if (Random.Range(0, 2) == 0) {
 		cSoundManager.instance.playSound(audioShout1, volume);
 	      } else {
@@ -313,7 +313,7 @@ public class xr_jCharControl : MonoBehaviour {
     // record goes up unless the player is in a hit sequence by then.
     if (!recording) {
       if (xr_GameData.instance.ropeAngle < 15f || xr_GameData.instance.ropeAngle > 345f) {
-        if (xr_GameData.instance.player.jState == JUMPSTATE.sJUMP_JUMP || xr_GameData.instance.player.jState == JUMPSTATE.sJUMP_JUMPROLL) {
+        if (isLeft && (xr_GameData.instance.player.jState == JUMPSTATE.sJUMP_JUMP || xr_GameData.instance.player.jState == JUMPSTATE.sJUMP_JUMPROLL)) {
           recording = true;
         }
       }
