@@ -602,7 +602,10 @@ public class xr_jPlayerCreator : MonoBehaviour
 				return;
 			}
 
-			if(m_LeftHasHelmet)
+			if(m_CreateHeadImageLeft)
+			{
+			}
+			else if(m_LeftHasHelmet)
 			{
 				// 헷모속 얼굴 손상방지
 				m_LeftCharHead.animation.enabled		= false;
@@ -628,7 +631,10 @@ public class xr_jPlayerCreator : MonoBehaviour
 				}
 			}
 
-			if(m_RightHasHelmet)
+			if(m_CreateHeadImageRight)
+			{
+			}
+			else if(m_RightHasHelmet)
 			{
 				// 헷모속 얼굴 손상방지
 				m_RightCharHead.animation.enabled		= false;
