@@ -799,7 +799,7 @@ cArcadeManager.instance.StartLastGameSetting();
 		}else{
 
 			// In two-sided mode this keeps running until both sides are done. A side that is
-			// already done is still handled again while the other one waits.
+			// already done is skipped while the other one waits.
 			if(m_CreateHeadImageLeft && m_CreateHeadImageRight){
 				return;
 			}
@@ -808,7 +808,8 @@ cArcadeManager.instance.StartLastGameSetting();
 				return;
 			}
 	
-			if( m_LeftHasHelmet ){
+			if( m_CreateHeadImageLeft ){
+			}else if( m_LeftHasHelmet ){
 				m_LeftCharHead.animation.enabled		= false;
 				m_LeftCharHeadStuck.animation.enabled	= false;
 				m_LeftCharHeadWin.animation.enabled		= false;
@@ -859,7 +860,8 @@ cArcadeManager.instance.StartLastGameSetting();
 				}
 			}
 
-			if( m_RightHasHelmet ){
+			if( m_CreateHeadImageRight ){
+			}else if( m_RightHasHelmet ){
 				m_RightCharHead.animation.enabled		= false;
 				m_RightCharHeadStuck.animation.enabled	= false;
 				m_RightCharHeadWin.animation.enabled		= false;
