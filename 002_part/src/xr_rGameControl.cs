@@ -116,8 +116,8 @@ public class xr_rGameControl : MonoBehaviour
             // The computer shoots only while the floor angle sits in a window that narrows with
             // level, its power is high enough, and a level-dependent interval and random draw
             // allow it.
-            if (xr_GameData.instance.floorAngle < 25f - sLevel * 0.3f && 
-                xr_GameData.instance.floorAngle > 12.5f + sLevel * 1f &&
+            if (xr_GameData.instance.floorAngle < 25f - Mathf.Min(sLevel, 9) * 0.3f && 
+                xr_GameData.instance.floorAngle > 12.5f + Mathf.Min(sLevel, 9) * 1f &&
                 xr_GameData.instance.npc.powerRate > 0.6f + sLevel * 0.03f &&
                 (int)xr_GameData.instance.npc.rState < 4 &&
                 alwaysPlus % (16 - Mathf.CeilToInt(sLevel * 1.5f)) == 0 && UnityEngine.Random.Range(0, 6 - Mathf.CeilToInt(sLevel * 0.5f)) == 0)
