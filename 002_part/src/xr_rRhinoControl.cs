@@ -37,6 +37,7 @@ public class xr_rRhinoControl : MonoBehaviour {
 	public float gravity = 30f;
 	public float addPower = 3f;
 	public float airResistance = 0.99f;
+	private float baseAirResistance = 0.99f;
 	private bool resultGood = false;
 	private float stopZ = 0f;
 	
@@ -65,6 +66,7 @@ public class xr_rRhinoControl : MonoBehaviour {
 	
 	void Start() {
 		smoke.emit = false;
+		baseAirResistance = airResistance;
 		wave = waterWave.GetComponentInChildren<MeshRenderer>();
 	}
 	
@@ -367,8 +369,9 @@ public class xr_rRhinoControl : MonoBehaviour {
 			}
 		}
 		
-		// Steeper shots lose speed faster: 45 degrees takes 0.003 off the per-step factor. This
-		// change is never undone by this script.
+		// Steeper shots lose speed faster: 45 degrees takes 0.003 off the per-step factor. Each
+		// shot starts again from the original factor.
+		airResistance = baseAirResistance;
 		if (shootAngle > 30f) {
 			airResistance -= (shootAngle - 30f)*0.0002f;
 		}
