@@ -436,9 +436,8 @@ public class  xr_sGameControl : MonoBehaviour
 		// 走り状態であれば走り状態を0.8秒伸ばす
 		if (xr_GameData.instance.player.state == SPRISTATE.sSPRI_RUN)
 		{
-			// Counts fixed-step time in Update, so the 0.8-second run lasts longer at higher frame
-			// rates.
-			deltaFrame	+= Time.fixedDeltaTime;
+			// Counts frame time in Update, so the run lasts 0.8 seconds at any frame rate.
+			deltaFrame	+= Time.deltaTime;
 			if (deltaFrame > 0.8f)
 			{
 				xr_GameData.instance.player.state	= SPRISTATE.sSPRI_WALK;
