@@ -628,7 +628,8 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			
 			// Left and right are handled independently. One side can finish while the other still
 			// waits for its materials.
-			if(m_LeftHasHelmet == true){
+			if(m_CreateHeadImageLeft == true){
+			}else if(m_LeftHasHelmet == true){
 				
 				m_LeftCharHead.animation.enabled = false;
 				m_LeftCharHeadRun.animation.enabled = false;
@@ -658,7 +659,8 @@ public class xr_sPlayerCreator : MonoBehaviour {
 				
 			}
 			
-			if(m_RightHasHelmet == true){
+			if(m_CreateHeadImageRight == true){
+			}else if(m_RightHasHelmet == true){
 				
 				m_RightCharHead.animation.enabled = false;
 				m_RightCharHeadRun.animation.enabled = false;
