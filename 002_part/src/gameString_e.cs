@@ -158,7 +158,7 @@ public enum gameString_e
 	begin_purchase = 219,
 	error_buy_1 = 220,
 	begin_purchase_baby = 221,
-	avatar = 222,	// +0..+5: one per baby, in babyWho_e order (cStageButtons.5)
+	avatar = 222,	// +0..+5: one per baby, in babyWho_e order (cStageButtons.ItemShop)
 	can_not_connect_server = 228,
 	New_Item_UI_UPDATE_TEXT1 = 229,
 	BUY_FAILED = 230,
