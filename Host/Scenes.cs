@@ -263,7 +263,7 @@ public static class SceneTable
 		Under(b, "m_MissionAnimation", "cMainButtons.m_MissionUI", "cMainButtons.m_CommonBtn", "cMainButtons.m_SlappingBtn", "cMainButtons.m_SportsBtn");
 		Under(b, "m_CreditAnimation", "cMainButtons.m_CreditUI");
 		Under(b, "m_DetailAni", "cRankUI.m_DetailBtn", "cRankUIOlympic.m_DetailBtn", "cMissionUI.m_DetailBtn");
-		// The agreement pages are never shown (JOBS §2.3) and the dark cover only behind panels.
+		// The agreement pages are never shown, and the dark cover only behind panels.
 		foreach (string f in new[] { "m_AgreeBg", "m_AgreePage1", "m_AgreePage2", "m_AgreeBtn", "m_AgreeLeftBtn", "m_AgreeRightBtn", "m_Black" })
 		{
 			b.Inactive.Add("cMainButtons." + f);

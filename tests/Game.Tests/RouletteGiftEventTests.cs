@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The server's daily roulette, its gifts and its events (JOBS §2 item 27), against the server
+/// The server's daily roulette, its gifts and its events, against the server
 /// stand-in, as OnlineTests plays the game with it: frames in real time, the Host's taps.
 /// </summary>
 public class RouletteGiftEventTests

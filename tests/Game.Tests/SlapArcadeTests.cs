@@ -168,7 +168,7 @@ public class SlapArcadeTests
 		}
 	}
 
-	/// <summary>JOBS §8.3: the time-out and the knock-out check both ended the round on the same frame.</summary>
+	/// <summary>A knock-out on the frame the time runs out ends the round once.</summary>
 	[Fact]
 	public void AKnockOutOnTheTimeOutFrameEndsOneRound()
 	{

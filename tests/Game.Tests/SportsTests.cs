@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Sports mode (JOBS.md §2 items 16-22): each event's challenge played through the Host to its
+/// Sports mode: each event's challenge played through the Host to its
 /// result, and the sports arcade's order won and lost against the CPU.
 /// </summary>
 public class SportsTests
