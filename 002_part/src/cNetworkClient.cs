@@ -3065,18 +3065,18 @@ public class cNetworkClient : MonoBehaviour {
     
     void receive_ResPlayerInfo()
     {
-        int partsTop = m_Reader.ReadInt32();
-        int partsHead = m_Reader.ReadInt32();
-        int partsFace = m_Reader.ReadInt32();
-        int partsBack = m_Reader.ReadInt32();
-        int partsHand = m_Reader.ReadInt32();
-        int partsBottom = m_Reader.ReadInt32();
-        int partsLeg = m_Reader.ReadInt32();
-        int partsFoot = m_Reader.ReadInt32();
-        
+        int point = m_Reader.ReadInt32();
         int win = m_Reader.ReadInt32();
         int lose = m_Reader.ReadInt32();
         int draw = m_Reader.ReadInt32();
+        int stage = m_Reader.ReadInt32();
+        int score = m_Reader.ReadInt32();
+        int trainingStage = m_Reader.ReadInt32();
+        int trainingScore = m_Reader.ReadInt32();
+        
+        int trainingRank = m_Reader.ReadInt32();
+        int matchupRank = m_Reader.ReadInt32();
+        int arcadeRank = m_Reader.ReadInt32();
         int nicknameLen = m_Reader.ReadInt32();
         string nickname = new string(m_Reader.ReadChars(nicknameLen));
         int equipLen = m_Reader.ReadInt32();
@@ -3093,21 +3093,21 @@ public class cNetworkClient : MonoBehaviour {
         equipReader.Close();
         equipStream.Close();
         
-        int pkgEquip = m_Reader.ReadInt32();
-        int ranking = m_Reader.ReadInt32();
-        int level = m_Reader.ReadInt32();
+        int bigHead = m_Reader.ReadInt32();
+        int country = m_Reader.ReadInt32();
+        int connectState = m_Reader.ReadInt32();
         
         if(null != cCreateCharacter.instance)
         {
-            cCreateCharacter.instance.CreateCharacter(equipBabyWho, equip, (1 == pkgEquip));   
+            cCreateCharacter.instance.CreateCharacter(equipBabyWho, equip, (1 == bigHead));   
             cWindowManager.instance.DestroyCurWindow();      
             cWindowManager.instance.CreateRankingUserInfoWindow("RANK_INFO", new Rect(240f, 160f, 360, 260), 
                 nickname,
-                lose,draw,win,
-                partsTop,partsHead,partsFace,
-                partsBack,partsHand,partsBottom,
-                partsLeg,partsFoot,
-                level, ranking);
+                matchupRank,arcadeRank,trainingRank,
+                point,win,lose,
+                draw,stage,score,
+                trainingStage,trainingScore,
+                connectState, country);
         }
     }
 
@@ -3487,23 +3487,23 @@ public class cNetworkClient : MonoBehaviour {
     
     void receive_ResOlympicPlayerInfo()
     {
-        int winCount = m_Reader.ReadInt32();
-        int loseCount = m_Reader.ReadInt32();
-        int drawCount = m_Reader.ReadInt32();
-        int sports_ranking = m_Reader.ReadInt32();
-        int stage_ranking = m_Reader.ReadInt32();
-        int run_ranking = m_Reader.ReadInt32();
-        int jump_ranking = m_Reader.ReadInt32();
-        float run_record = m_Reader.ReadSingle();
-        int jump_record = m_Reader.ReadInt32();
-        int rhino_ranking = m_Reader.ReadInt32();
-        int octo_ranking = m_Reader.ReadInt32();
-        int balance_ranking = m_Reader.ReadInt32();
-        int rhino_record = m_Reader.ReadInt32();
-        int octo_record = m_Reader.ReadInt32();
-        int balance_score = m_Reader.ReadInt32();
-        float balance_record = m_Reader.ReadSingle();
-        int balanceStage = m_Reader.ReadInt32();
+        int point = m_Reader.ReadInt32();
+        int win = m_Reader.ReadInt32();
+        int lose = m_Reader.ReadInt32();
+        int draw = m_Reader.ReadInt32();
+        int matchupRank = m_Reader.ReadInt32();
+        int round = m_Reader.ReadInt32();
+        int arcadeRank = m_Reader.ReadInt32();
+        float racingTime = m_Reader.ReadSingle();
+        int racingRank = m_Reader.ReadInt32();
+        int jumpRopeCount = m_Reader.ReadInt32();
+        int jumpRopeRank = m_Reader.ReadInt32();
+        int rhinoDistance = m_Reader.ReadInt32();
+        int rhinoRank = m_Reader.ReadInt32();
+        int octoCount = m_Reader.ReadInt32();
+        int octoRank = m_Reader.ReadInt32();
+        float balanceTime = m_Reader.ReadSingle();
+        int balanceRank = m_Reader.ReadInt32();
         int strLen = m_Reader.ReadInt32();
         string nickname = new string(m_Reader.ReadChars(strLen));
         CobDebug.Log(nickname);
@@ -3521,26 +3521,26 @@ public class cNetworkClient : MonoBehaviour {
         equipReader.Close();
         equipStream.Close();
         
-        int pkgEquip = m_Reader.ReadInt32();
+        int bigHead = m_Reader.ReadInt32();
         int country = m_Reader.ReadInt32();
         CobDebug.Log("Country : " + country);
-        int stage = m_Reader.ReadInt32();
-        CobDebug.Log("Stage : " + stage);
+        int connectState = m_Reader.ReadInt32();
+        CobDebug.Log("ConnectState : " + connectState);
 
         if(null != cCreateCharacter.instance)
         {
-            cCreateCharacter.instance.CreateCharacter(babyWho, equip, (1 == pkgEquip));
+            cCreateCharacter.instance.CreateCharacter(babyWho, equip, (1 == bigHead));
             cWindowManager.instance.DestroyCurWindow();
             cWindowManager.instance.CreateRankingOlympicUserInfoWindow(
                 "RANK_INFO", 
                 new Rect(240f, 160f, 360, 280),
                 nickname,
-                stage_ranking,jump_ranking,winCount,
-                loseCount,drawCount,sports_ranking,
-                run_ranking,jump_record,run_record, 
-                octo_ranking, rhino_ranking, rhino_record, 
-                balance_ranking, balance_score, octo_record,
-                balanceStage, balance_record, stage, country);
+                matchupRank,arcadeRank,point,
+                win,lose,draw,
+                round,racingRank,racingTime, 
+                jumpRopeRank, jumpRopeCount, rhinoRank, 
+                rhinoDistance, octoRank, octoCount,
+                balanceRank, balanceTime, connectState, country);
         }
     }
     

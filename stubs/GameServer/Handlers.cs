@@ -281,7 +281,7 @@ namespace GameServer
 			On(1088, "OlympicRhinoRanking", (s, r) => SendRanking(s, 1089, Store.Board.Rhino, BindUnique(s, ReadStr(r)), (w, x) => w.Write(x == null ? 0 : x.RhinoBestDistance)));
 			On(1090, "OlympicOctoRanking", (s, r) => SendRanking(s, 1091, Store.Board.Octo, BindUnique(s, ReadStr(r)), (w, x) => w.Write(x == null ? 0 : x.OctoBestCount)));
 			On(1092, "OlympicBalanceRanking", (s, r) => SendRanking(s, 1093, Store.Board.Balance, BindUnique(s, ReadStr(r)), (w, x) => w.Write(x == null ? 0f : x.BalanceBestTime)));
-			// 1060/1095: the fields in the order the client passes them on to its info window (its local names for them differ).
+			// 1060/1095: the fields in the order the client passes them on to its info window.
 			On(1059, "PlayerInfo", (s, r) =>
 			{
 				string name = ReadStr(r);
