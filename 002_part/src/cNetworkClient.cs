@@ -1505,12 +1505,12 @@ public class cNetworkClient : MonoBehaviour {
         m_Writer.Write(cClientInfo.instance.TrainingMaxScore);
         m_Writer.Write(itemData.Length);
         m_Writer.Write(itemData, 0, itemData.Length);
-        int omItem = 0;
+        int bigHead = 0;
         if(cClientInfo.instance.isEquippedItem(ItemType.big_head))
         {
-            omItem = 1;
+            bigHead = 1;
         }
-        m_Writer.Write(omItem);
+        m_Writer.Write(bigHead);
 		m_Writer.Write(cClientInfo.instance.Exp);
 		m_Writer.Write(cClientInfo.instance.Con);
 		
@@ -3954,26 +3954,26 @@ public class cNetworkClient : MonoBehaviour {
     
     void receive_ResRouletteList()
     {
-        int itemId1 = m_Reader.ReadInt32();
-        int itemId2 = m_Reader.ReadInt32();
-        int itemId3 = m_Reader.ReadInt32();
-        int itemId4 = m_Reader.ReadInt32();
-        int itemId5 = m_Reader.ReadInt32();
-        int itemId6 = m_Reader.ReadInt32();
-        int randomValue 	  = m_Reader.ReadInt32();
-        int randomTimeValue   = m_Reader.ReadInt32();
-        int randomItemValue   = m_Reader.ReadInt32();
-        CobDebug.Log("receive_ResRouletteList res : " + randomItemValue);
+        int type1 = m_Reader.ReadInt32();
+        int value1 = m_Reader.ReadInt32();
+        int type2 = m_Reader.ReadInt32();
+        int value2 = m_Reader.ReadInt32();
+        int type3 = m_Reader.ReadInt32();
+        int value3 = m_Reader.ReadInt32();
+        int type4 = m_Reader.ReadInt32();
+        int value4 = m_Reader.ReadInt32();
+        int result = m_Reader.ReadInt32();
+        CobDebug.Log("receive_ResRouletteList res : " + result);
         cWindowManager.instance.DestroyCurWindow();
-        if(0 < randomItemValue)
+        if(0 < result)
         {
             cWindowManager.instance.CreateRouletteWindow("ROULETTE",
-                itemId1, itemId2, itemId3, itemId4, itemId5, itemId6, randomValue, randomTimeValue, randomItemValue);
+                type1, value1, type2, value2, type3, value3, type4, value4, result);
         }
         else
         {
             long elaspedTime = 0;
-            if(randomItemValue == -1)
+            if(result == -1)
             {
                 elaspedTime = m_Reader.ReadInt64();
                 CobDebug.Log("Roulette Elasped Time : " + elaspedTime);
@@ -3985,9 +3985,9 @@ public class cNetworkClient : MonoBehaviour {
     
     void receive_ResRouletteReward()
     {
-        int randomCheckSum = m_Reader.ReadInt32();
-        CobDebug.Log("receive_ResRouletteReward res : " + randomCheckSum);
-        if(randomCheckSum == 1)
+        int result = m_Reader.ReadInt32();
+        CobDebug.Log("receive_ResRouletteReward res : " + result);
+        if(result == 1)
         {
             if(cWindowManager.instance.WindowOn && "ROULETTE" == cWindowManager.instance.Name)
             {
@@ -4764,14 +4764,14 @@ public class cNetworkClient : MonoBehaviour {
         m_NetworkCanUseDashAttack = packet.popBool();
         m_NetworkCanUseTaunt = packet.popBool();
         
-        NetworkReachability myInternetReachability = (NetworkReachability)packet.popInt();
+        NetworkReachability peerReachability = (NetworkReachability)packet.popInt();
         
         if(!m_Connected)
         {
             cGlobalManager.instance.SEND_FRAME_DELAY = 2;
             cGlobalManager.instance.SEND_DATA_NUM = 2;
         }
-        else if(myInternetReachability == NetworkReachability.ReachableViaCarrierDataNetwork 
+        else if(peerReachability == NetworkReachability.ReachableViaCarrierDataNetwork 
                 || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
         {
             cGlobalManager.instance.SEND_FRAME_DELAY = 2;
