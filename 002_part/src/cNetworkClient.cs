@@ -2590,7 +2590,7 @@ public class cNetworkClient : MonoBehaviour {
     void receive_JoinP2pServer()
     {
         cPacketP2P packet = new cPacketP2P();
-        packet.packetID = 1000;
+        packet.packetID = GlobalDefine.PACKET_ID_CONNECT_REQ;
         SendPacketP2P(packet);
     }
 
@@ -4417,7 +4417,7 @@ public class cNetworkClient : MonoBehaviour {
     void receive_ConnectReq()
     {    
         cPacketP2P packet = new cPacketP2P();
-        packet.packetID = 1001;
+        packet.packetID = GlobalDefine.PACKET_ID_CONNECT_RES;
         SendPacketP2PReliable(packet);
         
         m_NetworkReady = m_ClientReady = false;
@@ -4443,7 +4443,7 @@ public class cNetworkClient : MonoBehaviour {
     public void send_DisconnectP2P()
     {
         cPacketP2P packet = new cPacketP2P();
-        packet.packetID = 1002;
+        packet.packetID = GlobalDefine.PACKET_ID_DISCONNECT_REQ;
         SendPacketP2PReliable(packet);
         DisconnectP2P();
     }
@@ -4452,7 +4452,7 @@ public class cNetworkClient : MonoBehaviour {
     {
         m_ClientReady = ready;
         cPacketP2P packet = new cPacketP2P();
-        packet.packetID = 1003;
+        packet.packetID = GlobalDefine.PACKET_ID_READY;
         packet.push(ready);             
         SendPacketP2PReliable(packet);
     }
@@ -4460,7 +4460,7 @@ public class cNetworkClient : MonoBehaviour {
     public void send_StartGame()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1004;
+        packet.packetID = GlobalDefine.PACKET_ID_START_GAME;
         SetInitDataSendNum(m_PingAvg);
         packet.push(cGlobalManager.instance.INIT_SEND_NUM);
         
@@ -4483,7 +4483,7 @@ public class cNetworkClient : MonoBehaviour {
     {
         cPacketP2P packet = new cPacketP2P() ;
         
-        packet.packetID = 1005;
+        packet.packetID = GlobalDefine.PACKET_ID_MY_INFO;
         int gameVersion = 120;
         gameVersion += 10000 * PlayerPrefs.GetInt("OlympicMode", 0);
         packet.push(gameVersion);
@@ -4524,7 +4524,7 @@ public class cNetworkClient : MonoBehaviour {
     public void send_MyResultP2P()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1006;
+        packet.packetID = GlobalDefine.PACKET_ID_MY_RESULT;
         
         if(PlayerPrefs.GetInt("OlympicMode", 0) == 0)
         {
@@ -4560,21 +4560,21 @@ public class cNetworkClient : MonoBehaviour {
     public void send_ResultReady()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1007;
+        packet.packetID = GlobalDefine.PACKET_ID_RESULT_READY;
         SendPacketP2PReliable(packet);
     }
     
     public void send_ReqRematch()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1008;
+        packet.packetID = GlobalDefine.PACKET_ID_REQ_REMATCH;
         SendPacketP2PReliable(packet);
     }
     
     public void send_ResRematch()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1009;
+        packet.packetID = GlobalDefine.PACKET_ID_RES_REMATCH;
         SendPacketP2PReliable(packet);
         receive_ResRematch(packet);
     }
@@ -4582,21 +4582,21 @@ public class cNetworkClient : MonoBehaviour {
     public void send_RejRematch()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1010;
+        packet.packetID = GlobalDefine.PACKET_ID_REJ_REMATCH;
         SendPacketP2PReliable(packet);
     }
     
     public void send_CancelRematch()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1011;
+        packet.packetID = GlobalDefine.PACKET_ID_CANCEL_REMATCH;
         SendPacketP2PReliable(packet);
     }
     
     public void send_ForceDisconnect()
     {
         cPacketP2P packet = new cPacketP2P() ;
-        packet.packetID = 1016;
+        packet.packetID = GlobalDefine.PACKET_ID_FORCE_DISCONNECT;
         SendPacketP2PReliable(packet);
         DisconnectP2P();
     }
@@ -4605,7 +4605,7 @@ public class cNetworkClient : MonoBehaviour {
     {
         cPacketP2P packet = new cPacketP2P();
         
-        packet.packetID = 1019;
+        packet.packetID = GlobalDefine.PACKET_ID_MISSION_POWER_SPEED;
         packet.push(cClientInfo.instance.MissionPower);
         packet.push(cClientInfo.instance.MissionSpeed);
         
@@ -4616,7 +4616,7 @@ public class cNetworkClient : MonoBehaviour {
     {
         cPacketP2P packet = new cPacketP2P();
         
-        packet.packetID = 1020;
+        packet.packetID = GlobalDefine.PACKET_ID_PLAYER_ITEM_INFO;
         packet.push(cClientInfo.instance.ItemPowerPlus);
         packet.push(cClientInfo.instance.ItemPowerRatio);
         packet.push(cClientInfo.instance.ItemSpeedPlus);
@@ -4630,7 +4630,7 @@ public class cNetworkClient : MonoBehaviour {
     public void send_ChatState(bool writing)
     {
         cPacketP2P packet = new cPacketP2P();
-        packet.packetID = 1021;
+        packet.packetID = GlobalDefine.PACKET_ID_CHAT;
         packet.push(m_PeerType == PeerType.SERVER);
         packet.push(writing);
         SendPacketP2PReliable(packet);
