@@ -354,7 +354,7 @@ public class OnlineTests
 					Got.Enqueue(id);
 					if (1031 == id) RivalFrom = new string(f.ReadChars(f.ReadInt32()));
 					if (1006 == id) Send(1007, w => w.Write(3));					// ping test: its result
-					else if (1011 == id) SendP2P(1000, p => { });					// join the host: connect request
+					else if (1011 == id) SendP2P(GlobalDefine.PACKET_ID_CONNECT_REQ, p => { });					// join the host: connect request
 					else if (101 == id) OnP2P(new cPacketP2P(f.ReadBytes(f.ReadInt32())));
 				}
 			}
@@ -367,24 +367,24 @@ public class OnlineTests
 		{
 			switch (p.packetID)
 			{
-			case 1001:	// connected: as receive_ConnectRes does, joined, then item, player and mission info; then ready
+			case GlobalDefine.PACKET_ID_CONNECT_RES:	// connected: as receive_ConnectRes does, joined, then item, player and mission info; then ready
 				Send(1012, w => { });
-				SendP2P(1020, q => { q.push(0); q.push(1f); q.push(0); q.push(1f); q.push(false); q.push(0); q.push(0); });
-				SendP2P(1005, q =>
+				SendP2P(GlobalDefine.PACKET_ID_PLAYER_ITEM_INFO, q => { q.push(0); q.push(1f); q.push(0); q.push(1f); q.push(false); q.push(0); q.push(0); });
+				SendP2P(GlobalDefine.PACKET_ID_MY_INFO, q =>
 				{
 					q.push(120); q.push(0); q.push(m_Id); q.push(m_Name); q.push(1); q.push(0); q.push(0); q.push(0); q.push(0); q.push(0);
 					q.push(1); q.push(-1); q.push(true); q.push(true); q.push(false); q.push(2); q.push(0);
 				});
-				SendP2P(1019, q => { q.push(0); q.push(0); });
-				SendP2P(1003, q => q.push(true));
+				SendP2P(GlobalDefine.PACKET_ID_MISSION_POWER_SPEED, q => { q.push(0); q.push(0); });
+				SendP2P(GlobalDefine.PACKET_ID_READY, q => q.push(true));
 				break;
-			case 1005:	// the host's info: version, parts, unique id, then nickname
+			case GlobalDefine.PACKET_ID_MY_INFO:	// the host's info: version, parts, unique id, then nickname
 				p.popInt();
 				for (int n = p.popInt(); n > 0; n--) p.popInt();
 				p.popString();
 				HostName = p.popString();
 				break;
-			case 1004:	// start game
+			case GlobalDefine.PACKET_ID_START_GAME:	// start game
 				StartGames++;
 				break;
 			}
