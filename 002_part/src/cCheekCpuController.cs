@@ -183,10 +183,10 @@ public class cCheekCpuController : MonoBehaviour
         }
 
         // Set Cpu Type
-        int a = cGlobalManager.instance.getBabyWho(m_Player.Index);
+        int babyWho = cGlobalManager.instance.getBabyWho(m_Player.Index);
         // Each character index selects an action table and a move table. An index outside 0 to 5
         // leaves the field defaults: at_deffence, and mt_in as the enum's first value.
-        switch (a)
+        switch (babyWho)
         {
             case 0: // BN
                 m_ActionType = actionType_e.at_attack;

@@ -991,17 +991,17 @@ public class cCheekLoop : MonoBehaviour
 				// Draw weights are 80 center, 10 winner and 10 loser out of 100. Winning weights
 				// are 75/20/5 and losing weights are 90/5/5. Health is compared from the local
 				// player's side.
-				int _type = UnityEngine.Random.Range(0, 100);
+				int roll = UnityEngine.Random.Range(0, 100);
 				
 				// draw
 				if(m_LeftPlayer.getHealthRate() == m_RightPlayer.getHealthRate())
 				{
-					if(_type < draw_center)
+					if(roll < draw_center)
 					{
 						m_GameCameraType = 0;
 						m_CameraFrameLimit = UnityEngine.Random.Range(draw_center_min, draw_center_max);
 					}
-					else if(_type < draw_center + draw_winner)
+					else if(roll < draw_center + draw_winner)
 					{
 						m_GameCameraType = 1;
 						m_CameraFrameLimit = UnityEngine.Random.Range(draw_winner_min, draw_winner_max);
@@ -1017,12 +1017,12 @@ public class cCheekLoop : MonoBehaviour
 				        || (m_RightPlayer.getHealthRate() > m_LeftPlayer.getHealthRate() && m_ActiveUserIndex == 1)
 				        )
 				{
-					if(_type < win_center)
+					if(roll < win_center)
 					{
 						m_GameCameraType = 0;
 						m_CameraFrameLimit = UnityEngine.Random.Range(win_center_min, win_center_max);
 					}
-					else if(_type < win_center + win_winner)
+					else if(roll < win_center + win_winner)
 					{
 						if(m_ActiveUserIndex == 0)
 						{
@@ -1050,13 +1050,13 @@ public class cCheekLoop : MonoBehaviour
 				// lose
 				else
 				{
-					if(_type < lose_center)
+					if(roll < lose_center)
 					{
 						m_GameCameraType = 0;
 						m_CameraFrameLimit = UnityEngine.Random.Range(lose_center_min, lose_center_max);
 					}
 					// winner is player
-					else if(_type < lose_center + lose_winner)
+					else if(roll < lose_center + lose_winner)
 					{
 						if(m_ActiveUserIndex == 0)
 						{
@@ -1083,7 +1083,7 @@ public class cCheekLoop : MonoBehaviour
 					}
 				}
 				
-				if(_type < 77)
+				if(roll < 77)
 				{
 					m_GameCameraType = 0;
 				}

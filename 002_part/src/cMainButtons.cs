@@ -80,20 +80,20 @@ public class cMainButtons : MonoBehaviour {
 		// update baby button position when fitting
 		if( m_MakeCharRightAnimation.m_State == cGUIAnimation.aniState_e.as_in || 
 			m_MakeCharRightAnimation.m_State == cGUIAnimation.aniState_e.as_out ){
-			float gap = m_MakeCharRightAnimation.transform.position.x;
-			float gap2 = m_MakeCharRightAnimation.transform.position.y;
-			m_BabyBtn[0].SetPosition( new Vector2( Screen.width * gap + m_ItemPos.x, 
-													Screen.height * gap2 + m_ItemPos.y ) );
-			m_BabyBtn[1].SetPosition( new Vector2( Screen.width * gap + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*1.0f, 
-													Screen.height * gap2 + m_ItemPos.y ) );
-			m_BabyBtn[2].SetPosition( new Vector2( Screen.width * gap + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*2.0f, 
-													Screen.height * gap2 + m_ItemPos.y ) );
-			m_BabyBtn[3].SetPosition( new Vector2( Screen.width * gap + m_ItemPos.x, 
-													Screen.height * gap2 + m_ItemPos.y + (m_ItemBtnSize+m_ItemGapY)*1.0f ) );
-			m_BabyBtn[4].SetPosition( new Vector2( Screen.width * gap + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*1.0f, 
-													Screen.height * gap2 + m_ItemPos.y + (m_ItemBtnSize+m_ItemGapY)*1.0f ) );
-			m_BabyBtn[5].SetPosition( new Vector2( Screen.width * gap + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*2.0f, 
-													Screen.height * gap2 + m_ItemPos.y + (m_ItemBtnSize+m_ItemGapY)*1.0f ) );
+			float panelX = m_MakeCharRightAnimation.transform.position.x;
+			float panelY = m_MakeCharRightAnimation.transform.position.y;
+			m_BabyBtn[0].SetPosition( new Vector2( Screen.width * panelX + m_ItemPos.x, 
+													Screen.height * panelY + m_ItemPos.y ) );
+			m_BabyBtn[1].SetPosition( new Vector2( Screen.width * panelX + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*1.0f, 
+													Screen.height * panelY + m_ItemPos.y ) );
+			m_BabyBtn[2].SetPosition( new Vector2( Screen.width * panelX + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*2.0f, 
+													Screen.height * panelY + m_ItemPos.y ) );
+			m_BabyBtn[3].SetPosition( new Vector2( Screen.width * panelX + m_ItemPos.x, 
+													Screen.height * panelY + m_ItemPos.y + (m_ItemBtnSize+m_ItemGapY)*1.0f ) );
+			m_BabyBtn[4].SetPosition( new Vector2( Screen.width * panelX + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*1.0f, 
+													Screen.height * panelY + m_ItemPos.y + (m_ItemBtnSize+m_ItemGapY)*1.0f ) );
+			m_BabyBtn[5].SetPosition( new Vector2( Screen.width * panelX + m_ItemPos.x + (m_ItemBtnSize+m_ItemGapX)*2.0f, 
+													Screen.height * panelY + m_ItemPos.y + (m_ItemBtnSize+m_ItemGapY)*1.0f ) );
 		}
 	}
 

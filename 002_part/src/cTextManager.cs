@@ -11,7 +11,7 @@ public class cTextManager : MonoBehaviour
 {
 	private static cTextManager s_Instance;
 	const string FILENAME = "string";
-	const string DAT_EXTENSION = ".xml";
+	const string XML_EXTENSION = ".xml";
 
 	private string m_LanguageCode;
 	private Dictionary<int, string> m_StringData;
@@ -57,7 +57,7 @@ public class cTextManager : MonoBehaviour
 		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		// The file bytes come from a Java method on the current Android activity, so this only
 		// runs on Android.
-		byte[] xmlByte = activity.Call<byte[]>("getFileString", FILENAME + "_" + m_LanguageCode + DAT_EXTENSION);
+		byte[] xmlByte = activity.Call<byte[]>("getFileString", FILENAME + "_" + m_LanguageCode + XML_EXTENSION);
 		MemoryStream ms = new MemoryStream(xmlByte);       
 		XmlTextReader txtReader = new XmlTextReader(ms);  
 		// A null resolver keeps external entities and DTDs from being fetched while parsing.

@@ -364,10 +364,10 @@ public class xr_bCharControl : MonoBehaviour {
 				
 				// The floor's yaw is mapped to -180..180; a tilt over 2 degrees adds a matching
 				// sideways slide force.
-				float fcos = floor.localEulerAngles.y;
-				if(fcos > 180.0f) fcos = fcos - 360.0f;
-				if(Mathf.Abs(fcos) > 2.0f) {
-					slide_Force.x = fcos * 1.0f;
+				float floorYaw = floor.localEulerAngles.y;
+				if(floorYaw > 180.0f) floorYaw = floorYaw - 360.0f;
+				if(Mathf.Abs(floorYaw) > 2.0f) {
+					slide_Force.x = floorYaw * 1.0f;
 				}
 				else {
 					slide_Force.x = 0.0f;

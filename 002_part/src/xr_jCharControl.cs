@@ -84,19 +84,19 @@ public class xr_jCharControl : MonoBehaviour {
     if(xr_GameData.instance.pause) return;
     // Jump buttons are 70x70 boxes in a 480x320 input space. Y is flipped from 320 because the
     // centres are given bottom-up. The box for active user 1 sits on the opposite side.
-    Vector2 centerPointR = new Vector2(32f, 214f - 108f);
-    Vector2 centerPointL = new Vector2(448f, 214f - 108f);
-    Vector2 standardJumpSizeR = new Vector2(70f, 70f);
-    Vector2 standardJumpSizeL = new Vector2(70f, 70f);
+    Vector2 leftJumpCenter = new Vector2(32f, 214f - 108f);
+    Vector2 rightJumpCenter = new Vector2(448f, 214f - 108f);
+    Vector2 leftJumpSize = new Vector2(70f, 70f);
+    Vector2 rightJumpSize = new Vector2(70f, 70f);
     // These two corner rects are reserved for other buttons. While one of them is hit, a press
     // jumps at once instead of waiting for a swipe.
     cInputManager.InputState inputStateStandard = cInputManager.instance.GetInputStateMulti(new Rect(0f, 0f, 120f, 120f));
     cInputManager.InputState inputStateEvent = cInputManager.instance.GetInputStateMulti(new Rect(360f, 0f, 120f, 120f));
     cInputManager.InputState inputStateJump;
     if (cGlobalManager.instance.ActiveUserIndex == 1) {
-      inputStateJump = cInputManager.instance.GetInputStateMulti(new Rect(centerPointL.x - standardJumpSizeL.x / 2f, 320f - centerPointL.y - standardJumpSizeL.y / 2f, standardJumpSizeL.x, standardJumpSizeL.y));
+      inputStateJump = cInputManager.instance.GetInputStateMulti(new Rect(rightJumpCenter.x - rightJumpSize.x / 2f, 320f - rightJumpCenter.y - rightJumpSize.y / 2f, rightJumpSize.x, rightJumpSize.y));
     } else {
-      inputStateJump = cInputManager.instance.GetInputStateMulti(new Rect(centerPointR.x - standardJumpSizeR.x / 2f, 320f - centerPointR.y - standardJumpSizeR.y / 2f, standardJumpSizeR.x, standardJumpSizeR.y));
+      inputStateJump = cInputManager.instance.GetInputStateMulti(new Rect(leftJumpCenter.x - leftJumpSize.x / 2f, 320f - leftJumpCenter.y - leftJumpSize.y / 2f, leftJumpSize.x, leftJumpSize.y));
     }
     JUMPSTATE tempState;
     if (isLeft) {

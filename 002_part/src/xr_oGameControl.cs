@@ -319,11 +319,11 @@ public class xr_oGameControl : MonoBehaviour {
 		alphaFrame += 0.03f;
         smallOffset = new Vector2(0f, -75f );
 
-        Rect large = new Rect(Screen.width / 2 + smallOffset.x - smallSize.x / 2, Screen.height / 2 + smallOffset.y - smallSize.y / 2, smallSize.x, smallSize.y);
+        Rect smallIconRect = new Rect(Screen.width / 2 + smallOffset.x - smallSize.x / 2, Screen.height / 2 + smallOffset.y - smallSize.y / 2, smallSize.x, smallSize.y);
 
 		// The small icon blinks, shown for 30 FixedUpdate ticks and hidden for the next 30.
 		if (smallCnt / 30 % 2 == 0) {
-			Graphics.DrawTexture(large, smallIcon);
+			Graphics.DrawTexture(smallIconRect, smallIcon);
 		}
 
 		// 파워게이지 0.8
@@ -337,9 +337,9 @@ public class xr_oGameControl : MonoBehaviour {
 		else {
 			largeSize = new Vector2(180, 180);
 		}
-        Rect small = new Rect(Screen.width / 2 + largeOffset.x - largeSize.x / 2, Screen.height / 2 + largeOffset.y - largeSize.y / 2, largeSize.x, largeSize.y);
+        Rect largeIconRect = new Rect(Screen.width / 2 + largeOffset.x - largeSize.x / 2, Screen.height / 2 + largeOffset.y - largeSize.y / 2, largeSize.x, largeSize.y);
 		// The alpha is 1.25 - alphaFrame, so at 0.03 per repaint the large icon fades out after
 		// about 42 repaints.
-		Graphics.DrawTexture(small, largeIcon, new Rect(0f, 0f, 1f, 1f), 0, 0, 0, 0, new Color(1f, 1f, 1f, 1.25f - alphaFrame));
+		Graphics.DrawTexture(largeIconRect, largeIcon, new Rect(0f, 0f, 1f, 1f), 0, 0, 0, 0, new Color(1f, 1f, 1f, 1.25f - alphaFrame));
     }
 }
