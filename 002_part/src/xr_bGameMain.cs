@@ -147,18 +147,18 @@ public class xr_bGameMain : MonoBehaviour
 		if(cGlobalManager.instance.ActiveUserIndex != 2)
 			if (cGlobalManager.instance.MultiPlay == false)
 			{
-				string countryNPC = string.Empty;
+				string cpuName = string.Empty;
 				switch (cArcadeManager.instance.CpuBabyWho)
 				{
-					case babyWho_e.inHouseArcadeBigDigger:    countryNPC = "DOOGIE";  break;
-					case babyWho_e.inHouseArcadeClimber:    countryNPC = "MOMOKA";  break;
-					case babyWho_e.inHouseArcadeFootFighter:    countryNPC = "CAFLEO";   break;
-					case babyWho_e.inHouseArcadeJumper:    countryNPC = "ZAMBIE"; break;
-					case babyWho_e.inHouseArcadeSkater:    countryNPC = "PANPAN";  break;
-					case babyWho_e.inHouseArcadeMonkey:   countryNPC = "DONBURI"; break;
+					case babyWho_e.inHouseArcadeBigDigger:    cpuName = "DOOGIE";  break;
+					case babyWho_e.inHouseArcadeClimber:    cpuName = "MOMOKA";  break;
+					case babyWho_e.inHouseArcadeFootFighter:    cpuName = "CAFLEO";   break;
+					case babyWho_e.inHouseArcadeJumper:    cpuName = "ZAMBIE"; break;
+					case babyWho_e.inHouseArcadeSkater:    cpuName = "PANPAN";  break;
+					case babyWho_e.inHouseArcadeMonkey:   cpuName = "DONBURI"; break;
 				}
 
-				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_PARASAIL, cClientInfo.instance.UserID, countryNPC, cClientInfo.instance.Country, -1);
+				m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_PARASAIL, cClientInfo.instance.UserID, cpuName, cClientInfo.instance.Country, -1);
 			}
 			else
 			{
@@ -895,11 +895,11 @@ public class xr_bGameMain : MonoBehaviour
 
         frameCnt1 += Time.deltaTime;
 
-        float ran = 2.5f;
+        float resultDelay = 2.5f;
         if (xr_GameData.instance.win == RESULT.sRESULT_COMPLETED)
-            ran += 1.0f;
+            resultDelay += 1.0f;
 
-        if (frameCnt1 > ran)
+        if (frameCnt1 > resultDelay)
         {
             frameCnt1 = 0;
 

@@ -25,90 +25,90 @@ public class xr_rGameMain : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        bool flag = cClientInfo.instance.HasItem(ItemType.skill_auto_touch);
+        bool hasAutoTouch = cClientInfo.instance.HasItem(ItemType.skill_auto_touch);
         if (cGlobalManager.instance.ActiveUserIndex != 2)
         {
-            bool flag2 = false;
+            bool rivalHasAutoTouch = false;
             if (cGlobalManager.instance.MultiPlay)
             {
-                flag2 = (cNetworkClient.instance.m_NetworkSkillAutoTouchCnt > 0);
+                rivalHasAutoTouch = (cNetworkClient.instance.m_NetworkSkillAutoTouchCnt > 0);
             }
-            this.m_SPItem.settingItem(1, flag, flag2);
+            this.m_SPItem.settingItem(1, hasAutoTouch, rivalHasAutoTouch);
         }
         else
         {
-            this.m_SPItem.settingItem(1, flag, false);
+            this.m_SPItem.settingItem(1, hasAutoTouch, false);
         }
-        List<int> list = cClientInfo.instance.Equip[(int)cClientInfo.instance.BabyWho];
-        int num = cShopItem.instance.getBabyBasePower((int)cClientInfo.instance.BabyWho);
-        int num2 = cShopItem.instance.getBabyBaseSpeed((int)cClientInfo.instance.BabyWho);
-        cShopItem.pkgInfo_s packageInfo = cShopItem.instance.GetPackageInfo(cClientInfo.instance.PackageEquip[(int)cClientInfo.instance.BabyWho]);
+        List<int> list = cClientInfo.instance.Equip[cClientInfo.instance.BabyWho];
+        int power = cShopItem.instance.getBabyBasePower(cClientInfo.instance.BabyWho);
+        int speed = cShopItem.instance.getBabyBaseSpeed(cClientInfo.instance.BabyWho);
+        cShopItem.pkgInfo_s packageInfo = cShopItem.instance.GetPackageInfo(cClientInfo.instance.PackageEquip[cClientInfo.instance.BabyWho]);
         // An id of -1 means no package is equipped, so its bonus is skipped.
         if (packageInfo.id != -1)
         {
-            num += packageInfo.power;
-            num2 += packageInfo.speed;
+            power += packageInfo.power;
+            speed += packageInfo.speed;
         }
         for (int i = 0; i < list.Count; i++)
         {
-            cPartsInfo partsInfo = cShopItem.instance.GetPartsInfo((int)cClientInfo.instance.BabyWho, list[i]);
-            num += partsInfo.power;
-            num2 += partsInfo.speed;
+            cPartsInfo partsInfo = cShopItem.instance.GetPartsInfo(cClientInfo.instance.BabyWho, list[i]);
+            power += partsInfo.power;
+            speed += partsInfo.speed;
         }
-        num += cClientInfo.instance.MissionPower;
-        num2 += cClientInfo.instance.MissionSpeed;
-        num += cClientInfo.instance.ItemPowerPlus;
-        num2 += cClientInfo.instance.ItemSpeedPlus;
+        power += cClientInfo.instance.MissionPower;
+        speed += cClientInfo.instance.MissionSpeed;
+        power += cClientInfo.instance.ItemPowerPlus;
+        speed += cClientInfo.instance.ItemSpeedPlus;
         // The float cast truncates toward zero before the integer divide by 10, so small ratios
         // can lose up to just under one stat point twice.
-        num = (int)((float)num * cClientInfo.instance.ItemPowerRatio);
-        num2 = (int)((float)num2 * cClientInfo.instance.ItemSpeedRatio);
-        xr_GameData.instance.player.stPower = num / 10;
-        xr_GameData.instance.player.stSpeed = num2 / 10;
+        power = (int)((float)power * cClientInfo.instance.ItemPowerRatio);
+        speed = (int)((float)speed * cClientInfo.instance.ItemSpeedRatio);
+        xr_GameData.instance.player.stPower = power / 10;
+        xr_GameData.instance.player.stSpeed = speed / 10;
         if (!cGlobalManager.instance.MultiPlay)
         {
-            int num3 = cShopItem.instance.getBabyAIBasePower((int)cArcadeManager.instance.CpuBabyWho);
-            int num4 = cShopItem.instance.getBabyAIBaseSpeed((int)cArcadeManager.instance.CpuBabyWho);
+            int cpuPower = cShopItem.instance.getBabyAIBasePower((int)cArcadeManager.instance.CpuBabyWho);
+            int cpuSpeed = cShopItem.instance.getBabyAIBaseSpeed((int)cArcadeManager.instance.CpuBabyWho);
             // The CPU gets 10 stat points for each Rotation and is capped at 1000 before the
             // divide, so it never goes above 100.
-            num3 += cGlobalManager.instance.Rotation * 10;
-            num4 += cGlobalManager.instance.Rotation * 10;
-            if (num4 > 1000)
+            cpuPower += cGlobalManager.instance.Rotation * 10;
+            cpuSpeed += cGlobalManager.instance.Rotation * 10;
+            if (cpuSpeed > 1000)
             {
-                num4 = 1000;
+                cpuSpeed = 1000;
             }
-            if (num3 > 1000)
+            if (cpuPower > 1000)
             {
-                num3 = 1000;
+                cpuPower = 1000;
             }
-            xr_GameData.instance.npc.stPower = num3 / 10;
-            xr_GameData.instance.npc.stSpeed = num4 / 10;
+            xr_GameData.instance.npc.stPower = cpuPower / 10;
+            xr_GameData.instance.npc.stSpeed = cpuSpeed / 10;
         }
         else
         {
             List<int> networkEquip = cNetworkClient.instance.m_NetworkEquip;
-            int num5 = cShopItem.instance.getBabyBasePower((int)cNetworkClient.instance.m_NetworkBabyWho);
-            int num6 = cShopItem.instance.getBabyBaseSpeed((int)cNetworkClient.instance.m_NetworkBabyWho);
-            cShopItem.pkgInfo_s packageInfo2 = cShopItem.instance.GetPackageInfo(cNetworkClient.instance.m_NetworkPkgEquip);
-            if (packageInfo2.id != -1)
+            int rivalPower = cShopItem.instance.getBabyBasePower(cNetworkClient.instance.m_NetworkBabyWho);
+            int rivalSpeed = cShopItem.instance.getBabyBaseSpeed(cNetworkClient.instance.m_NetworkBabyWho);
+            cShopItem.pkgInfo_s rivalPackage = cShopItem.instance.GetPackageInfo(cNetworkClient.instance.m_NetworkPkgEquip);
+            if (rivalPackage.id != -1)
             {
-                num5 += packageInfo2.power;
-                num6 += packageInfo2.speed;
+                rivalPower += rivalPackage.power;
+                rivalSpeed += rivalPackage.speed;
             }
             for (int j = 0; j < networkEquip.Count; j++)
             {
-                cPartsInfo partsInfo2 = cShopItem.instance.GetPartsInfo((int)cNetworkClient.instance.m_NetworkBabyWho, networkEquip[j]);
-                num5 += partsInfo2.power;
-                num6 += partsInfo2.speed;
+                cPartsInfo rivalParts = cShopItem.instance.GetPartsInfo(cNetworkClient.instance.m_NetworkBabyWho, networkEquip[j]);
+                rivalPower += rivalParts.power;
+                rivalSpeed += rivalParts.speed;
             }
-            num5 += cNetworkClient.instance.m_NetworkMissionPower;
-            num6 += cNetworkClient.instance.m_NetworkMissionSpeed;
-            num5 += cNetworkClient.instance.m_NetworkItemPowerPlus;
-            num6 += cNetworkClient.instance.m_NetworkItemSpeedPlus;
-            num5 = (int)((float)num5 * cNetworkClient.instance.m_NetworkItemPowerRatio);
-            num6 = (int)((float)num6 * cNetworkClient.instance.m_NetworkItemSpeedRatio);
-            xr_GameData.instance.npc.stPower = num5 / 10;
-            xr_GameData.instance.npc.stSpeed = num6 / 10;
+            rivalPower += cNetworkClient.instance.m_NetworkMissionPower;
+            rivalSpeed += cNetworkClient.instance.m_NetworkMissionSpeed;
+            rivalPower += cNetworkClient.instance.m_NetworkItemPowerPlus;
+            rivalSpeed += cNetworkClient.instance.m_NetworkItemSpeedPlus;
+            rivalPower = (int)((float)rivalPower * cNetworkClient.instance.m_NetworkItemPowerRatio);
+            rivalSpeed = (int)((float)rivalSpeed * cNetworkClient.instance.m_NetworkItemSpeedRatio);
+            xr_GameData.instance.npc.stPower = rivalPower / 10;
+            xr_GameData.instance.npc.stSpeed = rivalSpeed / 10;
         }
         if (cGlobalManager.instance.ActiveUserIndex != 2)
         {
@@ -127,31 +127,31 @@ public class xr_rGameMain : MonoBehaviour
             {
                 // Only the six babyWho_e values listed get a display name. Any other CPU baby
                 // leaves the name empty.
-                string empty = string.Empty;
+                string cpuName = string.Empty;
 
 				switch (cArcadeManager.instance.CpuBabyWho)
 				{
 				case babyWho_e.inHouseArcadeBigDigger:
-					empty = "DOOGIE";
+					cpuName = "DOOGIE";
 					break;
 				case babyWho_e.inHouseArcadeMonkey:
-					empty = "DONBURI";
+					cpuName = "DONBURI";
 					break;
 				case babyWho_e.inHouseArcadeClimber:
-					empty = "MOMOKA";
+					cpuName = "MOMOKA";
 					break;
 				case babyWho_e.inHouseArcadeFootFighter:
-					empty = "CAFLEO";
+					cpuName = "CAFLEO";
 					break;
 				case babyWho_e.inHouseArcadeJumper:
-					empty = "ZAMBIE";
+					cpuName = "ZAMBIE";
 					break;
 				case babyWho_e.inHouseArcadeSkater:
-					empty = "PANPAN";
+					cpuName = "PANPAN";
 					break;
 				}
 
-                this.m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_RHINO, cClientInfo.instance.UserID, empty, cClientInfo.instance.Country, -1);
+                this.m_IntroUI.Init(false, cClientInfo.instance.SportsCurStage, gameID_e.eID_RHINO, cClientInfo.instance.UserID, cpuName, cClientInfo.instance.Country, -1);
             }
         }
         xr_GameData.instance.mainTimer = 0f;
@@ -1202,26 +1202,26 @@ public class xr_rGameMain : MonoBehaviour
                     // Earlier games reset the ready state and exchange slots for the next scene.
                     if (xr_OlympicOrder.instance.sceneOrderCurr == 3)
                     {
-                        int state = 0;
+                        int dummyResult = 0;
                         switch (cGlobalManager.instance.getSportsMatchResult())
                         {
                             case MatchResult.Lose:
                                 {
-                                    state = 1;
+                                    dummyResult = 1;
                                     break;
                                 }
                             case MatchResult.Draw:
                                 {
-                                    state = 2;
+                                    dummyResult = 2;
                                     break;
                                 }
                             default:
                                 {
-                                    state = 0;
+                                    dummyResult = 0;
                                     break;
                                 }
                         }
-                        cNetworkClient.instance.send_ReqDummyResut(state, cDummyManager.instance.getSportsMatchPoint());
+                        cNetworkClient.instance.send_ReqDummyResut(dummyResult, cDummyManager.instance.getSportsMatchPoint());
                     }
                 }
                 cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_RHINO;
