@@ -103,7 +103,7 @@ public partial class cStageButtons : MonoBehaviour {
 					// Two passes are needed because the number is right-aligned. The first pass
 					// sums the digit glyph widths, and the second draws from x + 51 - totalWidth.
 					int totalWidth = 0;
-					int thirdWidth = 0;
+					int drawnWidth = 0;
 					int number;
 					for (int j = 0; j < length; j++)
 					{
@@ -115,10 +115,10 @@ public partial class cStageButtons : MonoBehaviour {
 					for (int j = 0; j < length; j++)
 					{
 						number = (itemQuantity / (int)Mathf.Pow(10, (length - j - 1))) % 10;
-						// thirdWidth is the width already drawn, so each glyph starts where the
+						// drawnWidth is the width already drawn, so each glyph starts where the
 						// previous one ended and the last one ends at x + 51.
-						GUI.DrawTexture(new Rect(m_ItemPos.x + (m_ItemBtnSize + m_ItemGapX) * tempColumn + 51 - totalWidth + thirdWidth, m_ItemPos.y + (m_ItemBtnSize + m_ItemGapY) * tempRow + 40, m_ItemInfoUI.m_WhiteText[number].width, m_ItemInfoUI.m_WhiteText[number].height), m_ItemInfoUI.m_WhiteText[number]);
-						thirdWidth += m_ItemInfoUI.m_WhiteText[number].width;
+						GUI.DrawTexture(new Rect(m_ItemPos.x + (m_ItemBtnSize + m_ItemGapX) * tempColumn + 51 - totalWidth + drawnWidth, m_ItemPos.y + (m_ItemBtnSize + m_ItemGapY) * tempRow + 40, m_ItemInfoUI.m_WhiteText[number].width, m_ItemInfoUI.m_WhiteText[number].height), m_ItemInfoUI.m_WhiteText[number]);
+						drawnWidth += m_ItemInfoUI.m_WhiteText[number].width;
 					}
 				}
 			}
@@ -652,12 +652,12 @@ public partial class cStageButtons : MonoBehaviour {
 			if (state.Hit)
 			{
 				// Converts the touch into content coordinates by adding back the scroll offset.
-				Vector2 test = new Vector2(state.Position.x, state.Position.y - m_MatchUpScrollPosition.y);
+				Vector2 scrolledTouchPos = new Vector2(state.Position.x, state.Position.y - m_MatchUpScrollPosition.y);
 
 				for(int i = 0, count = cNetworkClient.instance.m_FriendList.Count; i < count; ++i)
 				{
 					// m_MatchUpButtons must have at least as many entries as the friend list.
-					m_MatchUpButtons[i].process(test, state.State, state.Down, state.Up);
+					m_MatchUpButtons[i].process(scrolledTouchPos, state.State, state.Down, state.Up);
 					if (m_MatchUpButtons[i].ButtonUp)
 					{
 						// The "HELP_RIVAL" flag is written the first time any friend row is used.

@@ -135,7 +135,7 @@ internal class cUIMissionRewardWindow : cUIOKWindow
 		GUI.DrawTexture(new Rect(m_Rect.x - 36, m_Rect.y + 45, 72, 13), m_MissionBonusGiftTexture);
 
 		Texture2D	texture;
-		float extend = 0f;
+		float iconOffsetX = 0f;
 
 		GUI.skin.label.font = m_RewardFont;
 		GUI.skin.label.alignment = TextAnchor.UpperCenter;
@@ -146,24 +146,24 @@ internal class cUIMissionRewardWindow : cUIOKWindow
 			str = cTextManager.instance.GetString((gameString_e)SKILL_NAME_DASH);
 			// The icon offset differs per skill, presumably so the icon clears the start of the
 			// label text next to it.
-			extend = 35;
-			GUI.DrawTexture(new Rect(m_Rect.x - extend, m_Rect.y + 65, 26, 26), texture);
+			iconOffsetX = 35;
+			GUI.DrawTexture(new Rect(m_Rect.x - iconOffsetX, m_Rect.y + 65, 26, 26), texture);
 			GUI.Label(new Rect(m_Rect.x - 120 + 15, m_Rect.y + 68, 240, 30), str);
 		}
 		else if(cMissionManager.instance.m_Mission[m_MissionId].Reward == -2)
 		{
 			texture = cResourcesManager.getMissionDashAttackTexture();
 			str = cTextManager.instance.GetString((gameString_e)SKILL_NAME_DASH_ATTACK);
-			extend = 55;
-			GUI.DrawTexture(new Rect(m_Rect.x - extend, m_Rect.y + 65, 26, 26), texture);
+			iconOffsetX = 55;
+			GUI.DrawTexture(new Rect(m_Rect.x - iconOffsetX, m_Rect.y + 65, 26, 26), texture);
 			GUI.Label(new Rect(m_Rect.x - 120 + 15, m_Rect.y + 68, 240, 30), str);
 		}
 		else if(cMissionManager.instance.m_Mission[m_MissionId].Reward == -3)
 		{
 			texture = cResourcesManager.getMissionTauntTexture();
 			str = cTextManager.instance.GetString((gameString_e)SKILL_NAME_TAUNT);
-			extend = 40;
-			GUI.DrawTexture(new Rect(m_Rect.x - extend, m_Rect.y + 65, 26, 26), texture);
+			iconOffsetX = 40;
+			GUI.DrawTexture(new Rect(m_Rect.x - iconOffsetX, m_Rect.y + 65, 26, 26), texture);
 			GUI.Label(new Rect(m_Rect.x - 120 + 15, m_Rect.y + 68, 240, 30), str);
 		}
 		else if(0 < cMissionManager.instance.m_Mission[m_MissionId].Reward)
@@ -171,37 +171,37 @@ internal class cUIMissionRewardWindow : cUIOKWindow
 			// Digit count of a positive reward, for example 1500 gives floor(3.17) + 1 = 4.
 			int	numbers = (int) Mathf.Log10(cMissionManager.instance.m_Mission[m_MissionId].Reward) + 1;
 
-			int	device = 0;
+			int	digit = 0;
 
 			float	width = 0;
-			float	extend2 = 0;
+			float	drawnWidth = 0;
 
 			// The first pass only measures the total width so the icon and digits can be centred.
 			// Each digit overlaps the next by 2 px, and the icon adds 1 px.
 			width += cResourcesManager.getConTexture().width + 1;	// con
 			for(int i = 0; i < numbers; i ++)						// reward
 			{
-				device = cMissionManager.instance.m_Mission[m_MissionId].Reward / (int) Mathf.Pow(10, i) % 10;
-				width += cResourcesManager.getConNumTextures(device).width - 2;
+				digit = cMissionManager.instance.m_Mission[m_MissionId].Reward / (int) Mathf.Pow(10, i) % 10;
+				width += cResourcesManager.getConNumTextures(digit).width - 2;
 			}
 			width *= 0.5f;
 
-			GUI.DrawTexture(new Rect( m_Rect.x - width + extend2,
+			GUI.DrawTexture(new Rect( m_Rect.x - width + drawnWidth,
 									m_Rect.y + 68,
 									cResourcesManager.getConTexture().width,
 									cResourcesManager.getConTexture().height), cResourcesManager.getConTexture());
-			extend2 += cResourcesManager.getConTexture().width;
+			drawnWidth += cResourcesManager.getConTexture().width;
 
 			for(int i = 0; i < numbers; i ++)
 			{
 				// Digits are taken most significant first, for example 1500 / 10^3 % 10 = 1.
-				device = cMissionManager.instance.m_Mission[m_MissionId].Reward / (int) Mathf.Pow(10, numbers - i - 1) % 10;
+				digit = cMissionManager.instance.m_Mission[m_MissionId].Reward / (int) Mathf.Pow(10, numbers - i - 1) % 10;
 
-				GUI.DrawTexture( new Rect(	m_Rect.x - width + extend2,
+				GUI.DrawTexture( new Rect(	m_Rect.x - width + drawnWidth,
 											m_Rect.y + 68,
-											cResourcesManager.getConNumTextures(device).width,
-											cResourcesManager.getConNumTextures(device).height), cResourcesManager.getConNumTextures(device) );
-				extend2 += cResourcesManager.getConNumTextures(device).width - 2;
+											cResourcesManager.getConNumTextures(digit).width,
+											cResourcesManager.getConNumTextures(digit).height), cResourcesManager.getConNumTextures(digit) );
+				drawnWidth += cResourcesManager.getConNumTextures(digit).width - 2;
 			}
 		}
 		else if(-20000 > cMissionManager.instance.m_Mission[m_MissionId].Reward)

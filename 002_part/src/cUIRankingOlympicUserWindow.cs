@@ -231,89 +231,89 @@ public class cUIRankingOlympicUserWindow : cUIWindow
 
 		GUI.DrawTexture(new Rect(m_Rect.x - 10, m_Rect.y - 105, 180, 2), m_LineTexture);
 
-		float yRate = m_Rect.y - 105;
-		yRate += 12.0f;
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_PointTexture.width, 14), m_PointTexture);
-		GUI.Label(new Rect(m_Rect.x + 45, yRate - 5.0f, 100, 20), m_Point.ToString());
-		yRate += 24.0f;
+		float addY = m_Rect.y - 105;
+		addY += 12.0f;
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_PointTexture.width, 14), m_PointTexture);
+		GUI.Label(new Rect(m_Rect.x + 45, addY - 5.0f, 100, 20), m_Point.ToString());
+		addY += 24.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, 180, 2), m_LineTexture);
-		yRate += 9.0f;
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, 180, 2), m_LineTexture);
+		addY += 9.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_MatchupRankTexture.width, 14), m_MatchupRankTexture);
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_MatchupRankTexture.width, 14), m_MatchupRankTexture);
 		// A rank of 0 or below has no standing and shows the localized "none" string in
 		// m_NoneFont.
 		if (m_MatchupRank > 0)
         {
-			GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f, 100, 20), m_MatchupRank.ToString());
+			GUI.Label(new Rect(m_Rect.x + 90, addY - 5.0f, 100, 20), m_MatchupRank.ToString());
         }
         else
         {
 			GUI.skin.label.font = m_NoneFont;
             // In English the "none" text is nudged down 2px.
             if (cDeviceManager.Language == LanguageType.English)
-                GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f + 2.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
+                GUI.Label(new Rect(m_Rect.x + 90, addY - 5.0f + 2.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
             else
-			    GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
+			    GUI.Label(new Rect(m_Rect.x + 90, addY - 5.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
 			GUI.skin.label.font = m_NameFont;
         }
-        yRate += 19.0f;
+        addY += 19.0f;
 
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_WinTexture.width, 14), m_WinTexture);
-		GUI.Label(new Rect(m_Rect.x + 45, yRate - 5.0f, 100, 20), m_Win.ToString() + "/" + m_TotalCount.ToString());
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_WinTexture.width, 14), m_WinTexture);
+		GUI.Label(new Rect(m_Rect.x + 45, addY - 5.0f, 100, 20), m_Win.ToString() + "/" + m_TotalCount.ToString());
 		// The zero-games case avoids dividing by zero.
 		if (m_TotalCount == 0)
-			GUI.Label(new Rect(m_Rect.x + 130, yRate - 5.0f, 100, 20), "0%");
+			GUI.Label(new Rect(m_Rect.x + 130, addY - 5.0f, 100, 20), "0%");
 		else
-			GUI.Label(new Rect(m_Rect.x + 130, yRate - 5.0f, 100, 20), ((int)((float)m_Win / (float)m_TotalCount * 100)).ToString() + "%");
-		yRate += 21.0f;
+			GUI.Label(new Rect(m_Rect.x + 130, addY - 5.0f, 100, 20), ((int)((float)m_Win / (float)m_TotalCount * 100)).ToString() + "%");
+		addY += 21.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, 180, 2), m_LineTexture);
-		yRate += 9.0f;
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, 180, 2), m_LineTexture);
+		addY += 9.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_ArcadeRankTexture.width, 14), m_ArcadeRankTexture);
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_ArcadeRankTexture.width, 14), m_ArcadeRankTexture);
 		if (m_ArcadeRank > 0)
         {
-			GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f, 100, 20), m_ArcadeRank.ToString());
+			GUI.Label(new Rect(m_Rect.x + 90, addY - 5.0f, 100, 20), m_ArcadeRank.ToString());
         }
         else
         {
 			GUI.skin.label.font = m_NoneFont;
             if (cDeviceManager.Language == LanguageType.English)
-                GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f + 2.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
+                GUI.Label(new Rect(m_Rect.x + 90, addY - 5.0f + 2.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
             else
-			    GUI.Label(new Rect(m_Rect.x + 90, yRate - 5.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
+			    GUI.Label(new Rect(m_Rect.x + 90, addY - 5.0f, 100, 20), cTextManager.instance.GetString(gameString_e.none));
 			GUI.skin.label.font = m_NameFont;
         }
-        yRate += 19.0f;
+        addY += 19.0f;
 
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_RoundTexture.width, 14), m_RoundTexture);
-		GUI.Label(new Rect(m_Rect.x + 45, yRate - 5.0f, 100, 20), m_Round.ToString());
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_RoundTexture.width, 14), m_RoundTexture);
+		GUI.Label(new Rect(m_Rect.x + 45, addY - 5.0f, 100, 20), m_Round.ToString());
 
-		yRate += 21.0f;
+		addY += 21.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, 180, 2), m_LineTexture);
-		yRate += 5.0f;
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, 180, 2), m_LineTexture);
+		addY += 5.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, 135, 22), m_CurGameTexture);
-		yRate += 27.0f;
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, 37, 14), m_RankTexture);
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, 135, 22), m_CurGameTexture);
+		addY += 27.0f;
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, 37, 14), m_RankTexture);
 		GUI.skin.label.font = m_CurGameRankFont;
-		GUI.Label(new Rect(m_Rect.x + 45, yRate - m_CurGameYOffset, 100, 20), m_CurGameRank);
+		GUI.Label(new Rect(m_Rect.x + 45, addY - m_CurGameYOffset, 100, 20), m_CurGameRank);
 		GUI.skin.label.font = m_NameFont;
 
-		yRate += 19.0f;
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_CurGamePointTexture.width, m_CurGamePointTexture.height), m_CurGamePointTexture);
-		GUI.Label(new Rect(m_Rect.x + 45, yRate - 5.0f, 100, 20), m_CurGamePoint);
+		addY += 19.0f;
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_CurGamePointTexture.width, m_CurGamePointTexture.height), m_CurGamePointTexture);
+		GUI.Label(new Rect(m_Rect.x + 45, addY - 5.0f, 100, 20), m_CurGamePoint);
 		
-		yRate += 21.0f;
+		addY += 21.0f;
 		m_ArrowBtn.Draw();
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, 180, 2), m_LineTexture);
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, 180, 2), m_LineTexture);
 
-		yRate += 12.0f;
+		addY += 12.0f;
 		
-		GUI.DrawTexture(new Rect(m_Rect.x - 10, yRate, m_ConnectTexture.width, 14), m_ConnectTexture);
+		GUI.DrawTexture(new Rect(m_Rect.x - 10, addY, m_ConnectTexture.width, 14), m_ConnectTexture);
 		Texture2D stateTexture;
 		
 		// Any state other than 0 or 1 shows Play.
@@ -330,7 +330,7 @@ public class cUIRankingOlympicUserWindow : cUIWindow
 			stateTexture = m_PlayTexture;
 		}
 		
-		GUI.DrawTexture(new Rect(m_Rect.x + 50, yRate - 2, 51, 19), stateTexture);
+		GUI.DrawTexture(new Rect(m_Rect.x + 50, addY - 2, 51, 19), stateTexture);
 
 		float imageSize = 220.0f;
 		// The value is used as a vertical offset. With both head flags set it drops to 175, which
