@@ -1163,17 +1163,17 @@ public class cNetworkClient : MonoBehaviour {
         }
         
         m_Writer.Write(1005u);      
-        int intipLen = m_ReceivedIP.Length;
-        byte[] intipString = Encoding.Default.GetBytes(m_ReceivedIP);
-        int extipLen = m_InternalIP.Length;
-        byte[] extipString = Encoding.Default.GetBytes(m_InternalIP);
+        int receivedIpLen = m_ReceivedIP.Length;
+        byte[] receivedIpString = Encoding.Default.GetBytes(m_ReceivedIP);
+        int internalIpLen = m_InternalIP.Length;
+        byte[] internalIpString = Encoding.Default.GetBytes(m_InternalIP);
         
-        m_Writer.Write(4 + intipLen + 2 + 4 + extipLen + 2 + 4);
-        m_Writer.Write(intipLen);
-        m_Writer.Write(intipString, 0, intipLen);
+        m_Writer.Write(4 + receivedIpLen + 2 + 4 + internalIpLen + 2 + 4);
+        m_Writer.Write(receivedIpLen);
+        m_Writer.Write(receivedIpString, 0, receivedIpLen);
         m_Writer.Write(m_ReceivedPort);
-        m_Writer.Write(extipLen);
-        m_Writer.Write(extipString, 0, extipLen);
+        m_Writer.Write(internalIpLen);
+        m_Writer.Write(internalIpString, 0, internalIpLen);
         m_Writer.Write(m_InternalPort);
         m_Writer.Write((int)m_QuickMatchType);
         m_Writer.Flush();
@@ -1363,21 +1363,21 @@ public class cNetworkClient : MonoBehaviour {
         
         m_Writer.Write(1030u);        
         int friendLen = friendName.Length;
-        int intipLen = m_ReceivedIP.Length;
-        int extipLen = m_InternalIP.Length;
+        int receivedIpLen = m_ReceivedIP.Length;
+        int internalIpLen = m_InternalIP.Length;
         
-        m_Writer.Write(4 + friendLen + 4 + intipLen + 2 + 4 + extipLen + 2);
+        m_Writer.Write(4 + friendLen + 4 + receivedIpLen + 2 + 4 + internalIpLen + 2);
         byte[] strBytes = Encoding.Default.GetBytes(friendName);
         m_Writer.Write(friendLen);
         m_Writer.Write(strBytes, 0, friendLen);
         strBytes = Encoding.Default.GetBytes(m_ReceivedIP);
-        m_Writer.Write(intipLen);
-        m_Writer.Write(strBytes, 0, intipLen);
+        m_Writer.Write(receivedIpLen);
+        m_Writer.Write(strBytes, 0, receivedIpLen);
         m_Writer.Write(m_ReceivedPort);
         
         strBytes = Encoding.Default.GetBytes(m_InternalIP);
-        m_Writer.Write(extipLen);
-        m_Writer.Write(strBytes, 0, extipLen);
+        m_Writer.Write(internalIpLen);
+        m_Writer.Write(strBytes, 0, internalIpLen);
         m_Writer.Write(m_InternalPort);
         m_Writer.Flush();
     }
@@ -1390,18 +1390,18 @@ public class cNetworkClient : MonoBehaviour {
         }
         
         m_Writer.Write(1032u);
-        int intipLen = m_ReceivedIP.Length;
-        int extipLen = m_InternalIP.Length;
+        int receivedIpLen = m_ReceivedIP.Length;
+        int internalIpLen = m_InternalIP.Length;
         
-        m_Writer.Write(4 + intipLen + 2 + 4 + extipLen + 2);
+        m_Writer.Write(4 + receivedIpLen + 2 + 4 + internalIpLen + 2);
         byte[] strBytes = Encoding.Default.GetBytes(m_ReceivedIP);
-        m_Writer.Write(intipLen);
-        m_Writer.Write(strBytes, 0, intipLen);
+        m_Writer.Write(receivedIpLen);
+        m_Writer.Write(strBytes, 0, receivedIpLen);
         m_Writer.Write(m_ReceivedPort);
         
         strBytes = Encoding.Default.GetBytes(m_InternalIP);
-        m_Writer.Write(extipLen);
-        m_Writer.Write(strBytes, 0, extipLen);
+        m_Writer.Write(internalIpLen);
+        m_Writer.Write(strBytes, 0, internalIpLen);
         m_Writer.Write(m_InternalPort);
         m_Writer.Flush();
     }
