@@ -32,13 +32,11 @@ public class FPS : MonoBehaviour
 	public virtual void Update()
 	{
 		// Reapplied every frame, so the text follows screen resizes.
-		int num = Screen.width - 180;
 		Vector2 pixelOffset = GetComponent<GUIText>().pixelOffset;
-		pixelOffset.x = num;
+		pixelOffset.x = Screen.width - 180;
 		GetComponent<GUIText>().pixelOffset = pixelOffset;
-		num = 20;
 		Vector2 pixelOffset2 = GetComponent<GUIText>().pixelOffset;
-		pixelOffset2.y = num;
+		pixelOffset2.y = 20;
 		GetComponent<GUIText>().pixelOffset = pixelOffset2;
 		timeleft -= Time.deltaTime;
 		// Adds this frame's rate scaled by timeScale; deltaTime 0.02 at timeScale 1 adds 50, so

@@ -160,7 +160,7 @@ public class cCheekControlUI : MonoBehaviour {
                     if (cGlobalManager.instance.HALF_FRAME) {
                         // For example, frame 10 with HALF_FRAME gives 10/2+1 = 6, so
                         // SEND_FRAME_DELAY counts sampled frames.
-                        frameCal = (int)(m_FrameCnt / 2) + 1;
+                        frameCal = m_FrameCnt / 2 + 1;
                     }
                     if (0 == (frameCal % cGlobalManager.instance.SEND_FRAME_DELAY)) {
                         cCheekNetworkManager.instance.send_KeyState(m_KeyArray, mineP, true);

@@ -310,7 +310,7 @@ public class cCheekLoop : MonoBehaviour
 		{
 			// The door exists only on stage 0. Every later use is guarded by a null check on
 			// m_Door.
-			m_Door = (GameObject)GameObject.Instantiate((GameObject)m_DoorPrefab);
+			m_Door = (GameObject)GameObject.Instantiate(m_DoorPrefab);
 			m_DoorMat = m_Door.GetComponent<Renderer>().material;
 		}
 		

@@ -78,8 +78,8 @@ public class cClientInfoUI : MonoBehaviour
 		int cipher, num;
 		// Splits the stat into hundreds, tens and units; leading zeros are skipped, e.g. 7 draws
 		// only "7" and 105 draws "1","0","5".
-		cipher = (int)(m_Power / 100) % 10;
-		num = (int)(m_Power / 10) % 10;
+		cipher = m_Power / 100 % 10;
+		num = m_Power / 10 % 10;
 		int num2 = m_Power % 10;
 		
 		float drawSum = 0;
@@ -116,8 +116,8 @@ public class cClientInfoUI : MonoBehaviour
 			m_WhiteText[num2]);
 		
 		
-		cipher = (int)(m_Speed / 100) % 10;
-		num = (int)(m_Speed / 10) % 10;
+		cipher = m_Speed / 100 % 10;
+		num = m_Speed / 10 % 10;
 		num2 = m_Speed % 10;
 		
 		drawSum = 0;

@@ -203,11 +203,11 @@ public class cGlobalManager : MonoBehaviour {
 		if(PlayerPrefs.GetInt("OlympicMode", 0) == 0)
 		{
 			m_CurScore = cClientInfo.instance.CurScore;		
-			m_Stage = (int)cClientInfo.instance.CurStage;
+			m_Stage = cClientInfo.instance.CurStage;
 		}
 		else
 		{
-			m_Stage = (int)cClientInfo.instance.SportsCurStage;
+			m_Stage = cClientInfo.instance.SportsCurStage;
 		}
 
 		// Stage bands 1-3, 4-7 and 8-12 map to rotations 1, 2 and 3; the stage read above decides
@@ -248,7 +248,7 @@ public class cGlobalManager : MonoBehaviour {
 		if(m_ActualMode)
 		{
 			m_CurScore = cClientInfo.instance.TrainingCurScore;		
-			m_Stage = (int)cClientInfo.instance.TrainingCurStage;
+			m_Stage = cClientInfo.instance.TrainingCurStage;
 
 			// The training object must be chosen first because the map roll below switches on
 			// m_TrainingObjIndex.

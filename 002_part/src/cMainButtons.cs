@@ -1156,12 +1156,12 @@ public class cMainButtons : MonoBehaviour {
 		CobDebug.Log("CashpointProcessChargeBaby res : " + res);
 		
 		if( res == 1 ) {
-			cClientInfo.ChargeData cData = (cClientInfo.ChargeData)m_TempChargeList[ 0 ];
+			cClientInfo.ChargeData cData = m_TempChargeList[ 0 ];
 			cClientInfo.instance.ChargeList.Remove( cData );
 			m_TempChargeList.RemoveAt( 0 );
 			cClientInfo.instance.WriteChargeFile();
 		} else if( res == -1 || res == -2 ) {
-			cClientInfo.ChargeData cData = (cClientInfo.ChargeData)m_TempChargeList[ 0 ];
+			cClientInfo.ChargeData cData = m_TempChargeList[ 0 ];
 			cClientInfo.instance.ChargeList.Remove( cData );
 			cClientInfo.instance.ChargeList.Add( cData );
 			m_TempChargeList.RemoveAt( 0 );
@@ -1173,7 +1173,7 @@ public class cMainButtons : MonoBehaviour {
 			cNetworkClient.instance.cashpointCharge += CashpointProcessChargeNewBaby;
 			cNetworkClient.instance.send_ReqCashPointCharge( cShopItem.instance.getBabyCashPrice((int)m_CurBaby), (int)m_CurBaby, 0, 1 );
 		} else {
-			cClientInfo.ChargeData cData = (cClientInfo.ChargeData)m_TempChargeList[ 0 ];
+			cClientInfo.ChargeData cData = m_TempChargeList[ 0 ];
 			cNetworkClient.instance.cashpointCharge -= CashpointProcessChargeBaby;
 			cNetworkClient.instance.cashpointCharge += CashpointProcessChargeBaby;
 			cNetworkClient.instance.send_ReqCashPointCharge( cData.Price, (int)cData.Type, cData.ChargeValue, 2 );

@@ -161,8 +161,8 @@ public class cMissionManager : MonoBehaviour
 				// Completion counts the missions found earlier in this pass, so its share depends
 				// on its place in the array. With 40 missions, 10 cleared and 2 new, the share is
 				// 30 percent.
-				int clearnum = (int)(cClientInfo.instance.ClearMission.Count 
-					                 			+ missionList.Count);
+				int clearnum = cClientInfo.instance.ClearMission.Count 
+					                 			+ missionList.Count;
 				int per = (int)((100*(float)clearnum)/(float)m_Mission.Length);
 				if(per >= m_Mission[i].Condition)
 				{

@@ -4512,7 +4512,7 @@ public class cNetworkClient : MonoBehaviour {
             packet.push(cClientInfo.instance.SportsLoseCount);
         }
         packet.push(cClientInfo.instance.BabyWho);
-        packet.push(cClientInfo.instance.PackageEquip[(int)cClientInfo.instance.BabyWho]);
+        packet.push(cClientInfo.instance.PackageEquip[cClientInfo.instance.BabyWho]);
         packet.push(cClientInfo.instance.CanUseDash);
         packet.push(cClientInfo.instance.CanUseDashAttack);
         packet.push(cClientInfo.instance.CanUseTaunt);
@@ -5076,8 +5076,8 @@ public class cNetworkClient : MonoBehaviour {
         {
             byte[] data = packet.GetWholePacket();
             m_Writer.Write(100u);
-            m_Writer.Write((int)(data.Length + 4));
-            m_Writer.Write((int)(data.Length));
+            m_Writer.Write(data.Length + 4);
+            m_Writer.Write(data.Length);
             m_Writer.Write(data);
             m_Writer.Flush();
         }

@@ -138,8 +138,7 @@ public class cSceneManager : MonoBehaviour
 			// then waits just over 0.15 s before switching, e.g. at 60 fps about ten frames.
 			if( string.Empty != this.m_LoadLevelName && this.m_Camera.FadeEnd )
 			{
-				float deltaTime = Time.deltaTime;
-				this.m_FadeEndTime += deltaTime;
+				this.m_FadeEndTime += Time.deltaTime;
 				if( 0.15f < this.m_FadeEndTime )
 				{
 					// シーン遷移する場合

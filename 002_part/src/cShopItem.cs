@@ -209,7 +209,7 @@ public class cShopItem : MonoBehaviour {
 		else if (itemInfo.ItemType == ItemType.charge_medal &&
 			itemId == 12005 && cClientInfo.isKoreanVersion())
 		{
-			return (Texture2D)Resources.Load(((int)(itemId+1)).ToString(), typeof(Texture2D));	
+			return (Texture2D)Resources.Load((itemId+1).ToString(), typeof(Texture2D));	
 		}
 		return (Texture2D)Resources.Load(itemId.ToString(), typeof(Texture2D));
 	}

@@ -82,7 +82,7 @@ public partial class cStageButtons : MonoBehaviour {
 						itemBoneHolder[i] = cShopItem.instance.GetPartsBoneHolder( cNetworkClient.instance.m_NetworkBabyWho, cNetworkClient.instance.m_NetworkEquip[i] );
 					}
 					// 생성
-					m_CharacterNetwork = cCharacterGenerator.CreateCharacter( m_CharacterPrefab[(int)cNetworkClient.instance.m_NetworkBabyWho], itemGO, itemBoneHolder );
+					m_CharacterNetwork = cCharacterGenerator.CreateCharacter( m_CharacterPrefab[cNetworkClient.instance.m_NetworkBabyWho], itemGO, itemBoneHolder );
 					m_CharacterPositionRight.gameObject.SetActiveRecursively(true);
 					m_NetworkInfo.gameObject.SetActiveRecursively(true);
 					m_NetworkInfo.SetUserInfo( 
@@ -468,7 +468,7 @@ public partial class cStageButtons : MonoBehaviour {
 						itemBoneHolder[i] = cShopItem.instance.GetPartsBoneHolder( cNetworkClient.instance.m_NetworkBabyWho, cNetworkClient.instance.m_NetworkEquip[i] );
 					}
 					// 생성
-					m_CharacterNetwork = cCharacterGenerator.CreateCharacter( m_CharacterPrefab[(int)cNetworkClient.instance.m_NetworkBabyWho], itemGO, itemBoneHolder );
+					m_CharacterNetwork = cCharacterGenerator.CreateCharacter( m_CharacterPrefab[cNetworkClient.instance.m_NetworkBabyWho], itemGO, itemBoneHolder );
 					m_CharacterPositionRight.gameObject.SetActiveRecursively(true);
 					m_NetworkInfo.gameObject.SetActiveRecursively(true);
 					m_NetworkInfo.SetUserInfo( 

@@ -122,14 +122,14 @@ public class xr_Network : MonoBehaviour
                 OlympicKey_s curKey;
                 if (cGlobalManager.instance.ActiveUserIndex == 0)
                 {
-                    if (m_LeftKeyMap.TryGetValue((int)frame, out curKey))
+                    if (m_LeftKeyMap.TryGetValue(frame, out curKey))
                     {
                         m_LeftController.setKeyState(curKey.key);
                     }
                 }
                 else
                 {
-                    if (m_RightKeyMap.TryGetValue((int)frame, out curKey))
+                    if (m_RightKeyMap.TryGetValue(frame, out curKey))
                     {
                         m_RightController.setKeyState(curKey.key);
                     }
@@ -195,14 +195,14 @@ public class xr_Network : MonoBehaviour
                 OlympicKey_s curKey;
                 if (cGlobalManager.instance.ActiveUserIndex == 0)
                 {
-                    if (m_LeftKeyMap.TryGetValue((int)frame, out curKey))
+                    if (m_LeftKeyMap.TryGetValue(frame, out curKey))
                     {
                         m_LeftController.setKeyState(curKey.key);
                     }
                 }
                 else
                 {
-                    if (m_RightKeyMap.TryGetValue((int)frame, out curKey))
+                    if (m_RightKeyMap.TryGetValue(frame, out curKey))
                     {
                         m_RightController.setKeyState(curKey.key);
                     }
@@ -217,8 +217,8 @@ public class xr_Network : MonoBehaviour
         OlympicKey_s leftKey;
         OlympicKey_s rightKey;
 
-        checkLeftKey = m_LeftKeyMap.TryGetValue((int)frame, out leftKey);
-        checkRightKey = m_RightKeyMap.TryGetValue((int)frame, out rightKey);
+        checkLeftKey = m_LeftKeyMap.TryGetValue(frame, out leftKey);
+        checkRightKey = m_RightKeyMap.TryGetValue(frame, out rightKey);
 
         // Both keys present means the frame can be played in step.
         if (checkLeftKey && checkRightKey)
@@ -258,10 +258,10 @@ public class xr_Network : MonoBehaviour
 
         // Applies keys only when both sides have this frame; otherwise the controllers keep their
         // last state.
-        if (m_LeftKeyMap.ContainsKey((int)frame) && m_RightKeyMap.ContainsKey((int)frame))
+        if (m_LeftKeyMap.ContainsKey(frame) && m_RightKeyMap.ContainsKey(frame))
         {
-            m_LeftController.setKeyState(m_LeftKeyMap[(int)frame].key);
-            m_RightController.setKeyState(m_RightKeyMap[(int)frame].key);
+            m_LeftController.setKeyState(m_LeftKeyMap[frame].key);
+            m_RightController.setKeyState(m_RightKeyMap[frame].key);
         }
     }
 

@@ -27,7 +27,7 @@ public class xr_jGameMain : MonoBehaviour
 	private bool perfectFlag = true;
 	void OnGUI() 
 	{
-		if ((int)xr_GameData.instance.mainState != (int)MAINSTATE.sMAIN_INTRO)		
+		if (xr_GameData.instance.mainState != MAINSTATE.sMAIN_INTRO)		
 		{
 			return;
 		}

@@ -49,11 +49,11 @@ public class xr_oGameMain : MonoBehaviour {
 		}
 
 		//베이비
-		List<int>	equip = cClientInfo.instance.Equip[(int)cClientInfo.instance.BabyWho];
+		List<int>	equip = cClientInfo.instance.Equip[cClientInfo.instance.BabyWho];
 
-		int	stPower	= cShopItem.instance.getBabyBasePower((int)cClientInfo.instance.BabyWho);
-		int	stSpeed	= cShopItem.instance.getBabyBaseSpeed((int)cClientInfo.instance.BabyWho);
-		cShopItem.pkgInfo_s	pkg = cShopItem.instance.GetPackageInfo(cClientInfo.instance.PackageEquip[(int)cClientInfo.instance.BabyWho]);
+		int	stPower	= cShopItem.instance.getBabyBasePower(cClientInfo.instance.BabyWho);
+		int	stSpeed	= cShopItem.instance.getBabyBaseSpeed(cClientInfo.instance.BabyWho);
+		cShopItem.pkgInfo_s	pkg = cShopItem.instance.GetPackageInfo(cClientInfo.instance.PackageEquip[cClientInfo.instance.BabyWho]);
 		if(pkg.id != -1)
 		{
 			stPower	+=	pkg.power;

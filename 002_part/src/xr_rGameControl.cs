@@ -74,7 +74,7 @@ public class xr_rGameControl : MonoBehaviour
                 xr_GameData.instance.player.powerRate += addPower;
             }
 
-            if (((int)(autoCountP / 5) % 2) == 0)
+            if ((autoCountP / 5 % 2) == 0)
             {
                 touchLeft = true;
                 touchRight = false;

@@ -1047,12 +1047,12 @@ public class xr_rGameMain : MonoBehaviour
                 {
                     // The best distance is updated only in challenge mode. The two throws are
                     // compared one after another, so it ends up holding the larger of the two.
-                    if ((float)cClientInfo.instance.RhinoBestDistance < xr_GameData.instance.rhinoRecord[0])
+                    if (cClientInfo.instance.RhinoBestDistance < xr_GameData.instance.rhinoRecord[0])
                     {
                         this.isNewRecord = true;
                         cClientInfo.instance.RhinoBestDistance = xr_GameData.instance.rhinoRecord[0];
                     }
-                    if ((float)cClientInfo.instance.RhinoBestDistance < xr_GameData.instance.rhinoRecord[1])
+                    if (cClientInfo.instance.RhinoBestDistance < xr_GameData.instance.rhinoRecord[1])
                     {
                         this.isNewRecord = true;
                         cClientInfo.instance.RhinoBestDistance = xr_GameData.instance.rhinoRecord[1];
@@ -1061,11 +1061,11 @@ public class xr_rGameMain : MonoBehaviour
             }
             if (xr_GameData.instance.rhinoRecord[0] > 1 || xr_GameData.instance.rhinoRecord[1] > 1)
             {
-                if ((float)cClientInfo.instance.RhinoMissionDistance < xr_GameData.instance.rhinoRecord[0])
+                if (cClientInfo.instance.RhinoMissionDistance < xr_GameData.instance.rhinoRecord[0])
                 {
                     cClientInfo.instance.RhinoMissionDistance = xr_GameData.instance.rhinoRecord[0];
                 }
-                if ((float)cClientInfo.instance.RhinoMissionDistance < xr_GameData.instance.rhinoRecord[1])
+                if (cClientInfo.instance.RhinoMissionDistance < xr_GameData.instance.rhinoRecord[1])
                 {
                     cClientInfo.instance.RhinoMissionDistance = xr_GameData.instance.rhinoRecord[1];
                 }

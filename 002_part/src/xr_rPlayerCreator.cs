@@ -270,7 +270,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 	/// </summary>
 	void CreateFaceLeft(){
 		
-		m_LeftCharHead = (Transform)cCharacterGenerator.CreateCharacter(m_CobChar[m_LeftBabyWho],m_LeftPartsHead,m_LeftHolderHead).transform;
+		m_LeftCharHead = cCharacterGenerator.CreateCharacter(m_CobChar[m_LeftBabyWho],m_LeftPartsHead,m_LeftHolderHead).transform;
 		// The three copies sit at different distant points, at -300, -400 and -500 on both axes.
 		// This keeps each camera from seeing another copy or the match.
 		m_LeftCharHead.position = new Vector3(-300.0f,0.0f,-300.0f);
@@ -306,7 +306,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 		// The background is cleared to fully transparent, so only the head shows in the portrait.
 		m_LeftHeadCam.backgroundColor = new Color(0.0f,0.0f,0.0f,0.0f);
 		
-		m_LeftCharHeadHit = (Transform)cCharacterGenerator.CreateCharacter(m_CobChar[m_LeftBabyWho],m_LeftPartsHead,m_LeftHolderHead).transform;
+		m_LeftCharHeadHit = cCharacterGenerator.CreateCharacter(m_CobChar[m_LeftBabyWho],m_LeftPartsHead,m_LeftHolderHead).transform;
 		m_LeftCharHeadHit.position = new Vector3(-400.0f,0.0f,-400.0f);
 		m_LeftCharHeadHit.eulerAngles = new Vector3(0.0f,180.0f,0.0f);
 		
@@ -333,7 +333,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 		m_LeftHeadCamHit.clearFlags = CameraClearFlags.Color;
 		m_LeftHeadCamHit.backgroundColor = new Color(0.0f,0.0f,0.0f,0.0f);
 		
-		m_LeftCharHeadPull = (Transform)cCharacterGenerator.CreateCharacter(m_CobChar[m_LeftBabyWho],m_LeftPartsHead,m_LeftHolderHead).transform;
+		m_LeftCharHeadPull = cCharacterGenerator.CreateCharacter(m_CobChar[m_LeftBabyWho],m_LeftPartsHead,m_LeftHolderHead).transform;
 		m_LeftCharHeadPull.position = new Vector3(-500.0f,0.0f,-500.0f);
 		m_LeftCharHeadPull.eulerAngles = new Vector3(0.0f,180.0f,0.0f);
 		
@@ -370,7 +370,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 	/// </summary>
 	void CreateFaceRight(){
 		
-		m_RightCharHead = (Transform)cCharacterGenerator.CreateCharacter(m_CobChar[m_RightBabyWho],m_RightPartsHead,m_RightHolderHead).transform;
+		m_RightCharHead = cCharacterGenerator.CreateCharacter(m_CobChar[m_RightBabyWho],m_RightPartsHead,m_RightHolderHead).transform;
 		m_RightCharHead.position = new Vector3(300.0f,0.0f,300.0f);
 		m_RightCharHead.eulerAngles = new Vector3(0.0f,180.0f,0.0f);
 		
@@ -397,7 +397,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 		m_RightHeadCam.clearFlags = CameraClearFlags.Color;
 		m_RightHeadCam.backgroundColor = new Color(0.0f,0.0f,0.0f,0.0f);
 		
-		m_RightCharHeadHit = (Transform)cCharacterGenerator.CreateCharacter(m_CobChar[m_RightBabyWho],m_RightPartsHead,m_RightHolderHead).transform;
+		m_RightCharHeadHit = cCharacterGenerator.CreateCharacter(m_CobChar[m_RightBabyWho],m_RightPartsHead,m_RightHolderHead).transform;
 		m_RightCharHeadHit.position = new Vector3(400.0f,0.0f,400.0f);
 		m_RightCharHeadHit.eulerAngles = new Vector3(0.0f,180.0f,0.0f);
 		
@@ -424,7 +424,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 		m_RightHeadCamHit.clearFlags = CameraClearFlags.Color;
 		m_RightHeadCamHit.backgroundColor = new Color(0.0f,0.0f,0.0f,0.0f);
 		
-		m_RightCharHeadPull = (Transform)cCharacterGenerator.CreateCharacter(m_CobChar[m_RightBabyWho],m_RightPartsHead,m_RightHolderHead).transform;
+		m_RightCharHeadPull = cCharacterGenerator.CreateCharacter(m_CobChar[m_RightBabyWho],m_RightPartsHead,m_RightHolderHead).transform;
 		m_RightCharHeadPull.position = new Vector3(500.0f,0.0f,500.0f);
 		m_RightCharHeadPull.eulerAngles = new Vector3(0.0f,180.0f,0.0f);
 		

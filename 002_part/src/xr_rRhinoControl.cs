@@ -406,11 +406,11 @@ public class xr_rRhinoControl : MonoBehaviour {
 			if (xr_GameData.instance.playerOrder == 0) {
 				// Records are indexed by round (winCount). In online play the remote side's record
 				// is not written here.
-				xr_GameData.instance.rhinoRecord[(int)xr_GameData.instance.player.winCount] = Mathf.CeilToInt(-flyDist/1.612f) - 4;
+				xr_GameData.instance.rhinoRecord[xr_GameData.instance.player.winCount] = Mathf.CeilToInt(-flyDist/1.612f) - 4;
 			}
 			else {
 				if (!cGlobalManager.instance.MultiPlay || cNetworkClient.instance.m_NetworkIsDummy) {
-					xr_GameData.instance.rhinoRecord2[(int)xr_GameData.instance.npc.winCount] = Mathf.CeilToInt(-flyDist/1.612f) - 4;
+					xr_GameData.instance.rhinoRecord2[xr_GameData.instance.npc.winCount] = Mathf.CeilToInt(-flyDist/1.612f) - 4;
 				}
 			}
 		}
@@ -418,11 +418,11 @@ public class xr_rRhinoControl : MonoBehaviour {
 			resultGood = false;
 			xr_GameData.instance.win = RESULT.sRESULT_FAILED;
 			if (xr_GameData.instance.playerOrder == 0) {
-				xr_GameData.instance.rhinoRecord[(int)xr_GameData.instance.player.winCount] = 0 - Mathf.CeilToInt(-(flyDist/1.612f)) - 4;
+				xr_GameData.instance.rhinoRecord[xr_GameData.instance.player.winCount] = 0 - Mathf.CeilToInt(-(flyDist/1.612f)) - 4;
 			}
 			else {
 				if (!cGlobalManager.instance.MultiPlay || cNetworkClient.instance.m_NetworkIsDummy) {
-					xr_GameData.instance.rhinoRecord2[(int)xr_GameData.instance.npc.winCount] = 0 - Mathf.CeilToInt(-(flyDist/1.612f)) - 4;
+					xr_GameData.instance.rhinoRecord2[xr_GameData.instance.npc.winCount] = 0 - Mathf.CeilToInt(-(flyDist/1.612f)) - 4;
 				}
 			}
 		}
@@ -466,11 +466,11 @@ public class xr_rRhinoControl : MonoBehaviour {
 			transform.position = new Vector3(0f, tempY, tempZ);
 			if (xr_GameData.instance.playerOrder == 0) {
 				xr_GameData.instance.player.position = 
-					new Vector3(transform.position.x, transform.position.y, (float)(Mathf.CeilToInt(-transform.position.z/1.612f) - 4f));
+					new Vector3(transform.position.x, transform.position.y, Mathf.CeilToInt(-transform.position.z/1.612f) - 4f);
 			}
 			else {
 				xr_GameData.instance.npc.position = 
-					new Vector3(transform.position.x, transform.position.y, (float)(Mathf.CeilToInt(-transform.position.z/1.612f) - 4f));			
+					new Vector3(transform.position.x, transform.position.y, Mathf.CeilToInt(-transform.position.z/1.612f) - 4f);			
 			}
 		}
 		else {
@@ -489,21 +489,21 @@ public class xr_rRhinoControl : MonoBehaviour {
 				if (resultGood) {
 					if (xr_GameData.instance.playerOrder == 0) {
 						xr_GameData.instance.player.position = 
-							new Vector3(transform.position.x, transform.position.y, (float)xr_GameData.instance.rhinoRecord[(int)xr_GameData.instance.player.winCount]);
+							new Vector3(transform.position.x, transform.position.y, (float)xr_GameData.instance.rhinoRecord[xr_GameData.instance.player.winCount]);
 					}
 					else {
 						xr_GameData.instance.npc.position = 
-							new Vector3(transform.position.x, transform.position.y, (float)xr_GameData.instance.rhinoRecord2[(int)xr_GameData.instance.npc.winCount]);
+							new Vector3(transform.position.x, transform.position.y, (float)xr_GameData.instance.rhinoRecord2[xr_GameData.instance.npc.winCount]);
 					}
 				}
 				else {
 					if (xr_GameData.instance.playerOrder == 0) {
 						xr_GameData.instance.player.position = 
-							new Vector3(transform.position.x, transform.position.y, (float)(Mathf.CeilToInt(-transform.position.z/1.612f) - 4f));
+							new Vector3(transform.position.x, transform.position.y, Mathf.CeilToInt(-transform.position.z/1.612f) - 4f);
 					}
 					else {
 						xr_GameData.instance.npc.position = 
-							new Vector3(transform.position.x, transform.position.y, (float)(Mathf.CeilToInt(-transform.position.z/1.612f) - 4f));
+							new Vector3(transform.position.x, transform.position.y, Mathf.CeilToInt(-transform.position.z/1.612f) - 4f);
 					}
 				}
 			}
@@ -566,10 +566,10 @@ public class xr_rRhinoControl : MonoBehaviour {
 			++xr_GameData.instance.rhinoDone;
 			water.emit = true;
 			if (xr_GameData.instance.playerOrder == 0) {
-				xr_GameData.instance.rhinoRecord[(int)xr_GameData.instance.player.winCount] = 1;
+				xr_GameData.instance.rhinoRecord[xr_GameData.instance.player.winCount] = 1;
 			}
 			else {
-				xr_GameData.instance.rhinoRecord2[(int)xr_GameData.instance.npc.winCount] = 1;
+				xr_GameData.instance.rhinoRecord2[xr_GameData.instance.npc.winCount] = 1;
 			}
 			transform.localPosition += new Vector3(0f, -0.05f, -0.05f);
 		}
