@@ -599,12 +599,12 @@ public static class SceneTable
 		{
 			if (typeof(AudioSource) == f.FieldType) b.With[charControl.Name + "." + f.Name] = new[] { typeof(cSoundController) };
 		}
-		MonoBehaviour builder = (MonoBehaviour)b.Add(b.Root("PlayerCreator"), creator);
+		Component builder = b.Add(b.Root("PlayerCreator"), creator);
 		b.Share(builder);
 		System.Reflection.FieldInfo cob = creator.GetField("m_CobChar");
 		cob.SetValue(builder, Babies(b, creator.Name.Substring(3, 1).ToUpper() + "Baby", typeof(cCharacterBoneController), charControl, typeof(cCommonAnimationEvents)));
 
-		MonoBehaviour driver = (MonoBehaviour)b.Add(b.Root(main.Name.Substring(3)), main);
+		Component driver = b.Add(b.Root(main.Name.Substring(3)), main);
 		b.Share(driver);
 		System.Reflection.FieldInfo camField = main.GetField("mainCamera");
 		if (null != camField) camField.SetValue(driver, cam);

@@ -28,8 +28,7 @@ namespace UnityEngine
 
 		internal AnimationState Copy()
 		{
-			AnimationState s = (AnimationState)MemberwiseClone();
-			return s;
+			return (AnimationState)MemberwiseClone();
 		}
 	}
 
