@@ -127,12 +127,12 @@ public class cCheekPlayerCreator : MonoBehaviour {
         // Big head is applied only to human fighters; the CPU fighter never receives it.
         if ( cGlobalManager.instance.ActiveUserIndex == 0 ) {
             if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
-                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
         }
         else if ( cGlobalManager.instance.MultiPlay ) {
             if ( cNetworkClient.instance.m_NetworkHasBigHead ) {
-                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
         }
 
@@ -193,12 +193,12 @@ public class cCheekPlayerCreator : MonoBehaviour {
         
         if ( cGlobalManager.instance.ActiveUserIndex == 1 ) {
             if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
-                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
         }
         else if ( cGlobalManager.instance.MultiPlay ) {
             if ( cNetworkClient.instance.m_NetworkHasBigHead ) {
-                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
         }
 

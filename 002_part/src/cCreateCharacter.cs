@@ -87,7 +87,7 @@ public class cCreateCharacter : MonoBehaviour
 		
 		m_BigHead = bigHead;
 		if (m_BigHead)
-			m_Character.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+			m_Character.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
     }
 	
 	public void DestroyCharacter()

@@ -234,11 +234,11 @@ public class cIntroUI : MonoBehaviour
             m_RightChar = cCharacterGenerator.CreateCharacter(m_CharacterPrefab[roundEnemyType], rightPartsObject, rightPartsHolder);
             if (cClientInfo.instance.isEquippedItem(ItemType.big_head))
             {
-                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
             if (m_MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead)
             {
-                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
         }
         else
@@ -248,11 +248,11 @@ public class cIntroUI : MonoBehaviour
 
             if (cClientInfo.instance.isEquippedItem(ItemType.big_head))
             {
-                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
             if (m_MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead)
             {
-                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+                m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
             }
         }
 

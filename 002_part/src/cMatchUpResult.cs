@@ -88,12 +88,12 @@ public class cMatchUpResult : MonoBehaviour {
 			
 			if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) )
 			{
-				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 			
 			if( cNetworkClient.instance.m_NetworkHasBigHead )
 			{
-				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 			
 			// The chat panel slides in on the local player's side only while a peer is linked.
@@ -109,12 +109,12 @@ public class cMatchUpResult : MonoBehaviour {
 			
 			if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) )
 			{
-				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 			
 			if( cNetworkClient.instance.m_NetworkHasBigHead )
 			{
-				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 			
 			if( cNetworkClient.instance.PeerType != PeerType.NONE )

@@ -126,7 +126,7 @@ public class cPunchPlayerCreator : MonoBehaviour
 		{
 			// cCharacterBoneController applies this in LateUpdate every frame, so the head stays
 			// 1.5 times larger even while animation writes the bone scale.
-			m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+			m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 		}
 		
 		

@@ -99,7 +99,7 @@ public partial class cStageButtons : MonoBehaviour {
 					if( cNetworkClient.instance.m_NetworkHasBigHead ) {
 						cCharacterBoneController boneCon;
 						boneCon = m_CharacterNetwork.GetComponent<cCharacterBoneController>();
-						boneCon.m_HeadScale = 1.5f;
+						boneCon.m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 					}
 					
 					m_WaitingGT.gameObject.active = false;

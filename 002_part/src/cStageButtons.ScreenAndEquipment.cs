@@ -351,7 +351,7 @@ public partial class cStageButtons : MonoBehaviour {
 		if (cClientInfo.instance.isEquippedItem(ItemType.big_head))
 		{
 			cCharacterBoneController boneController = m_Character.GetComponent<cCharacterBoneController>();
-			boneController.m_HeadScale = 1.5f;
+			boneController.m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 		}
 
 

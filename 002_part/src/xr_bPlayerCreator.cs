@@ -159,7 +159,7 @@ public class xr_bPlayerCreator : MonoBehaviour
 
 				if(cClientInfo.instance.isEquippedItem(ItemType.big_head)) 
 				{
-					m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 		    }	
 
@@ -260,14 +260,14 @@ public class xr_bPlayerCreator : MonoBehaviour
 
 				if(cClientInfo.instance.isEquippedItem(ItemType.big_head)) 
 				{
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 		    }	
 			else	if(cGlobalManager.instance.MultiPlay)
 			{
 				if(cNetworkClient.instance.m_NetworkHasBigHead)
 				{
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 
@@ -360,14 +360,14 @@ public class xr_bPlayerCreator : MonoBehaviour
 
 				if(cClientInfo.instance.isEquippedItem(ItemType.big_head)) 
 				{
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 		    }	
 			else if(  cGlobalManager.instance.MultiPlay)
 			{
 				if(cNetworkClient.instance.m_NetworkHasBigHead)
 				{
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 

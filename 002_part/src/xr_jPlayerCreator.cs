@@ -140,7 +140,7 @@ public class xr_jPlayerCreator : MonoBehaviour
 			if( cGlobalManager.instance.ActiveUserIndex == (int)ePacketUserIndex.ePU_TRAINING
 				&& cClientInfo.instance.isEquippedItem( ItemType.big_head ) )
 			{
-				m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
+				m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale	= cShopItem.BIG_HEAD_SCALE;
 			}
 
 			m_CenterChar.GetComponent<xr_jCharControl>().isLeft		= true;
@@ -232,12 +232,12 @@ public class xr_jPlayerCreator : MonoBehaviour
 			{
 				if( cClientInfo.instance.isEquippedItem( ItemType.big_head )  )
 				{
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale	= cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 			else if( cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead )
 			{
-				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
+				m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale	= cShopItem.BIG_HEAD_SCALE;
 			}
 
 			m_LeftBabyWho	= who;
@@ -318,12 +318,12 @@ public class xr_jPlayerCreator : MonoBehaviour
 			{
 				if( cClientInfo.instance.isEquippedItem( ItemType.big_head )  )
 				{
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale	= cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 			else if( cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead )
 			{
-				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale	= 1.5f;
+				m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale	= cShopItem.BIG_HEAD_SCALE;
 			}
 
 			m_RightBabyWho	= who;

@@ -198,7 +198,7 @@ cArcadeManager.instance.StartLastGameSetting();
 					// A HEADMINI item enlarges the head to 1.5 times its size.
 					if(   cGlobalManager.instance.ActiveUserIndex == 2 
 					   && cClientInfo.instance.isEquippedItem( ItemType.big_head ) ){
-						m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+						m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 					}
 
 					// In single-player mode the center character is always treated as the local
@@ -285,11 +285,11 @@ cArcadeManager.instance.StartLastGameSetting();
 			// Otherwise it comes from the network flag. A CPU opponent never gets a big head.
 			if( 0 == cGlobalManager.instance.ActiveUserIndex ){
 				if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ){
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}else{
 				if( cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead ){
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 
@@ -364,11 +364,11 @@ cArcadeManager.instance.StartLastGameSetting();
 			// The same big-head rule as the left side, keyed on index 1.
 			if( 1 == cGlobalManager.instance.ActiveUserIndex ){
 				if( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ){
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}else{
 				if( cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead ){
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 

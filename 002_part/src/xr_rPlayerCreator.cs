@@ -138,7 +138,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 			
 			// The bonus item enlarges the head to 1.5 through the bone controller.
 			if(cGlobalManager.instance.ActiveUserIndex==2 && cClientInfo.instance.isEquippedItem(ItemType.big_head)){
-				m_Char1.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_Char1.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 				
 			m_Char1.GetComponent<xr_rCharControl>().isLeft = true;
@@ -191,7 +191,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 			m_Char1.GetComponent<xr_rCharControl>().isLeft = isLeft;
 			
 			if(cClientInfo.instance.isEquippedItem(ItemType.big_head)){
-				m_Char1.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_Char1.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 			
 			m_LeftBabyWho = xBabyWho;
@@ -250,7 +250,7 @@ public class xr_rPlayerCreator : MonoBehaviour {
 			// The network big-head flag is only read in network play. A computer opponent always
 			// keeps the normal head scale.
 			if(cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead){
-				m_Char2.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+				m_Char2.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 			}
 			
 			m_RightBabyWho = xBabyWho;

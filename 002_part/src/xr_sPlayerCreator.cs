@@ -154,7 +154,7 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			if (cGlobalManager.instance.ActiveUserIndex == 2) {
 				// Only the local user's shop state decides the 1.5 head scale here.
 				if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
-					m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_CenterChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 			
@@ -245,13 +245,13 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			// big head logic
 			if (cGlobalManager.instance.ActiveUserIndex == 0) {
 				if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}else{
 				// A remote opponent gets the big head only from the network flag. A CPU opponent
 				// never gets it.
 				if( cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead){
-					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_LeftChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 			
@@ -326,11 +326,11 @@ public class xr_sPlayerCreator : MonoBehaviour {
 			// big head logic
 			if (cGlobalManager.instance.ActiveUserIndex == 1) {
 				if ( cClientInfo.instance.isEquippedItem( ItemType.big_head ) ) {
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}else{
 				if( cGlobalManager.instance.MultiPlay && cNetworkClient.instance.m_NetworkHasBigHead){
-					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = 1.5f;
+					m_RightChar.GetComponent<cCharacterBoneController>().m_HeadScale = cShopItem.BIG_HEAD_SCALE;
 				}
 			}
 			
