@@ -15,7 +15,7 @@ public class cCheekControlUI : MonoBehaviour {
     /// <summary>
     /// Indexed by cheekKey_e; the loops use ck_max, so this size must be at least ck_max.
     /// </summary>
-    bool[] m_KeyState = new bool[6];
+    bool[] m_KeyState = new bool[(int)cheekKey_e.ck_max];
     /// <summary>
     /// m_KeyArray is capped at SEND_DATA_NUM entries for the regular send; m_KeyArray2 keeps up to
     /// SEND_DATA_DISCON entries for SendKeyState.

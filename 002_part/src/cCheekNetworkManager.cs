@@ -15,8 +15,8 @@ public struct CheekKey_s {
 		
 		this.frame = frame;
 		
-		key = new bool[6];
-		for(int i = 0; i < 6; i++)
+		key = new bool[(int)cheekKey_e.ck_max];
+		for(int i = 0; i < (int)cheekKey_e.ck_max; i++)
 		{
 			key[i] = false;
 		}
@@ -371,7 +371,7 @@ public class cCheekNetworkManager : MonoBehaviour {
 		
 		for(int i = 0; i < list.Count; i++) {
 			byte keyState = 0;
-			for(int j = 0; j < 6; j++) {
+			for(int j = 0; j < (int)cheekKey_e.ck_max; j++) {
 				if(list[i].key[j]) {
 					// Key j goes into bit j, so all six keys fit in one byte. For example, keys 0
 					// and 2 pressed give 1 + 4 = 5. receive_KeyState must decode with the same bit
@@ -440,10 +440,10 @@ public class cCheekNetworkManager : MonoBehaviour {
 		
 		for(short i = 0; i < num; i++) {
 			CheekKey_s key_s = new CheekKey_s();
-			key_s.key = new bool[6];
+			key_s.key = new bool[(int)cheekKey_e.ck_max];
 			
 			byte keyState = packet.popByte();
-			for(int j = 0; j < 6; j++) {
+			for(int j = 0; j < (int)cheekKey_e.ck_max; j++) {
 				// This mirrors the encoding in send_KeyState, where bit j means key j.
 				if((keyState & (1 << j)) == 0) {
 					key_s.key[j] = false;
@@ -456,7 +456,7 @@ public class cCheekNetworkManager : MonoBehaviour {
 			key_s.frame = frame;
 			
 			// 受信した操作の中に煩悩コントローラーが混じっていたら、自分のキーマップをチェックする
-			if(key_s.key[5])
+			if(key_s.key[(int)cheekKey_e.ck_item])
 			{
 				if(cGlobalManager.instance.ActiveUserIndex == 0)
 				{

@@ -29,9 +29,9 @@ public class cCheekPlayerController : MonoBehaviour
 	{
 		m_Player = this.GetComponent<cCheekPlayer>();
 		
-		m_KeyState = new bool[6];
+		m_KeyState = new bool[(int)cheekKey_e.ck_max];
 		
-		m_PrevKeyFrame = new int[6];
+		m_PrevKeyFrame = new int[(int)cheekKey_e.ck_max];
 		
 		resetPrevKeyFrame();
 	}
@@ -48,7 +48,7 @@ public class cCheekPlayerController : MonoBehaviour
 		}
 		
 		// Counters advance before input is read, so a key applied last frame shows 1 here.
-		for( int i = 0; i < 6; ++i )
+		for( int i = 0; i < (int)cheekKey_e.ck_max; ++i )
 		{
 			m_PrevKeyFrame[i]++;
 		}
@@ -233,7 +233,7 @@ public class cCheekPlayerController : MonoBehaviour
 	
 	private void resetKey()
 	{
-		for( int i = 0; i < 6; ++i )
+		for( int i = 0; i < (int)cheekKey_e.ck_max; ++i )
 		{
 			m_KeyState[i] = false;
 		}
@@ -241,7 +241,7 @@ public class cCheekPlayerController : MonoBehaviour
 	
 	private void resetPrevKeyFrame()
 	{
-		for( int i = 0; i < 6; ++i )
+		for( int i = 0; i < (int)cheekKey_e.ck_max; ++i )
 		{
 			m_PrevKeyFrame[i] = RESET_PREV_KEY_FRAME;
 		}
@@ -250,7 +250,7 @@ public class cCheekPlayerController : MonoBehaviour
 	public void setKeyState( bool[] keyState )
 	{
 		// Expects at least six entries in key enum order; a shorter array throws.
-		for( int i = 0; i < 6; ++i )
+		for( int i = 0; i < (int)cheekKey_e.ck_max; ++i )
 		{
 			m_KeyState[i] = keyState[i];
 		}
