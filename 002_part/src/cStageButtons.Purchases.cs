@@ -740,7 +740,7 @@ public partial class cStageButtons : MonoBehaviour
 
         	if(itemInfo.ItemType == ItemType.charge_medal)
         	{
-				type = 1;
+				type = (int)ChargeType.MEDAL;
 
 				foreach (cShopItem.itemParameter itemParameter in itemInfo.Parameters)
 				{
@@ -754,7 +754,7 @@ public partial class cStageButtons : MonoBehaviour
 			}
 			else
 			{
-				type = 2;
+				type = (int)ChargeType.CASH;
 
 				foreach (cShopItem.itemParameter itemParameter in itemInfo.Parameters)
 				{

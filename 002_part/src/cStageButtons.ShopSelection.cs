@@ -108,7 +108,7 @@ public partial class cStageButtons : MonoBehaviour
                     // -2 is passed on to the buy window as the currency price to mark the
                     // character as already bought. This applies only when there is no cash price
                     // and the player doesn't own the free character.
-                    nConPrice = -2; // Already Bought
+                    nConPrice = (int)ShopItemKind.notSell; // Already Bought
                 }
 
                 // 서버쪽 아이템 버전이 게임쪽 아이템 버전보다 높을 경우.

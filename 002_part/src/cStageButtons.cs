@@ -381,7 +381,7 @@ public partial class cStageButtons : MonoBehaviour
 						cWindowManager.instance.CreateBlackWindow("TUTORIAL_BLACK");
 						cTutorialManager.instance.Invoke("CreateExceptionWindow", 0.5f );
 					}
-					else if( cTutorialManager.instance.State == 0 )
+					else if( cTutorialManager.instance.State == cTutorialManager.TutorialState.Start )
 					{
 						cWindowManager.instance.CreateBlackWindow("TUTORIAL_BLACK");
 						cTutorialManager.instance.Invoke("CreateStartWindow", 0.5f );

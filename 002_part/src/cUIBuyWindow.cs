@@ -107,7 +107,7 @@ public class cUIBuyWindow : cUIYesOrNoWindow
 					blank += m_ConNumTextures[n].width*scale-1;
 				}
 			}
-			else if( m_ConPrice == -2)
+			else if( m_ConPrice == (int)ShopItemKind.notSell)
 			{
 				float scale = 0.25f;
 				// The source rect shows only the left quarter of the free texture, drawn 28.25 px
