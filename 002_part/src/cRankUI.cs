@@ -150,15 +150,15 @@ public class cRankUI : MonoBehaviour {
 						if( i == m_SelectedIndex ) {
 							string strName = string.Empty;
 							switch(m_Type) {
-							case 0:
+							case (int)UIType.matchup:
 								// The row index is used on the rank list directly, so the list is
 								// expected to hold at least as many rows as were hit.
 								strName = cNetworkClient.instance.m_MatchupRank[i].name;
 								break;
-							case 1:
+							case (int)UIType.arcade:
 								strName = cNetworkClient.instance.m_ArcadeRank[i].name;
 								break;
-							case 2:
+							case (int)UIType.training:
 								strName = cNetworkClient.instance.m_TrainingRank[i].name;
 								break;
 							}
@@ -170,13 +170,13 @@ public class cRankUI : MonoBehaviour {
 						else {
 							int rank = -1;
 							switch(m_Type) {
-							case 0:
+							case (int)UIType.matchup:
 								rank	= cNetworkClient.instance.m_MatchupRank[i].rank;
 								break;
-							case 1:
+							case (int)UIType.arcade:
 								rank	= cNetworkClient.instance.m_ArcadeRank[i].rank;
 								break;
-							case 2:
+							case (int)UIType.training:
 								rank	= cNetworkClient.instance.m_TrainingRank[i].rank;
 								break;
 							}
@@ -199,13 +199,13 @@ public class cRankUI : MonoBehaviour {
 				if( m_SelectedIndex != -1 ) {
 					string strName = string.Empty;
 					switch(m_Type) {
-					case 0:
+					case (int)UIType.matchup:
 						strName	= cNetworkClient.instance.m_MatchupRank[m_SelectedIndex].name;
 						break;
-					case 1:
+					case (int)UIType.arcade:
 						strName	= cNetworkClient.instance.m_ArcadeRank[m_SelectedIndex].name;
 						break;
-					case 2:
+					case (int)UIType.training:
 						strName = cNetworkClient.instance.m_TrainingRank[m_SelectedIndex].name;
 						break;
 					}
@@ -225,7 +225,7 @@ public class cRankUI : MonoBehaviour {
 		GUI.skin		= m_Skin;
 		GUI.skin.label.font	= cFontManager.instance.Font14English;
 		
-		if( m_Type == 0 ) {
+		if( m_Type == (int)UIType.matchup ) {
 			List<cNetworkClient.matchupRank_s> rankList	= cNetworkClient.instance.m_MatchupRank;
 			GUI.DrawTexture(new Rect(m_Rect.x + 7, m_Rect.y - 15, 80, 15), m_NoTexture);
 			GUI.DrawTexture(new Rect(m_Rect.x + 104, m_Rect.y - 15, 80, 15), m_NicknameTexture);
@@ -288,7 +288,7 @@ public class cRankUI : MonoBehaviour {
 		}
 		else {
 			List<cNetworkClient.arcadeRank_s> rankList;
-			if( m_Type == 1 ) 
+			if( m_Type == (int)UIType.arcade ) 
 				rankList	= cNetworkClient.instance.m_ArcadeRank;
 			else
 				rankList	= cNetworkClient.instance.m_TrainingRank;

@@ -227,13 +227,13 @@ public class cRankUIOlympic : MonoBehaviour
 							string nick = string.Empty;
 							switch( m_Type )
 							{
-							    case 0: // OLYMPIC
+							    case (int)UIType.matchup: // OLYMPIC
 							    	nick = cNetworkClient.instance.m_MatchupRank[m_SelectedIndex].name;
 							    	break;
-							    case 1:	// ARCADE
+							    case (int)UIType.arcade:	// ARCADE
 							    	nick = cNetworkClient.instance.m_ArcadeRank[m_SelectedIndex].name;
 							    	break;
-							    case 2:	// CHALLENGE
+							    case (int)UIType.challenge:	// CHALLENGE
 							    	switch( m_ChallengeType )
 							    	{
 							    		case gameID_e.eID_100M:
@@ -267,13 +267,13 @@ public class cRankUIOlympic : MonoBehaviour
 							int rank = -1;
 							switch( m_Type )
 							{
-							    case 0: // OLYMPIC
+							    case (int)UIType.matchup: // OLYMPIC
 							    	rank = cNetworkClient.instance.m_MatchupRank[i].rank;
 							    	break;
-							    case 1:	// ARCADE
+							    case (int)UIType.arcade:	// ARCADE
 							    	rank = cNetworkClient.instance.m_ArcadeRank[i].rank;
 							    	break;
-							    case 2:	// CHALLENGE
+							    case (int)UIType.challenge:	// CHALLENGE
 							    	switch( m_ChallengeType )
 							    	{
 							    		case gameID_e.eID_100M:
@@ -319,13 +319,13 @@ public class cRankUIOlympic : MonoBehaviour
 									string nick = string.Empty;
 									switch( m_Type )
 									{
-									    case 0: // OLYMPIC
+									    case (int)UIType.matchup: // OLYMPIC
 									    	nick = cNetworkClient.instance.m_MatchupRank[m_SelectedIndex].name;
 									    	break;
-									    case 1:	// ARCADE
+									    case (int)UIType.arcade:	// ARCADE
 									    	nick = cNetworkClient.instance.m_ArcadeRank[m_SelectedIndex].name;
 									    	break;
-									    case 2:	// CHALLENGE
+									    case (int)UIType.challenge:	// CHALLENGE
 									    	switch( m_ChallengeType )
 									    	{
 									    		case gameID_e.eID_100M:
@@ -374,7 +374,7 @@ public class cRankUIOlympic : MonoBehaviour
 		GUI.skin = m_Skin;	
 		GUI.skin.label.font = cFontManager.instance.Font14English;
 		
-		if( m_Type == 0 )
+		if( m_Type == (int)UIType.matchup )
 		{		
 			List<cNetworkClient.matchupRank_s> RankList = cNetworkClient.instance.m_MatchupRank;
 			
@@ -452,7 +452,7 @@ public class cRankUIOlympic : MonoBehaviour
 			GUI.EndScrollView();
 			
 		}
-		else if( m_Type == 1 )
+		else if( m_Type == (int)UIType.arcade )
 		{
 			List<cNetworkClient.arcadeRank_s> RankList = cNetworkClient.instance.m_ArcadeRank;
 			
@@ -515,7 +515,7 @@ public class cRankUIOlympic : MonoBehaviour
 			
 			GUI.EndScrollView();
 		}
-		else if( m_Type == 2 )
+		else if( m_Type == (int)UIType.challenge )
 		{			
 			if( m_ChallengeType == gameID_e.eID_100M || m_ChallengeType == gameID_e.eID_PARASAIL )
 			{			
