@@ -267,9 +267,9 @@ public class cArcadeManager : MonoBehaviour {
 			cGlobalManager.instance.BossId = -1;
 			babyWho_e babyWho = m_CpuBabyWho;
 			// Keeps drawing until the character differs from the last opponent, so two random
-			// rounds in a row never use the same one. Range(0,6) gives 0 to 5.
+			// rounds in a row never use the same one. Range(0,max) gives 0 to 5.
 			while(babyWho == m_CpuBabyWho) {
-				m_CpuBabyWho = (babyWho_e)Random.Range(0,6);
+				m_CpuBabyWho = (babyWho_e)Random.Range(0,(int)babyWho_e.max);
 			}
 			
 			int[] equipItemID = cShopItem.instance.getBasePartsID( (int)m_CpuBabyWho);

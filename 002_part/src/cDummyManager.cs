@@ -199,7 +199,7 @@ public class cDummyManager : MonoBehaviour
     /// </summary>
     public babyWho_e getDummyBaby()
     {
-        return (babyWho_e)Random.Range(0, 6);
+        return (babyWho_e)Random.Range(0, (int)babyWho_e.max);
     }
 
     /// <summary>

@@ -750,7 +750,7 @@ public class cMainButtons : MonoBehaviour {
 
 				m_StartBtn.ResetUpDown();
 
-				if( cClientInfo.instance.BabyWho == -1 ) {	// if not have yet selected any baby
+				if( cClientInfo.instance.BabyWho == (int)babyWho_e.none ) {	// if not have yet selected any baby
 					m_Type = uiType_e.make_char;
 					DeactiveStartScene();
 					ActiveMakeCharScene();
@@ -781,7 +781,7 @@ public class cMainButtons : MonoBehaviour {
 
 			else if( m_VibrationBtn.Changed ) {
 				cClientInfo.instance.VibrationOn( m_VibrationBtn.CurIndex );
-				if( cClientInfo.instance.Vibration == 1 ) {
+				if( cClientInfo.instance.Vibration == (int)saveData_e.On ) {
 					cDeviceManager.Vibrate();
 				}
 				cSoundManager.instance.PlayButtonSound(  );
