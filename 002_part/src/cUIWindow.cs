@@ -78,10 +78,7 @@ public class cUIWindow : MonoBehaviour
 		}
 		
 		// The offset is truncated to whole pixels so the frame does not blur while moving.
-		if( m_InitRect.width == 0 )
-		{
-			m_InitRect = m_Rect;
-		}
+		KeepInitRect();
 		m_Rect = new Rect( m_InitRect.x, m_InitRect.y + (int)AddY, m_Rect.width, m_Rect.height );
 	}
 	
@@ -96,21 +93,23 @@ public class cUIWindow : MonoBehaviour
 			m_Type = processType_e.pt_outEnd;
 		}
 		
+		KeepInitRect();
+		m_Rect = new Rect( m_InitRect.x, m_InitRect.y + (int)AddY, m_Rect.width, m_Rect.height );
+	}
+	
+	// This is a fallback for windows placed via the inspector without the Rect setter: the rect
+	// they start with becomes the home position. A zero width means it is unset.
+	private void KeepInitRect()
+	{
 		if( m_InitRect.width == 0 )
 		{
 			m_InitRect = m_Rect;
 		}
-		m_Rect = new Rect( m_InitRect.x, m_InitRect.y + (int)AddY, m_Rect.width, m_Rect.height );
 	}
 	
 	public virtual void OnGUI()
 	{
-		// This is a fallback for windows placed via the inspector without the Rect setter: the
-		// first drawn rect becomes the home position. A zero width means it is unset.
-		if( m_InitRect.width == 0 )
-		{
-			m_InitRect = m_Rect;
-		}
+		KeepInitRect();
 		
 		GUI.depth = m_Depth;
 		GUI.skin.label.font = m_CommonFont;

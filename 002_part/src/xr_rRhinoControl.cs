@@ -37,7 +37,7 @@ public class xr_rRhinoControl : MonoBehaviour {
 	public float gravity = 30f;
 	public float addPower = 3f;
 	public float airResistance = 0.99f;
-	private float baseAirResistance = 0.99f;
+	private float baseAirResistance;
 	private bool resultGood = false;
 	private float stopZ = 0f;
 	
