@@ -278,6 +278,8 @@ public class cStatisticManager : MonoBehaviour
 		}
 		CobDebug.Log ("SendTimeData : " + arcadeTime + ", " + trainingTime + ", " + globalTime + ", " + localTime + ", " + shopTime + ", " + othersTime);
 		CobDebug.Log ("FlurryBinding.SendPlayTimeData");
+		SetCommonData ();
+		FlurryBinding.SendPlayTimeData (arcadeTime.ToString (), trainingTime.ToString (), globalTime.ToString (), localTime.ToString (), shopTime.ToString (), othersTime.ToString ());
 		// Resets the stored values to -1 so the same totals are not reported twice; the in-memory
 		// totals are left unchanged.
 		PlayerPrefs.SetFloat ("ArcadeTime", -1f);

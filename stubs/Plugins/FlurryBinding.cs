@@ -33,6 +33,11 @@ public static class FlurryBinding
 		Report("SendBuyItemData", itemId, itemName, paymentType, paymentAmount);
 	}
 
+	public static void SendPlayTimeData(string arcade, string training, string global, string local, string shop, string others)
+	{
+		Report("SendPlayTimeData", arcade, training, global, local, shop, others);
+	}
+
 	public static void SendRestore(string itemId, string name, string price)	{ Report("SendRestore", itemId, name, price); }
 	public static void SendChangeNameData(string oldName, string newName)		{ Report("SendChangeNameData", oldName, newName); }
 	public static void SendChooseCharacter(string baby)		{ Report("SendChooseCharacter", baby); }

@@ -14,4 +14,18 @@ public class StartTests
 			Assert.Contains("StartBtn", game.Screen);
 		}
 	}
+
+	[Fact]
+	public void PlayTimesKeptOnPauseAreReportedAtTheNextStart()
+	{
+		using (GameRun game = new GameRun())
+		{
+			game.Do("wait 2");
+			UnityEngine.Engine.Pause(true);
+			UnityEngine.Engine.Pause(false);
+			game.Restart();
+			game.Do("wait 1");
+			Assert.Contains("[Flurry] SendPlayTimeData", game.Log.ToString());
+		}
+	}
 }
