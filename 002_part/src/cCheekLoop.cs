@@ -1937,6 +1937,12 @@ public class cCheekLoop : MonoBehaviour
 				
 				cClientInfo.instance.WriteDataFile();
 				
+				// save result
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.cheek;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point = _tmpGotPoint;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = _result;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon = _tmpGotCon;
+
 				////////////////////
 				////// dummy ///////
 				////////////////////
@@ -1982,12 +1988,6 @@ public class cCheekLoop : MonoBehaviour
 						cNetworkClient.instance.send_ReqDummyResut(_dummyWin, cDummyManager.instance.getSportsMatchPoint());
 					}
 				}
-				
-				// save result
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.cheek;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point = _tmpGotPoint;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = _result;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon = _tmpGotCon;
 				
 				// The overall Olympic result is sent only after event 3. Earlier events hand over
 				// to the next event instead.

@@ -1026,6 +1026,11 @@ public class xr_bGameMain : MonoBehaviour
 				// Only conPoint gets the matchup medal bonus. Experience is stored as the round's
 				// points without it.
 				conPoint = (int)(conPoint * cClientInfo.instance.MatchupMedalPercent);
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_PARASAIL;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = expPoint;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = matchResult;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = conPoint;
+
                 if (cNetworkClient.instance.m_NetworkIsDummy)
                 {
                     if (xr_GameData.instance.win == RESULT.sRESULT_DRAW)
@@ -1071,11 +1076,6 @@ public class xr_bGameMain : MonoBehaviour
                         cNetworkClient.instance.send_ReqDummyResut(_result, cDummyManager.instance.getSportsMatchPoint());
                     }
                 }
-
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_PARASAIL;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = expPoint;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = matchResult;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = conPoint;
 
                 if (xr_OlympicOrder.instance.sceneOrderCurr == 3)
                 {

@@ -1084,6 +1084,12 @@ public class xr_jGameMain : MonoBehaviour
 				// Only the medal count is scaled by the matchup percentage. The experience points
 				// stored as Point stay unscaled.
 				con = (int)(con*cClientInfo.instance.MatchupMedalPercent);
+				// sceneOrderCurr counts from 1, so the slot used is sceneOrderCurr - 1.
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_JUMPROPE;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = exp;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = winResult;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = con;
+
 				if (cNetworkClient.instance.m_NetworkIsDummy)
 				{
 					if (xr_GameData.instance.win == RESULT.sRESULT_DRAW)
@@ -1128,12 +1134,6 @@ public class xr_jGameMain : MonoBehaviour
 						cNetworkClient.instance.send_ReqDummyResut(result, cDummyManager.instance.getSportsMatchPoint());
 					}
 				}
-				
-				// sceneOrderCurr counts from 1, so the slot used is sceneOrderCurr - 1.
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_JUMPROPE;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = exp;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = winResult;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = con;
 				if (xr_OlympicOrder.instance.sceneOrderCurr == 3)
                 {
                     if (cNetworkClient.instance.Connected)

@@ -1032,6 +1032,11 @@ public class xr_oGameMain : MonoBehaviour {
 				  
 				addMedal = (int)(addMedal*cClientInfo.instance.MatchupMedalPercent);
 
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID	= gameID_e.eID_OCTOPUS;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point	= addExp;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result	= matchResult;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon	= addMedal;
+
 				if(cNetworkClient.instance.m_NetworkIsDummy)
 				{
 					// The dummy's reward mirrors this player's result: our loss is its win.
@@ -1053,11 +1058,6 @@ public class xr_oGameMain : MonoBehaviour {
 						cNetworkClient.instance.send_ReqDummyResut(tmpResult, cDummyManager.instance.getSportsMatchPoint());
 					}
 				}
-
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID	= gameID_e.eID_OCTOPUS;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point	= addExp;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result	= matchResult;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon	= addMedal;
 
 				if(xr_OlympicOrder.instance.sceneOrderCurr == 3)
 				{

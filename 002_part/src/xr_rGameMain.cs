@@ -1178,6 +1178,11 @@ public class xr_rGameMain : MonoBehaviour
                     con = 20;
                 }
                 con = (int)((float)con * cClientInfo.instance.MatchupMedalPercent);
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_RHINO;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = exp;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = result;
+                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = con;
+
                 if (cNetworkClient.instance.m_NetworkIsDummy)
                 {
                     // The dummy tallies are credited to the dummy, so its win and lose amounts are
@@ -1224,10 +1229,6 @@ public class xr_rGameMain : MonoBehaviour
                         cNetworkClient.instance.send_ReqDummyResut(dummyResult, cDummyManager.instance.getSportsMatchPoint());
                     }
                 }
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GameID = gameID_e.eID_RHINO;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Point = exp;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].Result = result;
-                cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr - 1].GotCon = con;
                 if (xr_OlympicOrder.instance.sceneOrderCurr == 3)
                 {
                     if (cNetworkClient.instance.Connected)

@@ -968,6 +968,13 @@ public class xr_sGameMain : MonoBehaviour {
 				// Only medals get the matchup percent. Exp is paid at the fixed value.
 				getCon = (int)(getCon * cClientInfo.instance.MatchupMedalPercent);
 				
+				// SportsResult is indexed by sceneOrderCurr-1, so the event order runs from 1 to
+				// 3.
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.eID_100M;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point = getExp;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = mr;
+				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon = getCon;
+
 				if (cNetworkClient.instance.m_NetworkIsDummy) {
 					// The dummy's side is credited with the reverse reward, so a player loss gives
 					// the dummy the win values 20 and 85.
@@ -1001,13 +1008,6 @@ public class xr_sGameMain : MonoBehaviour {
 						cNetworkClient.instance.send_ReqDummyResut(dummyResult, cDummyManager.instance.getSportsMatchPoint());
 					}
 				}
-				
-				// SportsResult is indexed by sceneOrderCurr-1, so the event order runs from 1 to
-				// 3.
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GameID = gameID_e.eID_100M;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Point = getExp;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].Result = mr;
-				cGlobalManager.instance.SportsResult[xr_OlympicOrder.instance.sceneOrderCurr-1].GotCon = getCon;
 				
 				// The final event sends the whole match result, to the server if it is connected
 				// and otherwise peer to peer. Earlier events clear ready flags and the received
