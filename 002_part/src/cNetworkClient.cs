@@ -73,6 +73,8 @@ public class cNetworkClient : MonoBehaviour {
     public ushort m_ReceivedPort;
     string m_InternalIP;
     Thread m_UdpReceiveThread;
+    // P2P packets received on the UDP thread wait here until FixedUpdate dispatches them on the main thread.
+    Queue<cPacketP2P> m_ReceivedP2PPackets = new Queue<cPacketP2P>();
     IPEndPoint m_OpponentClient = new IPEndPoint(IPAddress.Any, 0);
     IPEndPoint m_OpponentInternal = new IPEndPoint(IPAddress.Any, 0);
     IPEndPoint m_OpponentExternal = new IPEndPoint(IPAddress.Any, 0);
@@ -374,6 +376,14 @@ public class cNetworkClient : MonoBehaviour {
     
     void FixedUpdate()
     {       
+        lock (m_ReceivedP2PPackets)
+        {
+            while (m_ReceivedP2PPackets.Count > 0)
+            {
+                DispatchP2PPacket(m_ReceivedP2PPackets.Dequeue());
+            }
+        }
+
         if (m_Connected)
         {
             if(!m_TcpClient.Connected)
@@ -517,6 +527,12 @@ public class cNetworkClient : MonoBehaviour {
         if (m_ConnectionThread.IsAlive)
         {
             m_ConnectionThread.Join(); // .NET has no Thread.Abort: the pending connect ends on its own first
+        }
+        if (m_UdpClient != null)
+        {
+            m_UdpReceiveThread.Interrupt();
+            m_UdpClient.Close();
+            m_TcpClient.Close();
         }
         
         m_Writer = null;
@@ -5166,7 +5182,7 @@ public class cNetworkClient : MonoBehaviour {
                     else
                     {
                         cPacketP2P packet = new cPacketP2P(temp);             
-                        DispatchP2PPacket(packet);   
+                        lock (m_ReceivedP2PPackets) m_ReceivedP2PPackets.Enqueue(packet);
                     }   
                 }   
                 else if(PING_HOLEPUNCH == buffer[0])
@@ -5202,7 +5218,7 @@ public class cNetworkClient : MonoBehaviour {
                 else
                 {
                     cPacketP2P packet = new cPacketP2P(buffer);
-                    DispatchP2PPacket(packet);
+                    lock (m_ReceivedP2PPackets) m_ReceivedP2PPackets.Enqueue(packet);
                 }
             }
             catch (Exception err)
